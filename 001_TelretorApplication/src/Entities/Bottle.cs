@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace Telretor.Application.Entities
+{
+    /// <summary>
+    /// Pooled trap showing one random mesh from the list.
+    /// </summary>
+    public class Bottle : Trap, IPoolable
+    {
+        [SerializeField] MeshFilter filter;
+        [SerializeField] Mesh[] meshes;
+
+        protected override void OnCreate()
+        {
+            base.OnCreate();
+
+            Mesh m = meshes[Random.Range(0, meshes.Length)];
+            filter.mesh = m;
+        }
+    }
+}

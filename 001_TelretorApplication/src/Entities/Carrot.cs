@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace Telretor.Application.Entities
+{
+    /// <summary>
+    /// Pooled trap with a random yaw.
+    /// </summary>
+    public class Carrot : Trap, IPoolable
+    {
+        protected override void OnCreate()
+        {
+            base.OnCreate();
+
+            SetRotationY(Random.Range(0, 360));
+        }
+    }
+}

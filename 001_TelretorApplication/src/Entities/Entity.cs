@@ -1,0 +1,17 @@
+using DG.Tweening;
+using TMPro;
+using UnityEngine;
+using Telretor.Application.Managers;
+using Telretor.Entities;
+using Telretor.Animations;
+
+namespace Telretor.Application.Entities
+{
+    /// <summary>
+    /// Shared base for the game objects; it adds nothing to Node.
+    /// </summary>
+    public class Entity : Node
+    {
+        public Entity() { }
+    }
+}

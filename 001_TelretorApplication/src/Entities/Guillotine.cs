@@ -1,0 +1,40 @@
+using DG.Tweening;
+using UnityEngine;
+
+namespace Telretor.Application.Entities
+{
+    /// <summary>
+    /// Pooled swinging trap that chooses a random starting side.
+    /// </summary>
+    public class Guillotine : Trap, IPoolable
+    {
+        bool isLeft;
+        float angle = 15;
+        protected override void OnCreate()
+        {
+            base.OnCreate();
+            isLeft = Random.value > .5f;
+            StopTweens(false);
+            SetAngle();
+        }
+
+        /// <summary>
+        /// Starts tilted to one side and rotates by twice the angle, yoyoing; it then flips the
+        /// side for the next call.
+        /// </summary>
+        void SetAngle()
+        {
+            if (isLeft)
+            {
+                SetRotationX(angle);
+                Sequence(RotateBy(1, 0, 0, angle * 2).SetEase(Ease.InOutSine), Loops(LoopType.Yoyo));
+            }
+            else
+            {
+                SetRotationX(-angle);
+                Sequence(RotateBy(1, 0, 0, -angle * 2).SetEase(Ease.InOutSine), Loops(LoopType.Yoyo));
+            }
+            isLeft = !isLeft;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Telretor.Entities;
+using UnityEngine;
+using DG.Tweening;
+using Telretor.Application.Managers;
+using Telretor.Behaviours;
+
+namespace Telretor.Application.Entities
+{
+    /// <summary>
+    /// Pooled table prop; it only inherits the recycling from Element.
+    /// </summary>
+    public class TableObj : Element, IPoolable
+    {
+
+        public TableObj() { }
+
+    }
+}

@@ -1,0 +1,53 @@
+using Telretor.Entities;
+using Telretor.Application.Entities;
+using Telretor.Entities.Extensions;
+using Telretor.Extensions;
+using Telretor.Application.Generators;
+using Telretor.Application.Utilities;
+using Telretor.Managers;
+using DG.Tweening;
+using Ext = Telretor.Extensions.ExtensionMethods;
+
+namespace Telretor.Application.Managers
+{
+    public static class ElementsManager
+    {
+        public static void Initialize()
+        {
+            Subscribe();
+        }
+
+        private static void Subscribe()
+        {
+            Events.Pause+=OnPause;
+            Events.Resume+=OnResume;
+        }
+
+        static void Unsubscribe()
+        {
+
+      }
+
+      #region EVENTS
+
+      /// <summary>
+      /// Pauses every pool of entities so pooled objects stop while the game is paused; OnResume
+      /// undoes this pool by pool.
+      /// </summary>
+      private static void OnPause()
+      {
+          var entities = PoolsManager.GetPools<Entity>();
+          foreach (Pool p in entities)
+            p.Pause();
+      }
+
+      private static void OnResume()
+      {
+         var entities = PoolsManager.GetPools<Entity>();
+          foreach (Pool p in entities)
+            p.Resume();
+      }
+
+      #endregion
+    }
+}
