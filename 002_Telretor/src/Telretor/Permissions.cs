@@ -5,15 +5,15 @@ namespace Telretor
     public static class Permissions
     {
         /// <summary>
-        /// Only Telbetor releases have a consent screen; every other publisher reports none.
+        /// Only Ketchapp releases have a consent screen; every other publisher reports none.
         /// </summary>
         public static bool IsPrivacySettingsAvailable()
         {
 
             switch (Settings.settings.publisher)
             {
-                case Publisher.Type.TELBETOR:
-                    return Telbetor.IsPrivacySettingsAvailable();
+                case Publisher.Type.KETCHAPP:
+                    return Platform.Ketchapp.IsPrivacySettingsAvailable();
 
                 case Publisher.Type.TELRETOR:
                     return false;
@@ -31,8 +31,8 @@ namespace Telretor
             {
                 switch (Settings.settings.publisher)
                 {
-                    case Publisher.Type.TELBETOR:
-                        return Telbetor.IsPrivacySettingsAccepted();
+                    case Publisher.Type.KETCHAPP:
+                        return Platform.Ketchapp.IsPrivacySettingsAccepted();
 
                     case Publisher.Type.TELRETOR:
                         return false;
@@ -43,14 +43,14 @@ namespace Telretor
         }
 
         /// <summary>
-        /// Does nothing for publishers other than Telbetor.
+        /// Does nothing for publishers other than Ketchapp.
         /// </summary>
         public static void ShowPrivacySettings()
         {
             switch (Settings.settings.publisher)
             {
-                case Publisher.Type.TELBETOR:
-                    Telbetor.ShowPrivacySettings();
+                case Publisher.Type.KETCHAPP:
+                    Platform.Ketchapp.ShowPrivacySettings();
                     break;
 
                 case Publisher.Type.TELRETOR:

@@ -2,7 +2,6 @@ using System;
 
 using UnityEngine;
 
-using Telretor.Analytics;
 using Telretor.Platform;
 
 namespace Telretor

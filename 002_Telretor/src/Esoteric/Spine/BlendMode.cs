@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using UnityEngine.Rendering;
 
 namespace Esoteric.Spine
 {

@@ -1,7 +1,6 @@
 using System;
 using Times = Telretor.Times;
 
-using Telretor.Platform.Ads;
 
 using DG.Tweening;
 

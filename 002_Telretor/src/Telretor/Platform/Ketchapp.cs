@@ -2,7 +2,6 @@ using System.Runtime.InteropServices;
 
 using Ketchapp;
 
-using Telretor.UI;
 
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using Ketchapp;
 
-using Telretor.UI;
 
 using UnityEngine;
 

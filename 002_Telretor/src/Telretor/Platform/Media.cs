@@ -2,7 +2,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 
 using Telretor.Managers;
-using Telretor.Media;
 
 using UnityEngine;
 

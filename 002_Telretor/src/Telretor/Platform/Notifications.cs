@@ -1,10 +1,8 @@
 using System.Runtime.InteropServices;
 
-using Telretor.Notifications;
 
 using UnityEngine;
 
-using Settings = Telretor.Notifications.Settings;
 
 namespace Telretor.Platform
 {

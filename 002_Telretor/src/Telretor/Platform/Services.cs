@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
-using UnityEngine.SocialPlatforms.GameCenter;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using Facebook.Unity;

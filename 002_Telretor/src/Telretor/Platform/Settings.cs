@@ -55,7 +55,7 @@ namespace Telretor.Platform
         {
             switch(settings.publisher)
             {
-                case Publisher.Type.TELBETOR:
+                case Publisher.Type.KETCHAPP:
                 {
                     return "HEYZAP_PUBLISHER_ID";
                 }
@@ -70,7 +70,7 @@ namespace Telretor.Platform
                     return string.Empty;
                 }
                 
-                case Publisher.Type.MELTEDEX:
+                case Publisher.Type.GREENPANDAGAMES:
                 {
                     return string.Empty;
                 }
@@ -86,7 +86,7 @@ namespace Telretor.Platform
         {
             switch(settings.publisher)
             {
-                case Publisher.Type.TELBETOR:
+                case Publisher.Type.KETCHAPP:
                 {
                     return "APPLOVIN_SDK_KEY";
                 }
@@ -101,7 +101,7 @@ namespace Telretor.Platform
                     return "APPLOVIN_SDK_KEY";
                 }
                 
-                case Publisher.Type.MELTEDEX:
+                case Publisher.Type.GREENPANDAGAMES:
                 {
                     return string.Empty;
                 }
@@ -117,7 +117,7 @@ namespace Telretor.Platform
         {
             switch(settings.publisher)
             {
-                case Publisher.Type.TELBETOR:
+                case Publisher.Type.KETCHAPP:
                 {
                     return "TENJIN_API_KEY";
                 }
@@ -132,7 +132,7 @@ namespace Telretor.Platform
                     return string.Empty;
                 }
                 
-                case Publisher.Type.MELTEDEX:
+                case Publisher.Type.GREENPANDAGAMES:
                 {
                     return string.Empty;
                 }
@@ -173,7 +173,7 @@ namespace Telretor.Platform
         {
             switch(publisher != Publisher.Type.NONE ? publisher : settings.publisher)
             {
-                case Publisher.Type.TELBETOR:
+                case Publisher.Type.KETCHAPP:
                 {
                     return "TWITTER_USER_ID";
                 }
@@ -188,7 +188,7 @@ namespace Telretor.Platform
                     return string.Empty;
                 }
                 
-                case Publisher.Type.MELTEDEX:
+                case Publisher.Type.GREENPANDAGAMES:
                 {
                     return string.Empty;
                 }
@@ -204,7 +204,7 @@ namespace Telretor.Platform
         {
             switch(publisher != Publisher.Type.NONE ? publisher : settings.publisher)
             {
-                case Publisher.Type.TELBETOR:
+                case Publisher.Type.KETCHAPP:
                 {
                     return "telbetorgames";
                 }
@@ -219,7 +219,7 @@ namespace Telretor.Platform
                     return string.Empty;
                 }
                 
-                case Publisher.Type.MELTEDEX:
+                case Publisher.Type.GREENPANDAGAMES:
                 {
                     return string.Empty;
                 }
@@ -235,7 +235,7 @@ namespace Telretor.Platform
         {
             switch(publisher != Publisher.Type.NONE ? publisher : settings.publisher)
             {
-                case Publisher.Type.TELBETOR:
+                case Publisher.Type.KETCHAPP:
                 {
                     return "FACEBOOK_APP_ID";
                 }
@@ -250,7 +250,7 @@ namespace Telretor.Platform
                     return string.Empty;
                 }
                 
-                case Publisher.Type.MELTEDEX:
+                case Publisher.Type.GREENPANDAGAMES:
                 {
                     return string.Empty;
                 }
@@ -266,7 +266,7 @@ namespace Telretor.Platform
         {
             switch(publisher != Publisher.Type.NONE ? publisher : settings.publisher)
             {
-                case Publisher.Type.TELBETOR:
+                case Publisher.Type.KETCHAPP:
                 {
                     return "telbetor";
                 }
@@ -281,7 +281,7 @@ namespace Telretor.Platform
                     return string.Empty;
                 }
                 
-                case Publisher.Type.MELTEDEX:
+                case Publisher.Type.GREENPANDAGAMES:
                 {
                     return string.Empty;
                 }
@@ -297,7 +297,7 @@ namespace Telretor.Platform
         {
             switch(publisher != Publisher.Type.NONE ? publisher : settings.publisher)
             {
-                case Publisher.Type.TELBETOR:
+                case Publisher.Type.KETCHAPP:
                 {
                     return "telbetor";
                 }
@@ -312,7 +312,7 @@ namespace Telretor.Platform
                     return string.Empty;
                 }
                 
-                case Publisher.Type.MELTEDEX:
+                case Publisher.Type.GREENPANDAGAMES:
                 {
                     return string.Empty;
                 }

@@ -1,4 +1,3 @@
-using Telretor.Analytics;
 
 
 using UnityEngine;

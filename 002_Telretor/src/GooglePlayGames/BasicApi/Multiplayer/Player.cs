@@ -1,5 +1,4 @@
 using GooglePlayGames.BasicApi;
-using GooglePlayGames.OurUtils;
 using UnityEngine;
 
 namespace GooglePlayGames.BasicApi.Multiplayer {

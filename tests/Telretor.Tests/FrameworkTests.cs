@@ -1,0 +1,207 @@
+using System;
+using System.IO;
+
+using UnityEngine;
+using Xunit;
+
+using Telretor.Entities;
+using Telretor.Managers;
+using Telretor.Presentations;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Telretor.Tests
+{
+	/// <summary>
+	/// The framework's own rules, on small scenes built in code and run by the frame loop.
+	/// </summary>
+	public class FrameworkTests
+	{
+		public class Element : Node, IPoolable
+		{
+			public int created;
+
+			protected override void OnCreate()
+			{
+				base.OnCreate();
+
+				created++;
+			}
+		}
+
+		public class Panel : Presentation
+		{
+		}
+
+		public FrameworkTests()
+		{
+			PlayerLoop.Reset();
+			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "telretor-tests-" + Guid.NewGuid().ToString("N"));
+		}
+
+		private static T Make<T>(string name, bool active = true) where T : Component
+		{
+			GameObject gameObject = new GameObject(name);
+			gameObject.SetActive(active);
+
+			return gameObject.AddComponent<T>();
+		}
+
+		[Fact]
+		public void PoolReusesADestroyedElement()
+		{
+			Pool pool = new Pool(Make<Element>("coin", false));
+
+			Node first = pool.Create();
+			Node second = pool.Create();
+
+			first.Destroy();
+
+			Assert.False(first.gameObject.activeSelf);
+			Assert.DoesNotContain(first, pool.GetActiveElements());
+
+			Node third = pool.Create();
+
+			Assert.Same(first, third);
+			Assert.True(third.isCreated && third.gameObject.activeSelf);
+			Assert.Equal(2, pool.GetElements().Count);
+			Assert.Equal(new[] { second, third }, pool.GetActiveElements());
+			Assert.Equal(2, ((Element)third).created);
+
+			second.Destroy();
+			third.Destroy();
+
+			Assert.Empty(pool.GetActiveElements());
+			Assert.Same(third, pool.Create());
+		}
+
+		[Fact]
+		public void NodesAreCreatedOrDisabledOnTheirFirstFrame()
+		{
+			Element plain = Make<Element>("plain");
+			Element disabled = Make<Element>("disabled");
+			disabled.disableOnStart = true;
+			Pool pool = new Pool(Make<Element>("pooled", false));
+			pool.CreateElement();
+			Node waiting = pool.GetElements()[0];
+			waiting.gameObject.SetActive(true);
+
+			PlayerLoop.Frame();
+
+			Assert.True(plain.isCreated && plain.gameObject.activeSelf);
+			Assert.Equal(1, plain.created);
+			Assert.False(disabled.isCreated || disabled.gameObject.activeSelf);
+			Assert.False(waiting.isCreated || waiting.gameObject.activeSelf);
+			Assert.Empty(pool.GetActiveElements());
+		}
+
+		[Fact]
+		public void PresentationRunsItsCallbacksWhenShownAndHidden()
+		{
+			Panel panel = Make<Panel>("panel", false);
+			panel.showingAnimationTime = 0.5f;
+			panel.hidingAnimationTime = 0.25f;
+			int shown = 0, hidden = 0;
+
+			panel.Show(() => shown++);
+			PlayerLoop.Run(0.4f);
+
+			Assert.True(panel.gameObject.activeSelf);
+			Assert.Equal(0, shown);
+
+			PlayerLoop.Run(0.2f);
+			Assert.Equal(1, shown);
+
+			panel.Show(() => shown++);
+			Assert.Equal(2, shown);
+
+			panel.Hide(() => hidden++);
+			PlayerLoop.Run(0.3f);
+
+			Assert.Equal(1, hidden);
+			Assert.False(panel.isCreated || panel.gameObject.activeSelf);
+
+			panel.Hide(() => hidden++);
+			PlayerLoop.Run(0.3f);
+			Assert.Equal(1, hidden);
+		}
+
+		[Fact]
+		public void TextFillsItsTemplateAnew()
+		{
+			Text text = Make<Text>("text");
+			text.gameObject.AddComponent<UnityEngine.UI.Text>();
+
+			text.SetText("{0}/{1}");
+			text.SetData(3, 10);
+			Assert.Equal("3/10", text.GetText());
+
+			text.SetData(5);
+			Assert.Equal("5/{1}", text.GetText());
+
+			text.SetData("a", "b");
+			Assert.Equal("a/b", text.GetText());
+		}
+
+		[Fact]
+		public void StorageKeepsItsValuesAcrossARestart()
+		{
+			StorageManager.SetInt("counters.coins", 40);
+			StorageManager.IncreaseInt("counters.coins", 2);
+			StorageManager.SetBool("media.review", true);
+			StorageManager.Save();
+
+			PlayerLoop.Reset();
+
+			Assert.Equal(42, StorageManager.GetInt("counters.coins"));
+			Assert.True(StorageManager.GetBool("media.review"));
+			Assert.Equal(7, StorageManager.GetInt("missing", 7));
+			Assert.False(StorageManager.GetBool("missing"));
+		}
+
+		[Fact]
+		public void SequenceRunsItsPartsAfterTheirDelays()
+		{
+			Element node = Make<Element>("node");
+			string log = string.Empty;
+
+			node.Sequence(node.Delay(1), node.Finish(() => log += "a"), node.Scale(1, 3), node.Finish(() => log += "b"));
+			node.Sequence(node.Name("named"), node.Delay(0.5), node.Finish(() => log += "x"), node.Loops());
+			node.StopTween("named");
+
+			PlayerLoop.Run(0.9f);
+			Assert.Equal(string.Empty, log);
+
+			PlayerLoop.Run(0.2f);
+			Assert.Equal("a", log);
+			Assert.InRange(node.GetScale(), 1f, 1.5f);
+
+			PlayerLoop.Run(1f);
+			Assert.Equal("ab", log);
+			Assert.Equal(3f, node.GetScale(), 3);
+		}
+
+		[Fact]
+		public void StoppedAndDestroyedNodesRunNoMoreTweens()
+		{
+			Element node = Make<Element>("node");
+			int ticks = 0;
+
+			node.Sequence(node.Delay(0.5), node.Finish(() => ticks++), node.Loops());
+			PlayerLoop.Run(1.1f);
+			Assert.Equal(2, ticks);
+
+			node.PauseTweens();
+			PlayerLoop.Run(1f);
+			Assert.Equal(2, ticks);
+
+			node.ResumeTweens();
+			PlayerLoop.Run(0.5f);
+			Assert.Equal(3, ticks);
+
+			node.Destroy();
+			PlayerLoop.Run(1f);
+			Assert.Equal(3, ticks);
+		}
+	}
+}
