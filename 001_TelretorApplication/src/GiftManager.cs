@@ -1,4 +1,4 @@
-using Telretor.Application;using Telretor.Application.Utilities;
+using Telretor.Application;
 using UnityEngine;
 
 public class GiftManager {

@@ -5,7 +5,6 @@ using Telretor.Application;
 using Telretor.Application.Entities;
 using Telretor.Application.Managers;
 using Telretor.Managers;
-using Telretor.Application.UI;
 
 /// <summary>
 /// Player racer: collects coins and boosts, crashes into obstacles and bots, and shows a crown
@@ -144,7 +143,7 @@ public class Marker : MonoBehaviour
         {
             boostParticle.emissionRate = 0.0f;
 
-            Telretor.Vibration.Vibrate(Telretor.Vibration.Style.Heavy);
+            Telretor.Vibration.Vibrate(Telretor.Vibration.Style.HEAVY);
 
             StatesManager.ChangeState(StatesManager.State.LOSE, 1);
         }

@@ -3,7 +3,6 @@ using UnityEngine;
 using DG.Tweening;
 
 using Telretor;
-using Telretor.Debug;
 using Telretor.Managers;
 
 using Telretor.Application.Managers;

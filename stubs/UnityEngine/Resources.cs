@@ -1,9 +1,9 @@
 // Stand-in for UnityEngine's Resources (and TextAsset): assets by path, as Unity finds them under
-// the Resources folders: no extension, '/' separators, case-sensitive. For now the assets come from
-// an internal registry, Resources.Register(path, asset); the loader that reads them from the JSON
-// files under the parts' Resources/ folders comes later and fills the same registry. A prefab is
-// registered as its root GameObject (built as an asset, see GameObject.cs); asking for a component
-// type gives that component of the root.
+// the Resources folders: no extension, '/' separators, case-sensitive. The assets come from a
+// registry, Resources.Register(path, asset), which ResourcesLoader fills from the files under
+// Resources/ beside the program (its top says the format), each read when it is first asked for. A
+// prefab is registered as its root GameObject (built as an asset, see GameObject.cs); asking for a
+// component type gives that component of the root.
 using System;
 using System.Collections.Generic;
 
@@ -13,7 +13,10 @@ namespace UnityEngine
     {
         private static readonly List<KeyValuePair<string, Object>> assets = new List<KeyValuePair<string, Object>>();
 
-        /// <summary>Adds an asset under path ("Prefabs/Cameras/camera.main", no extension).</summary>
+        /// <summary>
+        /// Adds an asset under path ("Prefabs/Cameras/camera.main", no extension); a null asset is
+        /// read from its file by ResourcesLoader when asked for.
+        /// </summary>
         internal static void Register(string path, Object asset)
         {
             assets.Add(new KeyValuePair<string, Object>(path, asset));
@@ -27,11 +30,12 @@ namespace UnityEngine
         /// <summary>The first asset at exactly path that is (or, for a prefab, has) a systemTypeInstance.</summary>
         public static Object Load(string path, Type systemTypeInstance)
         {
-            foreach (var entry in assets)
+            ResourcesLoader.Scan();
+            foreach (var entry in assets.ToArray())
             {
                 if (entry.Key == path)
                 {
-                    Object found = As(entry.Value, systemTypeInstance);
+                    Object found = As(entry.Value ?? ResourcesLoader.Get(entry.Key), systemTypeInstance);
                     if (found != null)
                     {
                         return found;
@@ -52,13 +56,14 @@ namespace UnityEngine
         /// </summary>
         public static T[] LoadAll<T>(string path) where T : Object
         {
+            ResourcesLoader.Scan();
             string folder = path.TrimEnd('/');
             var found = new List<KeyValuePair<string, T>>();
-            foreach (var entry in assets)
+            foreach (var entry in assets.ToArray())
             {
                 if (folder.Length == 0 || entry.Key == folder || entry.Key.StartsWith(folder + "/", StringComparison.Ordinal))
                 {
-                    T asset = (T)As(entry.Value, typeof(T));
+                    T asset = (T)As(entry.Value ?? ResourcesLoader.Get(entry.Key), typeof(T));
                     if (asset != null)
                     {
                         found.Add(new KeyValuePair<string, T>(entry.Key, asset));

@@ -36,7 +36,7 @@ namespace Telretor.Tests
 		public FrameworkTests()
 		{
 			PlayerLoop.Reset();
-			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "telretor-tests-" + Guid.NewGuid().ToString("N"));
+			UnityEngine.Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "telretor-tests-" + Guid.NewGuid().ToString("N"));
 		}
 
 		private static T Make<T>(string name, bool active = true) where T : Component

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using Telretor.Entities;
 using DG.Tweening;
-using Telretor.Application.UI;
 using Telretor.Application.Managers;
 using Telretor.Managers;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using Telretor.Entities;
 using DG.Tweening;
-using Telretor.Application.UI;
 using Telretor.Application.Managers;
 
 namespace Telretor.Application.Entities

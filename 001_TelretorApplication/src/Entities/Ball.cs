@@ -1,4 +1,5 @@
 using DG.Tweening;
+using Telretor.Entities;
 
 namespace Telretor.Application.Entities
 {

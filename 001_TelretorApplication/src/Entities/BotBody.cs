@@ -1,6 +1,5 @@
 using DG.Tweening;
 using UnityEngine;
-using Telretor.Animations;
 using System.Collections.Generic;
 using Telretor.Application.Managers;
 using static Telretor.Application.Managers.SettingsManager;

@@ -1,7 +1,6 @@
 using Telretor.Application.Managers;
 using Telretor.Entities;
 using Telretor.Managers;
-using TMPro;
 using UnityEngine;
 
 namespace Telretor.Application.Entities

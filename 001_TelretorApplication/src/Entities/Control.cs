@@ -85,14 +85,14 @@ namespace Telretor.Application.Entities
         {
             // The steering range grows with aspect ratio, e.g. 9:16 gives 0.5625 × 8 = 4.5 units
             // on each side of shift.
-            border = (float)Screen.width / Screen.height * 8;
+            border = (float)UnityEngine.Screen.width / UnityEngine.Screen.height * 8;
 
             if (StatesManager.currentState == StatesManager.State.GAME && isMoving)
             {
                 endPoint = Input.mousePosition.x;
 
                 // Dragging half the screen width moves 5 units.
-                mouseX = (endPoint - startPoint) / (Screen.width / 2);
+                mouseX = (endPoint - startPoint) / (UnityEngine.Screen.width / 2);
                 mouseX *= 5;
 
                 // Lerp at 0.5 smooths the motion; the result stays within the shift border and

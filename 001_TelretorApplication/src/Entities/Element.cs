@@ -1,5 +1,3 @@
-using Telretor.Animations;
-using Telretor.Behaviours;
 using Telretor.Managers;
 using UnityEngine;
 using Telretor.Application.Managers;

@@ -1,9 +1,7 @@
 using DG.Tweening;
-using TMPro;
 using UnityEngine;
 using Telretor.Application.Managers;
 using Telretor.Entities;
-using Telretor.Animations;
 
 namespace Telretor.Application.Entities
 {

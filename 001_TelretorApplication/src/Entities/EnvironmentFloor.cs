@@ -2,7 +2,6 @@ using Telretor.Entities;
 using UnityEngine;
 using DG.Tweening;
 using Telretor.Application.Managers;
-using Telretor.Behaviours;
 
 namespace Telretor.Application.Entities
 {

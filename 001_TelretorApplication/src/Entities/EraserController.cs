@@ -1,3 +1,5 @@
+using Telretor.Entities;
+
 namespace Telretor.Application.Entities
 {
     /// <summary>

@@ -1,9 +1,6 @@
-using Telretor.Application.Behaviours;
 using Telretor.Application.Managers;
-using Telretor.Ballans;
 using Telretor.Entities;
 using Telretor.Managers;
-using TMPro;
 using UnityEngine;
 
 namespace Telretor.Application.Entities

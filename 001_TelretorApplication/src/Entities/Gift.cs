@@ -1,5 +1,4 @@
 using Telretor.Application.Managers;
-using Telretor.Application.UI;
 using Telretor.Entities;
 using UnityEngine;
 

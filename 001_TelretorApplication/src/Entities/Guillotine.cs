@@ -1,5 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
+using Telretor.Entities;
 
 namespace Telretor.Application.Entities
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using Telretor.Entities;
 using DG.Tweening;
 using Telretor.Application.Managers;
-using PathologicalGames;
 
 namespace Telretor.Application.Entities
 {

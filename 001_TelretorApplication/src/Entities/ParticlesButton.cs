@@ -1,5 +1,4 @@
 using Telretor.Entities;
-using Telretor.UI;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

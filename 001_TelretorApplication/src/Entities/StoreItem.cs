@@ -53,12 +53,12 @@ namespace Telretor.Application.Entities {
 		}
 
 		/// <summary>
-		/// Unlocks only once: the NOT_AVAILABLE check plus the unsubscribe below stop a repeat save
+		/// Unlocks only once: the LOCKED check plus the unsubscribe below stop a repeat save
 		/// or repeat entry in readyItems.
 		/// </summary>
 		private void OnMissionUpdated(MissionManager.MISSION_TYPE type, int value) {
 			// Tiles with no bg are never unlocked from here.
-			if(type == itemRef.mission.type && value >= itemRef.mission.value && itemRef.state == ItemManager.ItemState.NOT_AVAILABLE && bg != null) {
+			if(type == itemRef.mission.type && value >= itemRef.mission.value && itemRef.state == ItemManager.ItemState.LOCKED && bg != null) {
 				itemRef.state = ItemManager.ItemState.AVAILABLE;
 				ItemManager.Save(itemRef, ItemManager.ItemState.AVAILABLE, false);
 
@@ -145,13 +145,13 @@ namespace Telretor.Application.Entities {
 					current.SetColor(currentEnable);
 					Events.OnStoreItemSelected(this);
 					Events.OnStoreUnlockSelected();
-				} else if(itemRef.state == ItemManager.ItemState.NOT_AVAILABLE) {
+				} else if(itemRef.state == ItemManager.ItemState.LOCKED) {
 					current.SetColor(currentDisable);
 					Events.OnStoreLockSelected();
 				}
 				if(itemRef.state == ItemManager.ItemState.AVAILABLE) {
 					bg.SetColor(bgEnable);
-				} else if(itemRef.state == ItemManager.ItemState.NOT_AVAILABLE) {
+				} else if(itemRef.state == ItemManager.ItemState.LOCKED) {
 					bg.SetColor(bgDisable);
 				}
 				this.Sequence(
@@ -195,7 +195,7 @@ namespace Telretor.Application.Entities {
 			if(bg != null) {
 				if(itemRef.state == ItemManager.ItemState.AVAILABLE) {
 					bg.SetColor(bgEnable);
-				} else if(itemRef.state == ItemManager.ItemState.NOT_AVAILABLE) {
+				} else if(itemRef.state == ItemManager.ItemState.LOCKED) {
 					bg.SetColor(bgDisable);
 				}
 			}

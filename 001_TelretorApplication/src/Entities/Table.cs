@@ -1,7 +1,6 @@
 using Telretor.Entities;
 using UnityEngine;
 using DG.Tweening;
-using Telretor.Animations;
 using Telretor.Application.Managers;
 
 namespace Telretor.Application.Entities

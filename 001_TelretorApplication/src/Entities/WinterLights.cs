@@ -1,3 +1,4 @@
+using DG.Tweening;
 using Telretor.Entities;
 using UnityEngine;
 

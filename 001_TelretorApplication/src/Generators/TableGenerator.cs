@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Telretor.Events;
 using Telretor.Managers;
 using Telretor.Application.Entities;
 using Telretor.Application.Managers;
@@ -20,8 +19,8 @@ namespace Telretor.Application.Generators
 
         public static void Subscribe ()
         {
-            Events.Events.Reset += OnReset;
-            Events.Events.Lose += OnLose;
+            Events.Reset += OnReset;
+            Events.Lose += OnLose;
         }
 
         /*****************

@@ -11,32 +11,32 @@ namespace Telretor.Application.Managers
     {
         public static void Initialize ()
         {
-            Events.Events.Tutorial += OnTutorial;
-            Events.Events.Store += OnStore;
-            Events.Events.Settings += OnSettings;
-            Events.Events.Gift += OnGift;
-            Events.Events.Reward += OnReward;
-            Events.Events.LoadingShowed += OnLoadingShowed;
-            Events.Events.LoadingHidden += OnLoadingHidden;
+            Events.Tutorial += OnTutorial;
+            Events.Store += OnStore;
+            Events.Settings += OnSettings;
+            Events.Gift += OnGift;
+            Events.Reward += OnReward;
+            Events.LoadingShowed += OnLoadingShowed;
+            Events.LoadingHidden += OnLoadingHidden;
 
             // States
-            Events.Events.StateChanged += OnStateChanged;
+            Events.StateChanged += OnStateChanged;
         }
 
         private static void OnMenu (int parameter)
         {
             Platform.Ad.Hide (Platform.Ad.Type.BANNER);
-            // Every result, failure and skip included, forwards the menu event; leaving one out
-            // would keep the menu from opening for that result.
+            // Every result, failure and no ad (NONE) included, forwards the menu event; leaving
+            // one out would keep the menu from opening for that result.
             Platform.Ad.OnMenu (result =>
             {
                 switch (result)
                 {
                     case Platform.Ad.Result.SUCCEED:
                     case Platform.Ad.Result.FAILED:
-                    case Platform.Ad.Result.SKIPPED:
+                    case Platform.Ad.Result.NONE:
                         {
-                            Events.Events.OnMenu (parameter);
+                            Events.OnMenu (parameter);
                         }
                         break;
                 }
@@ -52,9 +52,9 @@ namespace Telretor.Application.Managers
                 {
                     case Platform.Ad.Result.SUCCEED:
                     case Platform.Ad.Result.FAILED:
-                    case Platform.Ad.Result.SKIPPED:
+                    case Platform.Ad.Result.NONE:
                         {
-                            Events.Events.OnGame (parameter);
+                            Events.OnGame (parameter);
                         }
                         break;
                 }
@@ -78,9 +78,9 @@ namespace Telretor.Application.Managers
                                 {
                                     case Platform.Ad.Result.SUCCEED:
                                     case Platform.Ad.Result.FAILED:
-                                    case Platform.Ad.Result.SKIPPED:
+                                    case Platform.Ad.Result.NONE:
                                         {
-                                            Events.Events.OnFinish (parameter);
+                                            Events.OnFinish (parameter);
                                         }
                                         break;
                                 }
@@ -88,13 +88,13 @@ namespace Telretor.Application.Managers
                         }
                         else
                         {
-                            Events.Events.OnFinish (parameter);
+                            Events.OnFinish (parameter);
                         }
                     }
                     break;
                 default:
                     {
-                        Events.Events.OnFinish (parameter);
+                        Events.OnFinish (parameter);
                     }
                     break;
             }
@@ -118,9 +118,9 @@ namespace Telretor.Application.Managers
                             {
                                 case Platform.Ad.Result.SUCCEED:
                                 case Platform.Ad.Result.FAILED:
-                                case Platform.Ad.Result.SKIPPED:
+                                case Platform.Ad.Result.NONE:
                                     {
-                                        Events.Events.OnGameOver (parameter);
+                                        Events.OnGameOver (parameter);
                                     }
                                     break;
                             }
@@ -129,7 +129,7 @@ namespace Telretor.Application.Managers
                     break;
                 default:
                     {
-                        Events.Events.OnGameOver (parameter);
+                        Events.OnGameOver (parameter);
                     }
                     break;
             }

@@ -3,7 +3,6 @@ using UnityEngine;
 
 using Telretor;
 using Telretor.Managers;
-using Telretor.Events;
 using Telretor.Entities;
 
 using GameAnalyticsSDK;
@@ -35,33 +34,35 @@ namespace Telretor.Application.Managers
             // data.events.
             data = Json.Get<Data> ("structure.analytics");
 
-            Telretor.Events.Events.ApplicationLoaded += OnApplicationLoaded;
-            Telretor.Events.Events.ApplicationStarted += OnApplicationStarted;
-            Telretor.Events.Events.ApplicationFinished += OnApplicationFinished;
+            // Initialize runs while ApplicationLoaded is being raised, so a handler added now would
+            // miss it: the load is handled here instead.
+            OnApplicationLoaded ();
+            Telretor.Application.Events.ApplicationStarted += OnApplicationStarted;
+            Telretor.Application.Events.ApplicationFinished += OnApplicationFinished;
 
-            Telretor.Events.Events.ApplicationPaused += OnApplicationPaused;
-            Telretor.Events.Events.ApplicationResumed += OnApplicationResumed;
+            Telretor.Application.Events.ApplicationPaused += OnApplicationPaused;
+            Telretor.Application.Events.ApplicationResumed += OnApplicationResumed;
 
-            Telretor.Events.Events.VibrationEnabled += OnVibrationEnabled;
-            Telretor.Events.Events.VibrationDisabled += OnVibrationDisabled;
+            Telretor.Application.Events.VibrationEnabled += OnVibrationEnabled;
+            Telretor.Application.Events.VibrationDisabled += OnVibrationDisabled;
 
-            Telretor.Events.Events.MusicEnabled += OnMusicEnabled;
-            Telretor.Events.Events.MusicDisabled += OnMusicDisabled;
+            Telretor.Application.Events.MusicEnabled += OnMusicEnabled;
+            Telretor.Application.Events.MusicDisabled += OnMusicDisabled;
 
-            Telretor.Events.Events.SoundEnabled += OnSoundEnabled;
-            Telretor.Events.Events.SoundDisabled += OnSoundDisabled;
+            Telretor.Application.Events.SoundEnabled += OnSoundEnabled;
+            Telretor.Application.Events.SoundDisabled += OnSoundDisabled;
 
-            Telretor.Events.Events.PopupShowed += OnPopupShowed;
-            Telretor.Events.Events.PopupHidden += OnPopupHidden;
+            Telretor.Application.Events.PopupShowed += OnPopupShowed;
+            Telretor.Application.Events.PopupHidden += OnPopupHidden;
 
-            Telretor.Events.Events.ScreenShowed += OnScreenShowed;
-            Telretor.Events.Events.ScreenHidden += OnScreenHidden;
+            Telretor.Application.Events.ScreenShowed += OnScreenShowed;
+            Telretor.Application.Events.ScreenHidden += OnScreenHidden;
 
-            Events.Events.LevelStarted += OnLevelStarted;
-            Events.Events.LevelFinished += OnLevelFinished;
+            Events.LevelStarted += OnLevelStarted;
+            Events.LevelFinished += OnLevelFinished;
 
-            Events.Events.LevelSucceed += OnLevelSucceed;
-            Events.Events.LevelFailed += OnLevelFailed;
+            Events.LevelSucceed += OnLevelSucceed;
+            Events.LevelFailed += OnLevelFailed;
         }
 
         private static void Unsubscribe ()
@@ -78,52 +79,52 @@ namespace Telretor.Application.Managers
 
         private static void OnApplicationStarted ()
         {
-            Events.Events.OnAnalyticsRequest (GetEventWithParameter ("application.started", "count", StorageManager.GetInt ("application.starts")));
+            Events.OnAnalyticsRequest (GetEventWithParameter ("application.started", "count", StorageManager.GetInt ("application.starts")));
         }
 
         private static void OnApplicationFinished ()
         {
-            Events.Events.OnAnalyticsRequest (GetEvent ("application.finished"));
+            Events.OnAnalyticsRequest (GetEvent ("application.finished"));
         }
 
         private static void OnApplicationPaused (bool audio)
         {
-            Events.Events.OnAnalyticsRequest (GetEvent ("application.paused"));
+            Events.OnAnalyticsRequest (GetEvent ("application.paused"));
         }
 
         private static void OnApplicationResumed ()
         {
-            Events.Events.OnAnalyticsRequest (GetEvent ("application.resumed"));
+            Events.OnAnalyticsRequest (GetEvent ("application.resumed"));
         }
 
         private static void OnVibrationEnabled ()
         {
-            Events.Events.OnAnalyticsRequest (GetEventWithParameter ("settings.vibration", "value", true));
+            Events.OnAnalyticsRequest (GetEventWithParameter ("settings.vibration", "value", true));
         }
 
         private static void OnVibrationDisabled ()
         {
-            Events.Events.OnAnalyticsRequest (GetEventWithParameter ("settings.vibration", "value", false));
+            Events.OnAnalyticsRequest (GetEventWithParameter ("settings.vibration", "value", false));
         }
 
         private static void OnMusicEnabled ()
         {
-            Events.Events.OnAnalyticsRequest (GetEventWithParameter ("settings.music", "value", true));
+            Events.OnAnalyticsRequest (GetEventWithParameter ("settings.music", "value", true));
         }
 
         private static void OnMusicDisabled ()
         {
-            Events.Events.OnAnalyticsRequest (GetEventWithParameter ("settings.music", "value", false));
+            Events.OnAnalyticsRequest (GetEventWithParameter ("settings.music", "value", false));
         }
 
         private static void OnSoundEnabled ()
         {
-            Events.Events.OnAnalyticsRequest (GetEventWithParameter ("settings.sound", "value", true));
+            Events.OnAnalyticsRequest (GetEventWithParameter ("settings.sound", "value", true));
         }
 
         private static void OnSoundDisabled ()
         {
-            Events.Events.OnAnalyticsRequest (GetEventWithParameter ("settings.sound", "value", false));
+            Events.OnAnalyticsRequest (GetEventWithParameter ("settings.sound", "value", false));
         }
 
         private static void OnLevelStarted ()
@@ -160,27 +161,27 @@ namespace Telretor.Application.Managers
             // Revive is always reported as 0.
             eventData.SetParameter ("revive", 0);
 
-            Events.Events.OnAnalyticsRequest (eventData);
+            Events.OnAnalyticsRequest (eventData);
         }
 
         private static void OnPopupShowed (string name)
         {
-            Events.Events.OnAnalyticsRequest (GetEventWithParameter ("popup.showed", "name", name));
+            Events.OnAnalyticsRequest (GetEventWithParameter ("popup.showed", "name", name));
         }
 
         private static void OnPopupHidden (string name)
         {
-            Events.Events.OnAnalyticsRequest (GetEventWithParameter ("popup.hidden", "name", name));
+            Events.OnAnalyticsRequest (GetEventWithParameter ("popup.hidden", "name", name));
         }
 
         private static void OnScreenShowed (string name)
         {
-            Events.Events.OnAnalyticsRequest (GetEventWithParameter ("screen.showed", "name", name));
+            Events.OnAnalyticsRequest (GetEventWithParameter ("screen.showed", "name", name));
         }
 
         private static void OnScreenHidden (string name)
         {
-            Events.Events.OnAnalyticsRequest (GetEventWithParameter ("screen.hidden", "name", name));
+            Events.OnAnalyticsRequest (GetEventWithParameter ("screen.hidden", "name", name));
         }
 
         /// <summary>

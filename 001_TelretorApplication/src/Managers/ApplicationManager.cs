@@ -37,9 +37,9 @@ namespace Telretor.Application.Managers
             GiftManager.Initialize ();
             BotsManager.Initialize ();
 
-            Events.Events.Reset += OnReset;
-            Events.Events.Lose += OnLose;
-            Events.Events.StateChanged += OnStateChanged;
+            Events.Reset += OnReset;
+            Events.Lose += OnLose;
+            Events.StateChanged += OnStateChanged;
         }
 
         protected override void OnApplicationStarted ()
@@ -55,8 +55,10 @@ namespace Telretor.Application.Managers
 
         }
 
-        protected virtual void OnApplicationPause ()
+        protected override void OnApplicationPaused (bool audio)
         {
+            base.OnApplicationPaused (audio);
+
             switch (StatesManager.currentState)
             {
                 case StatesManager.State.GAME:
@@ -83,12 +85,12 @@ namespace Telretor.Application.Managers
                             // keep the scene.
                             case StatesManager.State.NONE:
                                 {
-                                    Events.Events.OnReset ();
+                                    Events.OnReset ();
                                 }
                                 break;
                         }
 
-                        Events.Events.OnGameShow ();
+                        Events.OnGameShow ();
                     }
                     break;
                 case StatesManager.State.GAME:
@@ -98,57 +100,57 @@ namespace Telretor.Application.Managers
                             // Coming back from the tutorial resumes play instead of restarting it.
                             case StatesManager.State.TUTORIAL:
                                 {
-                                    Events.Events.OnResume ();
+                                    Events.OnResume ();
                                 }
                                 break;
                         }
 
-                        Events.Events.OnGameShow ();
+                        Events.OnGameShow ();
                     }
                     break;
                 case StatesManager.State.TUTORIAL:
                     {
-                        Events.Events.OnGameShow ();
+                        Events.OnGameShow ();
                     }
                     break;
                 case StatesManager.State.FINISH:
                     {
-                        Events.Events.OnGameShow ();
+                        Events.OnGameShow ();
                     }
                     break;
                 case StatesManager.State.SETTINGS:
                     {
-                        Events.Events.OnGameHide ();
+                        Events.OnGameHide ();
                     }
                     break;
                 case StatesManager.State.REVIVE:
                     {
-                        Events.Events.OnGameShow ();
+                        Events.OnGameShow ();
                     }
                     break;
                 case StatesManager.State.LOSE:
                     {
-                        Events.Events.OnGameShow ();
+                        Events.OnGameShow ();
                     }
                     break;
                 case StatesManager.State.STORE:
                     {
-                        Events.Events.OnGameHide ();
+                        Events.OnGameHide ();
                     }
                     break;
                 case StatesManager.State.PAUSE:
                     {
-                        Events.Events.OnGameShow ();
+                        Events.OnGameShow ();
                     }
                     break;
                 case StatesManager.State.GIFT:
                     {
-                        Events.Events.OnGameHide ();
+                        Events.OnGameHide ();
                     }
                     break;
                 case StatesManager.State.GAMEOVER:
                     {
-                        Events.Events.OnGameShow ();
+                        Events.OnGameShow ();
                     }
                     break;
             }
@@ -163,7 +165,7 @@ namespace Telretor.Application.Managers
         private void OnLose (int parameter)
         {
             // Waits 1.5 seconds after a loss before switching to the next screen.
-            Pause.Delay (1.5, () =>
+            Telretor.Pause.Delay (1.5, () =>
             {
                 // The revive counter is compared, then decremented: with the default of 1, the
                 // first loss offers a revive and the second goes to the mission screen.
@@ -182,7 +184,7 @@ namespace Telretor.Application.Managers
         {
             base.Update ();
 
-            Events.Events.OnUpdate ();
+            Events.OnUpdate ();
         }
     }
 }

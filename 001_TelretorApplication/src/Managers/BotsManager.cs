@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 
-using Telretor.Events;
 using Telretor.Managers;
 using Telretor.Entities;
 using Telretor.Application.Entities;
@@ -37,11 +36,11 @@ namespace Telretor.Application.Managers
 
         public static void Subscribe ()
         {
-            Events.Events.Reset += OnReset;
-            Events.Events.Tutorial += OnTutorial;
-            Events.Events.Update += Update;
+            Events.Reset += OnReset;
+            Events.Tutorial += OnTutorial;
+            Events.Update += Update;
 
-            Events.Events.Observe += OnObserve;
+            Events.Observe += OnObserve;
         }
 
         /*
@@ -185,7 +184,7 @@ namespace Telretor.Application.Managers
                 if (playerPosition != lastPosition)
                 {
                     // Raised only when the rank actually changes.
-                    Events.Events.OnCharacterPositionChanged ();
+                    Events.OnCharacterPositionChanged ();
                 }
 
                 lastPosition = playerPosition;

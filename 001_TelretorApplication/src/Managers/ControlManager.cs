@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Telretor.Events;
 using Telretor.Application.Entities;
 
 namespace Telretor.Application.Managers

@@ -29,25 +29,25 @@ namespace Telretor.Application.Managers
 
         public static void Subscribe ()
         {
-            Application.Events.Events.ApplicationStarted += OnApplicationStarted;
+            Application.Events.ApplicationStarted += OnApplicationStarted;
 
-            Application.Events.Events.Reset += OnReset;
+            Application.Events.Reset += OnReset;
 
-            Application.Events.Events.Menu += OnMenu;
-            Application.Events.Events.Game += OnGame;
-            Application.Events.Events.GameOver += OnGameOver;
-            Application.Events.Events.Finish += OnFinish;
-            Application.Events.Events.Complete += OnComplete;
-            Application.Events.Events.Lose += OnLose;
+            Application.Events.Menu += OnMenu;
+            Application.Events.Game += OnGame;
+            Application.Events.GameOver += OnGameOver;
+            Application.Events.Finish += OnFinish;
+            Application.Events.Complete += OnComplete;
+            Application.Events.Lose += OnLose;
 
-            Application.Events.Events.Observe += OnObserve;
+            Application.Events.Observe += OnObserve;
 
-            Application.Events.Events.LevelSucceed += OnLevelSucceed;
-            Application.Events.Events.LevelFailed += OnLevelFailed;
-            Application.Events.Events.LevelStarted += OnLevelStarted;
-            Application.Events.Events.LevelFinished += OnLevelFinished;
+            Application.Events.LevelSucceed += OnLevelSucceed;
+            Application.Events.LevelFailed += OnLevelFailed;
+            Application.Events.LevelStarted += OnLevelStarted;
+            Application.Events.LevelFinished += OnLevelFinished;
 
-            Application.Events.Events.ObserveRequested += OnObserveRequested;
+            Application.Events.ObserveRequested += OnObserveRequested;
         }
 
         public static void Unsubscribe ()
@@ -163,7 +163,7 @@ namespace Telretor.Application.Managers
             values.games = StorageManager.GetInt ("values.games", 0);
             ResetRevive ();
 
-            Events.Events.OnCurrencyChanged (values.currency);
+            Events.OnCurrencyChanged (values.currency);
         }
 
         private static void ResetRevive ()
@@ -190,13 +190,13 @@ namespace Telretor.Application.Managers
         {
             values.currency += value;
             // The event receives the balance from before the addition.
-            Events.Events.OnCurrencyChanged (values.currency - value);
+            Events.OnCurrencyChanged (values.currency - value);
         }
 
         public static void RemoveCurrency (int value = 1)
         {
             values.currency -= value;
-            Events.Events.OnCurrencyChanged (values.currency - value);
+            Events.OnCurrencyChanged (values.currency - value);
         }
     }
 }

@@ -1,9 +1,6 @@
 using Telretor.Entities;
 using Telretor.Application.Entities;
-using Telretor.Entities.Extensions;
-using Telretor.Extensions;
 using Telretor.Application.Generators;
-using Dreamteck.Splines;
 using DG.Tweening;
 using DG;
 

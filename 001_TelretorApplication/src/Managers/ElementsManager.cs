@@ -1,12 +1,8 @@
 using Telretor.Entities;
 using Telretor.Application.Entities;
-using Telretor.Entities.Extensions;
-using Telretor.Extensions;
 using Telretor.Application.Generators;
-using Telretor.Application.Utilities;
 using Telretor.Managers;
 using DG.Tweening;
-using Ext = Telretor.Extensions.ExtensionMethods;
 
 namespace Telretor.Application.Managers
 {

@@ -1,9 +1,7 @@
 using Telretor.Application.Entities;
 using Telretor.Application.Generators;
 using Telretor.Entities;
-using Telretor.Entities.Extensions;
-using Telretor.Extensions;
-using Dreamteck.Splines;
+using Telretor.Managers;
 using DG.Tweening;
 using DG;
 

@@ -3,7 +3,6 @@ using Telretor.Entities;
 using Telretor.Managers;
 using Telretor.Application.Entities;
 using System.Collections.Generic;
-using Telretor.Application.Utilities;
 using UnityEngine;
 
 namespace Telretor.Application.Managers

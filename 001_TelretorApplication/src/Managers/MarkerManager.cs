@@ -1,9 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using Telretor.Entities;
-using Telretor.Entities.Extensions;
-using Telretor.Events;
-using Telretor.Storages;
 using Telretor.Managers;
 using Telretor.Application.Entities;
 using Telretor.Audio;
@@ -65,16 +62,16 @@ namespace Telretor.Application.Managers
 
 			Instance = this;
 
-			Telretor.Events.Events.Pause += OnPause;
+			Telretor.Application.Events.Pause += OnPause;
 
-			Telretor.Events.Events.Menu += OnMenu;
-			Telretor.Events.Events.Lose += OnLose;
-			Telretor.Events.Events.Game += OnGame;
-			Telretor.Events.Events.Reset += OnReset;
-			Telretor.Events.Events.Revive += OnRevive;
-			Telretor.Events.Events.GameOver += OnGameOver;
-			Telretor.Events.Events.Finish += OnFinish;
-			Telretor.Events.Events.Tutorial += OnTutorial;
+			Telretor.Application.Events.Menu += OnMenu;
+			Telretor.Application.Events.Lose += OnLose;
+			Telretor.Application.Events.Game += OnGame;
+			Telretor.Application.Events.Reset += OnReset;
+			Telretor.Application.Events.Revive += OnRevive;
+			Telretor.Application.Events.GameOver += OnGameOver;
+			Telretor.Application.Events.Finish += OnFinish;
+			Telretor.Application.Events.Tutorial += OnTutorial;
 			Events.ReviveSuccess += OnReviveSuccess;
 
 			Events.ApplicationStarted += OnApplicationStarted;
@@ -116,7 +113,7 @@ namespace Telretor.Application.Managers
 		{
 			switch (Sound.state)
 			{
-				case Sound.State.ENABLE:
+				case Sound.State.ENABLED:
 					audioTexture = PoolsManager.CreateElement<Telretor.Audio.Entities.Sound>();
 					audioTexture.source.playOnAwake = false;
 					audioTexture.source.loop = true;
@@ -341,7 +338,7 @@ namespace Telretor.Application.Managers
 		{
 			switch (Sound.state)
 			{
-				case Sound.State.ENABLE:
+				case Sound.State.ENABLED:
 					if (audioTexture)
 					{
 						audioTexture.source.Play();

@@ -32,8 +32,7 @@ namespace Telretor.Application.Managers
 		{
 			switch (Telretor.Audio.Music.state)
 			{
-				case Telretor.Audio.Music.State.ONE_SHOT:
-				case Telretor.Audio.Music.State.REPEAT:
+				case Telretor.Audio.Music.State.ENABLED:
 					{
 						Fade(SettingsManager.music.menu);
 					}
@@ -45,8 +44,7 @@ namespace Telretor.Application.Managers
 		{
 			switch (Telretor.Audio.Music.state)
 			{
-				case Telretor.Audio.Music.State.ONE_SHOT:
-				case Telretor.Audio.Music.State.REPEAT:
+				case Telretor.Audio.Music.State.ENABLED:
 					{
 						if (PatternManager.isObserved && PatternManager.currentLocation == PatternManager.Location.NEWYEAR)
 						{
@@ -70,8 +68,7 @@ namespace Telretor.Application.Managers
 		{
 			switch (Telretor.Audio.Music.state)
 			{
-				case Telretor.Audio.Music.State.ONE_SHOT:
-				case Telretor.Audio.Music.State.REPEAT:
+				case Telretor.Audio.Music.State.ENABLED:
 					{
 						Fade(SettingsManager.music.menu);
 					}
@@ -83,8 +80,7 @@ namespace Telretor.Application.Managers
 		{
 			switch (Telretor.Audio.Music.state)
 			{
-				case Telretor.Audio.Music.State.ONE_SHOT:
-				case Telretor.Audio.Music.State.REPEAT:
+				case Telretor.Audio.Music.State.ENABLED:
 					{
 						Fade(SettingsManager.music.finish);
 					}
@@ -96,8 +92,7 @@ namespace Telretor.Application.Managers
 		{
 			switch (Telretor.Audio.Music.state)
 			{
-				case Telretor.Audio.Music.State.ONE_SHOT:
-				case Telretor.Audio.Music.State.REPEAT:
+				case Telretor.Audio.Music.State.ENABLED:
 					{
 						Fade(SettingsManager.music.revive);
 					}
@@ -114,8 +109,7 @@ namespace Telretor.Application.Managers
 		{
 			switch (Telretor.Audio.Music.state)
 			{
-				case Telretor.Audio.Music.State.ONE_SHOT:
-				case Telretor.Audio.Music.State.REPEAT:
+				case Telretor.Audio.Music.State.ENABLED:
 					{
 						Fade(SettingsManager.music.menu);
 					}
@@ -154,7 +148,7 @@ namespace Telretor.Application.Managers
 					);
 				}
 
-				// Play returns null when music is neither ONE_SHOT nor REPEAT, so this call relies
+				// Play returns null unless music is ENABLED, so this call relies
 				// on the callers' state checks.
 				currentMusic = Play(reference, true);
 				currentMusic.SetVolume(0f);
@@ -170,8 +164,7 @@ namespace Telretor.Application.Managers
 		{
 			switch (Telretor.Audio.Music.state)
 			{
-				case Telretor.Audio.Music.State.ONE_SHOT:
-				case Telretor.Audio.Music.State.REPEAT:
+				case Telretor.Audio.Music.State.ENABLED:
 					{
 						return PoolsManager.CreateElement<Telretor.Audio.Entities.Music>().Play(reference, pitch, volume, loop);
 					}

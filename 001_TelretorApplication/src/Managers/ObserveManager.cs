@@ -1,4 +1,3 @@
-using Telretor.Core.Managers;
 
 namespace Telretor.Application.Managers
 {

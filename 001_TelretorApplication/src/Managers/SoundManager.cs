@@ -4,12 +4,9 @@ using UnityEngine;
 using DG.Tweening;
 
 using Telretor;
-using Telretor.Debug;
 using Telretor.Managers;
-using Telretor.Application.Tools;
 using Telretor.Application.Managers;
 using Telretor.Audio;
-using Telretor.Audio.Managers;
 using Telretor.Audio.Entities;
 
 using Telretor.Application.Entities;
@@ -274,10 +271,10 @@ namespace Telretor.Application.Managers
 		{
 			switch(Telretor.Audio.Sound.state)
 			{
-				case Telretor.Audio.Sound.State.ENABLE:
+				case Telretor.Audio.Sound.State.ENABLED:
 					Node sound = PoolsManager.CreateElement<Telretor.Audio.Entities.Sound>();
 					return sound.Play(reference, pitch, volume, false);
-				case Telretor.Audio.Sound.State.DISABLE:
+				case Telretor.Audio.Sound.State.DISABLED:
 					return null;
 			}
 			return null;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Telretor.Events;
 using UnityEngine;
 
 namespace Telretor.Application.Managers
@@ -34,8 +33,8 @@ namespace Telretor.Application.Managers
 
         private static void Subscribe()
         {
-            Events.Events.Settings += OnSettings;
-            Events.Events.Finish += OnFinish;
+            Events.Settings += OnSettings;
+            Events.Finish += OnFinish;
         }
 
         private static void Unsubscribe()

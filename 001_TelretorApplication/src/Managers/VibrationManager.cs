@@ -4,7 +4,6 @@ using UnityEngine;
 using DG.Tweening;
 
 using Telretor;
-using Telretor.Debug;
 using Telretor.Managers;
 using Telretor.Application.Managers;
 

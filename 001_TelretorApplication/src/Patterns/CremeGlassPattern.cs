@@ -2,10 +2,8 @@ using System;
 using UnityEngine;
 using Telretor.Application.Entities;
 using Telretor.Application.Managers;
-using Telretor.Application.Effects;
 using Telretor.Managers;
 using Telretor.Application.Generators;
-using Debug = Telretor.Debug;
 
 namespace Telretor.Application.Patterns
 {

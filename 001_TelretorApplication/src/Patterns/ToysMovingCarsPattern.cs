@@ -4,7 +4,6 @@ using Telretor.Application.Entities;
 using Telretor.Managers;
 using Telretor.Application.Managers;
 using Telretor.Application.Generators;
-using Debug = Telretor.Debug;
 
 namespace Telretor.Application.Patterns
 {

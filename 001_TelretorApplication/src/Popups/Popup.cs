@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Telretor;
-using Telretor.Debug;
 
 namespace Telretor.Application.Popups
 {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Telretor;
-using Telretor.Debug;
 using DG.Tweening;
 
 namespace Telretor.Application.Screens

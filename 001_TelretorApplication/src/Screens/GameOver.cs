@@ -100,7 +100,7 @@ namespace Telretor.Application.Screens
 			StartCoroutine ("SocialAnimation");
 			gift.StartGift ();
 			positionText.SetData (BotsManager.playerPosition);
-			additionalPositionText.SetData (Telretor.Application.Math.Position(BotsManager.playerPosition));
+			additionalPositionText.SetData (Telretor.Math.Position(BotsManager.playerPosition));
 			positionText.Create (true);
 			loseText.SetData ("YOU LOSE");
 			// The pulse only runs while the store has ready items; each cycle scales up and back
@@ -214,14 +214,14 @@ namespace Telretor.Application.Screens
 			// state; a failed one shakes the video button (+20, -30, +10, net zero).
 			Ad.Show (Ad.Type.VIDEO, (result) => {
 				switch (result) {
-				case Ad.Result.SUCCESS:
+				case Ad.Result.SUCCEED:
 					Hide (() => {
 						Events.OnLevelSucceed ();
 						Events.OnReset ();
 						StatesManager.ChangeState (StatesManager.State.TUTORIAL, 0);
 					});
 					break;
-				case Ad.Result.FAILURE:
+				case Ad.Result.FAILED:
 					Events.OnCurrencyLacked ();
 					socialVideoButton.Sequence (
 					socialVideoButton.Delay (0.3f),

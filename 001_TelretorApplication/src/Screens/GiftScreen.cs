@@ -152,13 +152,13 @@ namespace Telretor.Application.Screens
 		{
 			Ad.Show (Ad.Type.VIDEO, (result) => {
 				switch (result) {
-				case Ad.Result.SUCCESS:
+				case Ad.Result.SUCCEED:
 					bonus = true;
 					// Replays the whole animation and pays a second, freshly drawn amount.
 					StartAnimation ();
 					noThanks.SetActive (false);
 					break;
-				case Ad.Result.FAILURE:
+				case Ad.Result.FAILED:
 					BonusButton.Sequence (
 						BonusButton.Delay (0.3f),
 						BonusButton.MoveBy (0.1f, 20f),

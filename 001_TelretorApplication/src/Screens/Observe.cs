@@ -86,10 +86,10 @@ namespace Telretor.Application.Screens
 
         public void OnGoClicked()
         {
-            Ad.Show(Ad.Type.REWARDED, delegate (Ad.Result result) {
+            Ad.Show(Ad.Type.INCENTIVIZED, delegate (Ad.Result result) {
                 switch(result)
                 {
-                    case Ad.Result.SUCCESS:
+                    case Ad.Result.SUCCEED:
                         Events.OnObserveSucceed();
                         Events.OnReset();
                         Hide(delegate
@@ -97,9 +97,9 @@ namespace Telretor.Application.Screens
                             StatesManager.ChangeState(StatesManager.State.TUTORIAL);
                         });
                         break;
-                    // A skipped ad gives no reward. The button shakes sideways by +20, -30, +10,
-                    // ending where it started.
-                    case Ad.Result.SKIP:
+                    // An ad closed before its end (NONE) gives no reward. The button shakes sideways by
+                    // +20, -30, +10, ending where it started.
+                    case Ad.Result.NONE:
                         Events.OnCurrencyLacked();
                         goButton.Sequence(
                         goButton.Delay(0.3f),

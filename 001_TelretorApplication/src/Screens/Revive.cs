@@ -3,6 +3,7 @@ using System.Collections;
 using Esoteric.Spine.Unity;
 using Telretor;
 using Telretor.Application.Entities;
+using Telretor.Application.Managers;
 using Telretor.Managers;
 using Telretor.Platform;
 using UnityEngine;
@@ -99,11 +100,11 @@ namespace Telretor.Application.Screens
 
         public void OnContinueClick()
         {
-            Ad.Show(Ad.Type.REWARDED, delegate (Ad.Result result) {
+            Ad.Show(Ad.Type.INCENTIVIZED, delegate (Ad.Result result) {
 
                 switch (result)
                 {
-                    case Ad.Result.SUCCESS:
+                    case Ad.Result.SUCCEED:
                         Events.OnReviveSuccess();
                         // Stops the countdown so it cannot also hide the screen and switch to
                         // MISSION after the revive.
@@ -112,7 +113,7 @@ namespace Telretor.Application.Screens
                             StatesManager.ChangeState(StatesManager.State.TUTORIAL);
                         });
                         break;
-                    case Ad.Result.SKIP:
+                    case Ad.Result.NONE:
                         Events.OnCurrencyLacked();
                         video.Sequence(
                         video.Delay(0.3f),

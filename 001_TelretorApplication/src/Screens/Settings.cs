@@ -127,7 +127,7 @@ namespace Telretor.Application.Screens {
 	    	Social();
 			// Toggle visuals are synced from the stored states each time the screen opens, so they
 			// match changes made elsewhere.
-			if(Vibration.state.Equals(Telretor.Vibration.State.DEACTIVATED))
+			if(Vibration.state.Equals(Telretor.Vibration.State.DISABLED))
 			{ 
 				vibration.SetState(false); 
 			}
@@ -136,7 +136,7 @@ namespace Telretor.Application.Screens {
 				vibration.SetState(true);
 			}
 
-			if(Audio.Music.state .Equals(Telretor.Audio.Music.State.MUTED))
+			if(Audio.Music.state .Equals(Telretor.Audio.Music.State.DISABLED))
 			{ 
 				music.SetState(false);
 			}
@@ -145,7 +145,7 @@ namespace Telretor.Application.Screens {
 				music.SetState(true);
 			}
 
-			if(Audio.Sound.state .Equals(Telretor.Audio.Sound.State.MUTED))
+			if(Audio.Sound.state .Equals(Telretor.Audio.Sound.State.DISABLED))
 			{ 
 				sound.SetState(false);
 			}
@@ -227,7 +227,7 @@ namespace Telretor.Application.Screens {
 			Vibration.ToogleState();
 	    	// A short vibration is played only when vibration has just been turned on, as
 	    	// feedback.
-	    	if(Vibration.state.Equals(Telretor.Vibration.State.ACTIVATED))
+	    	if(Vibration.state.Equals(Telretor.Vibration.State.ENABLED))
 	    	{
 	    		Vibration.Vibrate(Vibration.Style.NONE);
 	    	} 
@@ -374,7 +374,7 @@ namespace Telretor.Application.Screens {
 	/// </summary>
 	public void NoAd(){ 
 
-		Ad.ChangeState(Telretor.Ad.State.DEACTIVATED);
+		Ad.ChangeState(Telretor.Platform.Ad.State.DISABLED);
 		noAdd.Destroy();
 		buttons.Remove(noAdd);
 		Buttons();

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
+using DG.Tweening;
 using Telretor.Application.Entities;
 using Telretor.Application.Managers;
 using Telretor.Entities;
 using Telretor.Managers;
 using Telretor.Platform;
-using StateMachine;
 using UnityEngine;
 using UnityEngine.UI;
 using Math = Telretor.Math;
@@ -389,9 +389,9 @@ namespace Telretor.Application.Screens
         /// </summary>
         public void OnVideoBuyClick()
         {
-            Ad.Show(Ad.Type.Video, result =>
+            Ad.Show(Ad.Type.VIDEO, result =>
             {
-                if (result == Ad.Result.SUCCESSED)
+                if (result == Ad.Result.SUCCEED)
                 {
                     ItemManager.Save(selected.itemRef, ItemManager.ItemState.LOCKED, true);
                     selected.itemRef.cost--;
@@ -405,10 +405,10 @@ namespace Telretor.Application.Screens
                         previev.Create(this, selected.itemRef, 0);
                     }
                 }
-                else if (result == Ad.Result.NOT_POSSIBLE)
+                else if (result == Ad.Result.FAILED)
                 {
                     Events.OnCurrencyLacked();
-                    // NOT_POSSIBLE is reported through the same currency-lacked event and shown
+                    // A failed ad is reported through the same currency-lacked event and shown
                     // with a shake of the button.
                     videoButton.Sequence(videoButton.Delay(0.3f), videoButton.MoveBy(0.1f, 20), videoButton.MoveBy(0.07f, -30), videoButton.MoveBy(0.05f, 10));
                 }
@@ -417,15 +417,15 @@ namespace Telretor.Application.Screens
         
         public void OnVideoRewardClick()
         {
-            Ad.Show(Ad.Type.Video, result =>
+            Ad.Show(Ad.Type.VIDEO, result =>
             {
-                if (result == Ad.Result.SUCCESSED)
+                if (result == Ad.Result.SUCCEED)
                 {
                     // A successful reward video leads to the gift state with 50 as its parameter.
                     StatesManager.ChangeState(StatesManager.State.GIFT, 50);
                     Hide();
                 }
-                else if (result == Ad.Result.NOT_POSSIBLE)
+                else if (result == Ad.Result.FAILED)
                 {
                     Events.OnCurrencyLacked();
                     video.Sequence(video.Delay(0.3f), video.MoveBy(0.1f, 20), video.MoveBy(0.07f, -30), video.MoveBy(0.05f, 10));

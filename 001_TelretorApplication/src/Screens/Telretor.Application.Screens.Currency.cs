@@ -2,7 +2,6 @@ using UnityEngine;
 using Telretor.Platform;
 using Telretor.Entities;
 using Telretor.Application.Managers;
-using Store = StoreManager;
 using DG.Tweening;
 
 namespace Telretor.Application.Screens

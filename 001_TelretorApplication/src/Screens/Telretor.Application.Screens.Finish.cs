@@ -6,7 +6,6 @@ using Telretor.Platform;
 using Telretor.Entities;
 using Telretor.Application.Managers;
 using Telretor.Application.Entities;
-using Store = StoreManager;
 using DG.Tweening;
 
 namespace Telretor.Application.Screens
@@ -226,7 +225,7 @@ namespace Telretor.Application.Screens
             base.OnStartHiding();
 
             // Hides the video ad when leaving, so it doesn't outlive the screen.
-            Ad.Hide(Ad.Type.Video);
+            Ad.Hide(Ad.Type.VIDEO);
         }
 
         protected override void OnFinishHiding()
@@ -287,11 +286,11 @@ namespace Telretor.Application.Screens
             // lack of currency and shakes the share button, whose offsets 20-30+10 sum to zero.
             if (rate == Rate.SHARE)
             {
-                Share.Picture($"OMG! I won {CounterManager.values.level} races in #PenRun!\n{Settings.GetStoreLink()}", result =>
+                Share.Picture($"OMG! I won {CounterManager.values.level} races in #PenRun!\n{Platform.Settings.GetStoreLink()}", result =>
                 {
-                    if (result == Share.Result.SUCCESS)
+                    if (result == Share.Result.SUCCEED)
                         Hide(() => StatesManager.ChangeState(StatesManager.State.GIFT, 20));
-                    else if (result == Share.Result.FAILURE)
+                    else if (result == Share.Result.FAILED)
                     {
                         Events.OnCurrencyLacked();
 
@@ -307,11 +306,11 @@ namespace Telretor.Application.Screens
             }
             else if (rate == Rate.VIDEO)
             {
-                Ad.Show(Ad.Type.RewardedVideo, result =>
+                Ad.Show(Ad.Type.VIDEO, result =>
                 {
-                    if (result == Ad.Result.SUCCESS)
+                    if (result == Ad.Result.SUCCEED)
                         Hide(() => StatesManager.ChangeState(StatesManager.State.GIFT, 50));
-                    else if (result == Ad.Result.FAILURE)
+                    else if (result == Ad.Result.FAILED)
                     {
                         Events.OnCurrencyLacked();
 

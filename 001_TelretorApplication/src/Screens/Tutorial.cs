@@ -7,7 +7,6 @@ namespace Telretor.Application.Screens
 
     using Telretor.Entities;
     using Telretor.Audio;
-    using Telretor.Utils;
 
     /// <summary>
     /// Countdown screen shown before a round: fades the backdrop, counts three, two, one, then

@@ -117,9 +117,8 @@ namespace Telretor.Managers
 
 		protected virtual void OnApplicationStarted()
 		{
-			// NotificationsManager initializes here, after Start's ApplicationStarted has already
-			// been raised. Its own OnApplicationStarted subscription is added during this
-			// dispatch, so it may not see this raise.
+			// NotificationsManager initializes here, while ApplicationStarted is raised, and handles
+			// that start itself.
 			NotificationsManager.Initialize();
 		}
 

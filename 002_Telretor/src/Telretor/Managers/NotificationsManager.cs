@@ -58,7 +58,9 @@ namespace Telretor.Managers
 
 		static void Subscribe()
 		{
-			Events.ApplicationStarted += OnApplicationStarted;
+			// Initialize runs while ApplicationStarted is being raised, so a handler added now would
+			// miss it: the start is handled here instead.
+			OnApplicationStarted();
 			Events.ApplicationPaused += OnApplicationPaused;
 			Events.ApplicationResumed += OnApplicationResumed;
 		}
