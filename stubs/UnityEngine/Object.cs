@@ -406,6 +406,43 @@ namespace UnityEngine
             return false;
         }
 
+        /// <summary>
+        /// Gives the null serialized fields of target the values Unity's serializer gives them
+        /// when it loads an asset: an empty string, array or list, a new [Serializable] class
+        /// (filled the same way); [Serializable] structs are filled too. References to Objects stay null.
+        /// </summary>
+        internal static void FillDefaults(object target, int depth = 0)
+        {
+            if (depth > MaxDepth)
+            {
+                return;
+            }
+            foreach (FieldInfo field in SerializedFields(target.GetType()))
+            {
+                Type type = field.FieldType;
+                object value = field.GetValue(target);
+                if (type == typeof(string) && value == null)
+                {
+                    field.SetValue(target, string.Empty);
+                }
+                else if (type.IsArray && type.GetArrayRank() == 1 && value == null)
+                {
+                    field.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+                }
+                else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && value == null)
+                {
+                    field.SetValue(target, Activator.CreateInstance(type));
+                }
+                else if (!typeof(Object).IsAssignableFrom(type) && !typeof(Delegate).IsAssignableFrom(type) && !type.IsPrimitive && !type.IsEnum && IsSerializable(type) && !type.IsGenericType
+                    && (value != null || type.IsClass && !type.IsAbstract && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null))
+                {
+                    value = value ?? Activator.CreateInstance(type, true);
+                    FillDefaults(value, depth + 1);
+                    field.SetValue(target, value);
+                }
+            }
+        }
+
         /// <summary>Marked [Serializable] and not one of .NET's own types (which Unity does not serialize).</summary>
         private static bool IsSerializable(Type type)
         {

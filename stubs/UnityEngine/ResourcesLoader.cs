@@ -12,7 +12,9 @@
 //                         "children": [{"name": "start", ...}, ...]}
 //                      The root is named after the file; every child has a "name".
 //
-// An asset's path is its path under Resources/ without the last extension. A "type" is a full type
+// An asset's path is its path under Resources/ without the last extension. As Unity's serializer
+// does, a serialized field left out is never null: strings, arrays and lists are empty, and
+// [Serializable] classes are new instances. A "type" is a full type
 // name, or a simple one where only one component or asset type has it. The other keys of a
 // component or asset are its fields (public or [SerializeField]) or settable properties, by name:
 //   numbers, strings, booleans; enums by member name; Vector2/3/4 as [x, y, z, w]; Quaternion as
@@ -114,6 +116,7 @@ namespace UnityEngine
             Object asset = typeof(ScriptableObject).IsAssignableFrom(type) ? ScriptableObject.CreateInstance(type) : (Object)Activator.CreateInstance(type, true);
             asset.name = name;
             loaded[path] = asset;
+            ObjectCloner.FillDefaults(asset);
             Fill(asset, json, null, path);
             return asset;
         }
@@ -166,6 +169,7 @@ namespace UnityEngine
             {
                 Type type = FindType((string)component["type"], path);
                 Component added = type == typeof(RectTransform) || type == typeof(Transform) ? go.transform : go.AddComponent(type);
+                ObjectCloner.FillDefaults(added);
                 fills.Add(new KeyValuePair<Object, JObject>(added, component));
             }
             foreach (JObject child in json["children"] ?? new JArray())
@@ -297,6 +301,7 @@ namespace UnityEngine
                 return list;
             }
             object value = Activator.CreateInstance(type, true);
+            ObjectCloner.FillDefaults(value);
             Fill(value, (JObject)json, root, path);
             return value;
         }
