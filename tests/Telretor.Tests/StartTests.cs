@@ -1,0 +1,60 @@
+using Xunit;
+
+using Player;
+using Telretor.Application.Managers;
+
+namespace Telretor.Tests
+{
+	/// <summary>
+	/// The game started as the Player starts it, and played with its commands.
+	/// </summary>
+	public class StartTests
+	{
+		private readonly string folder = Fresh.NewFolder();
+
+		public void PlayTheFirstLevel()
+		{
+			Session game = new Session();
+
+			string menu = game.Execute("wait 1");
+			Assert.Contains("[Menu]", menu);
+			Assert.Contains("LEVEL 1", menu);
+			Assert.Contains("state: MENU  coins: 0  level: 1", menu);
+
+			game.Execute("click start");
+			string countdown = game.Execute("wait 0.5");
+			Assert.Contains("[Tutorial]", countdown);
+			Assert.Equal(StatesManager.State.TUTORIAL, StatesManager.currentState);
+
+			string race = game.Execute("wait 4");
+			Assert.Contains("[Game]", race);
+			Assert.Equal(StatesManager.State.GAME, StatesManager.currentState);
+
+			string paused = game.Execute("pause");
+			Assert.Contains("[Pause]", paused);
+			Assert.Equal(StatesManager.State.PAUSE, StatesManager.currentState);
+
+			game.Execute("resume");
+			game.Execute("wait 1");
+			game.Execute("click continue");
+			game.Execute("wait 3");
+			Assert.Equal(StatesManager.State.GAME, StatesManager.currentState);
+
+			CounterManager.AddCurrency(25);
+			CounterManager.values.level = 3;
+			CounterManager.Save();
+		}
+
+		public void StartAgain()
+		{
+			Assert.Contains("state: MENU  coins: 25  level: 3", new Session().Execute("wait 1"));
+		}
+
+		[Fact]
+		public void TheGameStartsAtItsMenuAndRacesAfterTheCountdown()
+		{
+			Fresh.Run(this, nameof(PlayTheFirstLevel), folder);
+			Fresh.Run(this, nameof(StartAgain), folder);
+		}
+	}
+}
