@@ -3,7 +3,7 @@
 // loop at 1/60 s of game time per frame, as fast as it can. It takes commands, one a line, from its
 // arguments or else from standard input, and after each prints what the screen shows.
 //   wait SECONDS   let the game run
-//   click NAME     press, release and click the active object of that name
+//   click NAME [N] press, release and click the active object of that name (the Nth of them)
 //   drag PIXELS    a horizontal drag on the touch area (negative: to the left)
 //   pause          the app goes to the background
 //   resume         the app comes back
@@ -77,7 +77,9 @@ namespace Player
                     PlayerLoop.Run(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture));
                     break;
                 case "click":
-                    GameObject target = Active().FirstOrDefault(go => go.name == argument);
+                    string[] parts = argument.Split(' ');
+                    int number = parts.Length > 1 ? int.Parse(parts[1]) : 1;
+                    GameObject target = Active().Where(go => go.name == parts[0]).Skip(number - 1).FirstOrDefault();
                     if (target == null)
                     {
                         return "no active object " + argument + "\n";

@@ -58,6 +58,9 @@ namespace Telretor.Tests
 			first.Destroy();
 
 			Assert.False(first.gameObject.activeSelf);
+			Assert.Contains(first, pool.GetActiveElements());
+
+			PlayerLoop.Frame();
 			Assert.DoesNotContain(first, pool.GetActiveElements());
 
 			Node third = pool.Create();
@@ -68,8 +71,11 @@ namespace Telretor.Tests
 			Assert.Equal(new[] { second, third }, pool.GetActiveElements());
 			Assert.Equal(2, ((Element)third).created);
 
-			second.Destroy();
-			third.Destroy();
+			foreach (Node element in pool.GetElements())
+			{
+				element.Destroy();
+			}
+			PlayerLoop.Frame();
 
 			Assert.Empty(pool.GetActiveElements());
 			Assert.Same(third, pool.Create());

@@ -26,7 +26,7 @@ namespace Telretor.Tests
 			Assert.Contains("[Tutorial]", countdown);
 			Assert.Equal(StatesManager.State.TUTORIAL, StatesManager.currentState);
 
-			string race = game.Execute("wait 4");
+			string race = game.Execute("wait 2");
 			Assert.Contains("[Game]", race);
 			Assert.Equal(StatesManager.State.GAME, StatesManager.currentState);
 
@@ -37,8 +37,12 @@ namespace Telretor.Tests
 			game.Execute("resume");
 			game.Execute("wait 1");
 			game.Execute("click continue");
-			game.Execute("wait 3");
+			for (int frame = 0; frame < 300 && StatesManager.currentState != StatesManager.State.GAME; frame++)
+			{
+				game.Execute("wait 0.02");
+			}
 			Assert.Equal(StatesManager.State.GAME, StatesManager.currentState);
+			Assert.Equal(StatesManager.State.TUTORIAL, StatesManager.previousState);
 
 			CounterManager.AddCurrency(25);
 			CounterManager.values.level = 3;

@@ -181,7 +181,7 @@ namespace Telretor.Application.Entities
                     // The comparer sorts the candidates by distance from the bot, farthest first.
                     // A random pick is then made from the first 41 entries, or from all of them
                     // when fewer exist.
-                    coordinates.Sort((pos1, pos2) => Mathf.Abs(Parent.transform.position.x - pos1) < Mathf.Abs(Parent.transform.position.x - pos2) ? 1 : -1);
+                    coordinates.Sort((pos1, pos2) => Mathf.Abs(Parent.transform.position.x - pos2).CompareTo(Mathf.Abs(Parent.transform.position.x - pos1)));
 
                     // Travel time is the hit distance divided by speed, so the bot arrives as it
                     // reaches the obstacle.
@@ -248,7 +248,7 @@ namespace Telretor.Application.Entities
                         return;
                     }
 
-                    coordinates.Sort((pos1, pos2) => Mathf.Abs(Parent.transform.position.x - pos1) < Mathf.Abs(Parent.transform.position.x - pos2) ? 1 : -1);
+                    coordinates.Sort((pos1, pos2) => Mathf.Abs(Parent.transform.position.x - pos2).CompareTo(Mathf.Abs(Parent.transform.position.x - pos1)));
 
                     Parent.MoveTo(hit.distance / Parent.speed, coordinates[Math.Random(0, Math.Min(40, coordinates.Count - 1))]);
                 }

@@ -138,13 +138,30 @@ namespace Telretor.Entities
 
 		/// <summary>
 		/// Stops the node's tweens, runs OnDestroy and deactivates it. A created pool element gives
-		/// its slot back to the pool, unless the pool itself is clearing it (SetPooled(false)).
+		/// its slot back to the pool, unless the pool itself is clearing it (SetPooled(false)):
+		/// immediately, or else once the frame's updates are over, so that a loop over a pool's
+		/// elements may destroy them.
 		/// </summary>
 		public void Destroy(bool immediately)
 		{
 			if (isCreated && pooled && pool != null)
 			{
-				pool.Destroy(poolIndex);
+				if (immediately)
+				{
+					pool.Destroy(poolIndex);
+				}
+				else
+				{
+					Pool from = pool;
+
+					DOTween.Sequence().SetUpdate(true).AppendCallback(() =>
+					{
+						if (isCreated == false && from.GetActiveElements().Contains(this))
+						{
+							from.Destroy(poolIndex);
+						}
+					});
+				}
 			}
 
 			isCreated = false;
@@ -154,6 +171,15 @@ namespace Telretor.Entities
 			OnDestroy();
 
 			gameObject.SetActive(false);
+		}
+
+		/// <summary>
+		/// Destroys a Unity object (a component or a game object) as UnityEngine.Object.Destroy
+		/// does; without it, Destroy(collider) in a node would be this node's Destroy(bool).
+		/// </summary>
+		public static new void Destroy(UnityEngine.Object obj)
+		{
+			UnityEngine.Object.Destroy(obj);
 		}
 
 		public void SetPool(Pool pool)
