@@ -243,34 +243,36 @@ namespace Telretor.Entities
 
 		#region Position, rotation and scale
 
+		// Positions, rotations and scales are the node's own, in its parent's space.
+
 		public Vector3 GetPosition()
 		{
-			return transform.position;
+			return transform.localPosition;
 		}
 
 		public float GetPositionX()
 		{
-			return transform.position.x;
+			return transform.localPosition.x;
 		}
 
 		public float GetPositionY()
 		{
-			return transform.position.y;
+			return transform.localPosition.y;
 		}
 
 		public float GetPositionZ()
 		{
-			return transform.position.z;
+			return transform.localPosition.z;
 		}
 
 		public void SetPosition(Vector3 position)
 		{
-			transform.position = position;
+			transform.localPosition = position;
 		}
 
 		public void SetPosition(double x, double y)
 		{
-			SetPosition(new Vector3((float)x, (float)y, transform.position.z));
+			SetPosition(new Vector3((float)x, (float)y, transform.localPosition.z));
 		}
 
 		public void SetPosition(double x, double y, double z)
@@ -280,17 +282,17 @@ namespace Telretor.Entities
 
 		public void SetPositionX(double x)
 		{
-			SetPosition(x, transform.position.y, transform.position.z);
+			SetPosition(x, transform.localPosition.y, transform.localPosition.z);
 		}
 
 		public void SetPositionY(double y)
 		{
-			SetPosition(transform.position.x, y, transform.position.z);
+			SetPosition(transform.localPosition.x, y, transform.localPosition.z);
 		}
 
 		public void SetPositionZ(double z)
 		{
-			SetPosition(transform.position.x, transform.position.y, z);
+			SetPosition(transform.localPosition.x, transform.localPosition.y, z);
 		}
 
 		public float GetRotationY()
@@ -537,12 +539,12 @@ namespace Telretor.Entities
 
 		public Tweener Move(double time, double x, double y = 0, double z = 0)
 		{
-			return Target(DOTween.To(() => transform.position, position => transform.position = position, new Vector3((float)x, (float)y, (float)z), (float)time));
+			return Target(DOTween.To(() => transform.localPosition, position => transform.localPosition = position, new Vector3((float)x, (float)y, (float)z), (float)time));
 		}
 
 		public Tweener MoveBy(double time, double x, double y = 0, double z = 0)
 		{
-			return Target(DOTween.To(() => transform.position, position => transform.position = position, new Vector3((float)x, (float)y, (float)z), (float)time).SetRelative());
+			return Target(DOTween.To(() => transform.localPosition, position => transform.localPosition = position, new Vector3((float)x, (float)y, (float)z), (float)time).SetRelative());
 		}
 
 		public Tweener Rotate(double time, double x, double y, double z)
@@ -608,7 +610,7 @@ namespace Telretor.Entities
 
 		public Tweener Shake(double time, double strength, int vibrato, int randomness, bool fadeOut)
 		{
-			return Target(DOTween.Shake(() => transform.position, position => transform.position = position, (float)time, (float)strength, vibrato, randomness, fadeOut));
+			return Target(DOTween.Shake(() => transform.localPosition, position => transform.localPosition = position, (float)time, (float)strength, vibrato, randomness, fadeOut));
 		}
 
 		public void StopTween(string name)
