@@ -196,7 +196,8 @@ namespace Telretor.Application.Managers
         public static void RemoveCurrency (int value = 1)
         {
             values.currency -= value;
-            Events.OnCurrencyChanged (values.currency - value);
+            // The event receives the balance from before the removal.
+            Events.OnCurrencyChanged (values.currency + value);
         }
     }
 }

@@ -1,0 +1,112 @@
+using UnityEngine;
+using Xunit;
+
+using Player;
+using Telretor.Application.Managers;
+using Telretor.Platform;
+
+namespace Telretor.Tests
+{
+	/// <summary>
+	/// What the menu's other buttons open: the gift, the store and the settings.
+	/// </summary>
+	public class MenuTests
+	{
+		private readonly string folder = Fresh.NewFolder();
+
+		[Fact]
+		public void TheGiftPaysOnceEveryHalfHour()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = new Session();
+			game.Execute("wait 1");
+			game.Execute("click gift");
+			game.Execute("wait 6");
+
+			Assert.Equal(StatesManager.State.GIFT, StatesManager.currentState);
+			Assert.Contains(CounterManager.values.currency, new[] { 40, 60, 80, 100 });
+
+			int paid = CounterManager.values.currency;
+			game.Execute("click nothanks");
+			game.Execute("wait 2");
+			game.Execute("click gift");
+			game.Execute("wait 6");
+
+			Assert.Equal(StatesManager.State.MENU, StatesManager.currentState);
+			Assert.Equal(paid, CounterManager.values.currency);
+		}
+
+		[Fact]
+		public void TheRandomBuySpendsFiveHundredCoinsOnALockedItem()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = new Session();
+			int unlocked = ItemManager.allItems.FindAll(item => item.state == ItemManager.ItemState.AVAILABLE).Count;
+			CounterManager.AddCurrency(499);
+			game.Execute("wait 1");
+			game.Execute("click store");
+			game.Execute("wait 2");
+			int reported = -1;
+			Application.Events.CurrencyChanged += previous => reported = previous;
+
+			game.Execute("click random");
+			game.Execute("wait 3");
+			Assert.Equal(499, CounterManager.values.currency);
+
+			CounterManager.AddCurrency(1);
+			game.Execute("click random");
+			game.Execute("wait 5");
+
+			Assert.Equal(0, CounterManager.values.currency);
+			Assert.Equal(500, reported);
+			Assert.Equal(unlocked + 1, ItemManager.allItems.FindAll(item => item.state == ItemManager.ItemState.AVAILABLE).Count);
+		}
+
+		public void TurnTheMusicOff()
+		{
+			Session game = new Session();
+			game.Execute("wait 1");
+			game.Execute("click settings");
+			game.Execute("wait 1");
+			game.Execute("click music");
+			game.Execute("wait 1");
+
+			Assert.Equal(Audio.Music.State.DISABLED, Audio.Music.state);
+		}
+
+		public void FindTheMusicOff()
+		{
+			new Session();
+
+			Assert.Equal(Audio.Music.State.DISABLED, Audio.Music.state);
+		}
+
+		[Fact]
+		public void TheMusicToggleIsKeptAcrossARestart()
+		{
+			Fresh.Run(this, nameof(TurnTheMusicOff), folder);
+			Fresh.Run(this, nameof(FindTheMusicOff), folder);
+		}
+
+		[Fact]
+		public void NoAdsIsBoughtOnlyWhenTheStoreAnswersPaid()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = new Session();
+			Purchases.Result result = Purchases.Result.NONE;
+
+			Purchases.Purchase("noads", answer => result = answer);
+			game.Execute("wait 2");
+			Assert.Equal(Purchases.Result.CANCELED, result);
+			Assert.Equal(Ad.State.ENABLED, Ad.state);
+
+			Billing.paid = true;
+			Purchases.Purchase("noads", answer => result = answer);
+			game.Execute("wait 2");
+			Assert.Equal(Purchases.Result.SUCCEED, result);
+		}
+	}
+}
