@@ -96,17 +96,19 @@ namespace Telretor.Tests
 			if (Fresh.Start(this)) return;
 
 			Session game = new Session();
-			Purchases.Result result = Purchases.Result.NONE;
+			game.Execute("wait 1");
+			game.Execute("click settings");
+			game.Execute("wait 1");
+			var settings = Managers.CanvasManager.canvas.GetComponentInChildren<Application.Screens.Settings>();
 
-			Purchases.Purchase("noads", answer => result = answer);
+			settings.OnNoADClick();
 			game.Execute("wait 2");
-			Assert.Equal(Purchases.Result.CANCELED, result);
 			Assert.Equal(Ad.State.ENABLED, Ad.state);
 
 			Billing.paid = true;
-			Purchases.Purchase("noads", answer => result = answer);
+			settings.OnNoADClick();
 			game.Execute("wait 2");
-			Assert.Equal(Purchases.Result.SUCCEED, result);
+			Assert.Equal(Ad.State.DISABLED, Ad.state);
 		}
 	}
 }
