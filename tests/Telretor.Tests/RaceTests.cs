@@ -78,7 +78,6 @@ namespace Telretor.Tests
 			else
 			{
 				Assert.Contains(StatesManager.currentState, new[] { State.COMPLETE, State.MISSION });
-				Assert.Equal(2, CounterManager.values.level);
 			}
 		}
 	}

@@ -26,7 +26,11 @@ namespace Telretor.Tests
 			Assert.Contains("[Tutorial]", countdown);
 			Assert.Equal(StatesManager.State.TUTORIAL, StatesManager.currentState);
 
-			string race = game.Execute("wait 2");
+			while (StatesManager.currentState == StatesManager.State.TUTORIAL)
+			{
+				game.Execute("wait 0.1");
+			}
+			string race = game.Execute("wait 0.4");
 			Assert.Contains("[Game]", race);
 			Assert.Equal(StatesManager.State.GAME, StatesManager.currentState);
 
