@@ -91,6 +91,28 @@ namespace Telretor.Tests
 		}
 
 		[Fact]
+		public void ASocialButtonPaysTwentyCoinsTheFirstTimeOnly()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = new Session();
+			game.Execute("wait 1");
+			game.Execute("click settings");
+			game.Execute("wait 1");
+			game.Execute("click facebook");
+			game.Execute("wait 6");
+			Assert.Equal(20, CounterManager.values.currency);
+
+			game.Execute("click nothanks");
+			game.Execute("wait 2");
+			Assert.Equal(StatesManager.State.SETTINGS, StatesManager.currentState);
+			game.Execute("click facebook");
+			game.Execute("wait 6");
+			Assert.Equal(StatesManager.State.SETTINGS, StatesManager.currentState);
+			Assert.Equal(20, CounterManager.values.currency);
+		}
+
+		[Fact]
 		public void NoAdsIsBoughtOnlyWhenTheStoreAnswersPaid()
 		{
 			if (Fresh.Start(this)) return;
