@@ -59,6 +59,32 @@ namespace Telretor.Tests
 		}
 
 		[Fact]
+		public void ThePauseScreenRestartsTheRaceOrGoesToTheMenu()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = new Session();
+			game.Execute("wait 1");
+			game.Execute("click start");
+			game.Execute("wait 2.5");
+			game.Execute("pause");
+			float reached = MarkerManager.Instance.joints.GetPositionZ();
+			game.Execute("resume");
+			game.Execute("wait 1");
+			game.Execute("click restart");
+			game.Execute("wait 2");
+			Assert.Equal(StatesManager.State.GAME, StatesManager.currentState);
+			Assert.True(MarkerManager.Instance.joints.GetPositionZ() < reached);
+
+			game.Execute("pause");
+			game.Execute("resume");
+			game.Execute("wait 1");
+			game.Execute("click menu");
+			Assert.Contains("[Menu]", game.Execute("wait 2"));
+			Assert.Equal(StatesManager.State.MENU, StatesManager.currentState);
+		}
+
+		[Fact]
 		public void TheGameStartsAtItsMenuAndRacesAfterTheCountdown()
 		{
 			Fresh.Run(this, nameof(PlayTheFirstLevel), folder);
