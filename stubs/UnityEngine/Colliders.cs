@@ -30,12 +30,25 @@ namespace UnityEngine
         }
 
         /// <summary>The world axis-aligned box of the collider.</summary>
+        /// <summary>The bounds last worked out, kept while no transform or collider shape changes.</summary>
+        private Bounds placedBounds;
+
+        private int placedAt = -1;
+
+        private Transform placedBy;
+
         public Bounds bounds
         {
             get
             {
                 FitToMeshOnce();
-                return WorldBounds();
+                if (placedAt != Transform.changes || placedBy != transform)
+                {
+                    placedBounds = WorldBounds();
+                    placedAt = Transform.changes;
+                    placedBy = transform;
+                }
+                return placedBounds;
             }
         }
 
@@ -107,6 +120,7 @@ namespace UnityEngine
             if (mesh != null && mesh.bounds.size != Vector3.zero)
             {
                 FitTo(mesh);
+                Transform.changes++;
             }
         }
 
@@ -127,13 +141,13 @@ namespace UnityEngine
         public Vector3 center
         {
             get { return m_Center; }
-            set { m_Center = value; }
+            set { m_Center = value; Transform.changes++; }
         }
 
         public Vector3 size
         {
             get { return m_Size; }
-            set { m_Size = value; }
+            set { m_Size = value; Transform.changes++; }
         }
 
         internal override Bounds LocalShape(Vector3 scale)
@@ -164,13 +178,13 @@ namespace UnityEngine
         public Vector3 center
         {
             get { return m_Center; }
-            set { m_Center = value; }
+            set { m_Center = value; Transform.changes++; }
         }
 
         public float radius
         {
             get { return m_Radius; }
-            set { m_Radius = value; }
+            set { m_Radius = value; Transform.changes++; }
         }
 
         /// <summary>The sphere's box; a non-uniform scale takes its largest axis, as in Unity.</summary>
@@ -217,25 +231,25 @@ namespace UnityEngine
         public Vector3 center
         {
             get { return m_Center; }
-            set { m_Center = value; }
+            set { m_Center = value; Transform.changes++; }
         }
 
         public float radius
         {
             get { return m_Radius; }
-            set { m_Radius = value; }
+            set { m_Radius = value; Transform.changes++; }
         }
 
         public float height
         {
             get { return m_Height; }
-            set { m_Height = value; }
+            set { m_Height = value; Transform.changes++; }
         }
 
         public int direction
         {
             get { return m_Direction; }
-            set { m_Direction = value; }
+            set { m_Direction = value; Transform.changes++; }
         }
 
         /// <summary>
@@ -288,7 +302,7 @@ namespace UnityEngine
         public Mesh sharedMesh
         {
             get { return m_Mesh; }
-            set { m_Mesh = value; }
+            set { m_Mesh = value; Transform.changes++; }
         }
 
         /// <summary>The mesh's bounds, or a unit box when there is no mesh or its bounds are empty.</summary>

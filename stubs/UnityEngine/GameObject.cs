@@ -183,6 +183,7 @@ namespace UnityEngine
             Component component = (Component)Activator.CreateInstance(type, true);
             component.m_GameObject = this;
             components.Add(component);
+            PlayerLoop.structureVersion++;
             return component;
         }
 
@@ -253,6 +254,7 @@ namespace UnityEngine
             }
             component.isDestroyed = true;
             components.Remove(component);
+            PlayerLoop.structureVersion++;
         }
 
         /// <summary>Destroys this object and its children: OnDisable, OnDestroy, then detached.</summary>

@@ -435,27 +435,34 @@ namespace UnityEngine
         #region Helpers
 
         /// <summary>The colliders that count (enabled, on live objects active in the hierarchy).</summary>
+        /// <summary>The colliders of the live objects, kept until an object or component comes or goes.</summary>
+        private static List<Collider> liveColliders = new List<Collider>();
+
+        private static int liveCollidersVersion = -1;
+
         private static List<Collider> Colliders()
         {
-            var result = new List<Collider>();
-            foreach (GameObject go in PlayerLoop.LiveObjects())
+            if (liveCollidersVersion != PlayerLoop.structureVersion)
             {
-                bool? active = null;
-                foreach (Component component in go.ComponentList())
+                liveCollidersVersion = PlayerLoop.structureVersion;
+                liveColliders.Clear();
+                foreach (GameObject go in PlayerLoop.LiveObjects())
                 {
-                    Collider collider = component as Collider;
-                    if (collider == null || !collider.enabled || collider.isDestroyed)
+                    foreach (Component component in go.ComponentList())
                     {
-                        continue;
+                        if (component is Collider && !go.isAsset)
+                        {
+                            liveColliders.Add((Collider)component);
+                        }
                     }
-                    if (active == null)
-                    {
-                        active = !go.isAsset && go.activeInHierarchy;
-                    }
-                    if (active == true)
-                    {
-                        result.Add(collider);
-                    }
+                }
+            }
+            var result = new List<Collider>();
+            foreach (Collider collider in liveColliders)
+            {
+                if (collider.enabled && !collider.isDestroyed && collider.gameObject.activeInHierarchy)
+                {
+                    result.Add(collider);
                 }
             }
             return result;

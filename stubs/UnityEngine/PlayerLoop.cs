@@ -196,13 +196,18 @@ namespace UnityEngine
 
         #region Objects
 
+        /// <summary>Goes up whenever an object or a component comes or goes.</summary>
+        internal static int structureVersion;
+
         internal static void RegisterObject(GameObject go)
         {
+            structureVersion++;
             objects.Add(go);
         }
 
         internal static void UnregisterObject(GameObject go)
         {
+            structureVersion++;
             objects.Remove(go);
         }
 

@@ -9,6 +9,9 @@ namespace UnityEngine
 {
     public class Transform : Component, IEnumerable
     {
+        /// <summary>Goes up at every change of any transform's values or parent (see Collider.bounds).</summary>
+        internal static int changes;
+
         private Vector3 m_LocalPosition = Vector3.zero;
         private Quaternion m_LocalRotation = Quaternion.identity;
         private Vector3 m_LocalScale = Vector3.one;
@@ -81,6 +84,7 @@ namespace UnityEngine
         internal void AttachQuietly(Transform parent)
         {
             m_Parent = parent;
+            changes++;
             parent.children.Add(this);
         }
 
@@ -92,6 +96,7 @@ namespace UnityEngine
                 m_Parent.children.Remove(this);
             }
             m_Parent = null;
+            changes++;
         }
 
         /// <summary>True when this is other or one of its descendants.</summary>
@@ -186,7 +191,7 @@ namespace UnityEngine
         public Vector3 localPosition
         {
             get { return m_LocalPosition; }
-            set { m_LocalPosition = value; }
+            set { m_LocalPosition = value; changes++; }
         }
 
         public Quaternion localRotation
@@ -196,6 +201,7 @@ namespace UnityEngine
             {
                 m_LocalRotation = value;
                 hasEulerHint = false;
+                changes++;
             }
         }
 
@@ -207,13 +213,14 @@ namespace UnityEngine
                 m_LocalRotation = Quaternion.Euler(value);
                 m_EulerHint = value;
                 hasEulerHint = true;
+                changes++;
             }
         }
 
         public Vector3 localScale
         {
             get { return m_LocalScale; }
-            set { m_LocalScale = value; }
+            set { m_LocalScale = value; changes++; }
         }
 
         #endregion
@@ -223,7 +230,7 @@ namespace UnityEngine
         public Vector3 position
         {
             get { return m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); }
-            set { m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
+            set { m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); changes++; }
         }
 
         public Quaternion rotation
@@ -313,6 +320,7 @@ namespace UnityEngine
             m_LocalScale = other.m_LocalScale;
             m_EulerHint = other.m_EulerHint;
             hasEulerHint = other.hasEulerHint;
+            changes++;
         }
 
         /// <summary>Takes the place of old in the hierarchy, with its values and children.</summary>
@@ -332,6 +340,7 @@ namespace UnityEngine
                 children.Add(child);
             }
             old.children.Clear();
+            changes++;
         }
 
         private static float Divide(float a, float b)
