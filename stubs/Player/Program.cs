@@ -8,6 +8,7 @@
 //   pause          the app goes to the background
 //   resume         the app comes back
 //   show           print the screen again
+// While a race runs, the screen also shows the track ahead of the pen (see Track).
 //   quit           stop
 using System;
 using System.Collections.Generic;
@@ -112,7 +113,7 @@ namespace Player
 
         /// <summary>
         /// Presses the middle of the touch area (the Control) and moves the pointer by pixels
-        /// over a quarter of a second, then lets go.
+        /// over a tenth of a second, holds it there for four frames, then lets go.
         /// </summary>
         private void Drag(float pixels)
         {
@@ -120,10 +121,10 @@ namespace Player
             Vector3 start = new Vector3(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f, 0);
             Input.mousePosition = start;
             PointerInput.Down(area);
-            const int frames = 15;
-            for (int i = 1; i <= frames; i++)
+            const int frames = 6;
+            for (int i = 1; i <= frames + 4; i++)
             {
-                Input.mousePosition = start + new Vector3(pixels * i / frames, 0, 0);
+                Input.mousePosition = start + new Vector3(pixels * System.Math.Min(i, frames) / frames, 0, 0);
                 PlayerLoop.Frame();
             }
             PointerInput.Up(area);
@@ -178,8 +179,64 @@ namespace Player
                     screen.AppendLine("  buttons: " + string.Join(", ", buttons));
                 }
             }
+            Track(screen);
             screen.AppendLine(string.Format("state: {0}  coins: {1}  level: {2}", StatesManager.currentState, CounterManager.values.currency, CounterManager.values.level));
             return screen.ToString();
+        }
+
+        /// <summary>How far ahead of the pen the track is shown.</summary>
+        private const float Ahead = 30f;
+
+        private static readonly string[,] Kinds = { { "Ground", "ground" }, { "Obstacle", "trap" }, { "Coin", "coin" }, { "Boost", "boost" }, { "Bot", "bot" } };
+
+        /// <summary>
+        /// What the camera shows while the pen races: its x, z, place and crown, then each piece of ground,
+        /// each trap low enough to hit the pen, each coin, boost and bot up to Ahead in front of it,
+        /// with its x span and its z span from the pen.
+        /// </summary>
+        private static void Track(StringBuilder screen)
+        {
+            StatesManager.State state = StatesManager.currentState;
+            if ((state != StatesManager.State.GAME && state != StatesManager.State.TUTORIAL) || MarkerManager.Instance.marker == null)
+            {
+                return;
+            }
+            Vector3 pen = MarkerManager.Instance.joints.transform.position;
+            float top = MarkerManager.Instance.marker.GetComponent<Collider>().bounds.max.y;
+            screen.AppendLine(Invariant("pen: x {0:F1}  z {1:F1}  place {2}{3}", pen.x, pen.z, BotsManager.playerPosition, MarkerManager.Instance.marker.crown.isActiveAndEnabled ? "  crown" : ""));
+            var seen = new List<KeyValuePair<string, Bounds>>();
+            foreach (Collider collider in Physics.OverlapBox(pen + new Vector3(0, 0, Ahead / 2), new Vector3(20, 20, Ahead / 2)).OrderBy(c => c.bounds.min.z))
+            {
+                Bounds bounds = collider.bounds;
+                for (int i = 0; i < Kinds.GetLength(0); i++)
+                {
+                    string kind = Kinds[i, 1];
+                    if (collider.gameObject.layer != LayerMask.NameToLayer(Kinds[i, 0]) || (kind == "trap" && (collider.isTrigger || bounds.min.y >= top)))
+                    {
+                        continue;
+                    }
+                    // Pieces of ground of the same width that meet are shown as one.
+                    int last = seen.FindLastIndex(item => item.Key == kind);
+                    if (kind == "ground" && last >= 0 && seen[last].Value.min.x == bounds.min.x && seen[last].Value.max.x == bounds.max.x && seen[last].Value.max.z >= bounds.min.z - 0.01f)
+                    {
+                        bounds.Encapsulate(seen[last].Value);
+                        seen[last] = new KeyValuePair<string, Bounds>(kind, bounds);
+                    }
+                    else
+                    {
+                        seen.Add(new KeyValuePair<string, Bounds>(kind, bounds));
+                    }
+                }
+            }
+            foreach (KeyValuePair<string, Bounds> item in seen)
+            {
+                screen.AppendLine(Invariant("  {0} x {1:F1}..{2:F1}  z {3:F1}..{4:F1}", item.Key, item.Value.min.x, item.Value.max.x, item.Value.min.z - pen.z, item.Value.max.z - pen.z));
+            }
+        }
+
+        private static string Invariant(string format, params object[] values)
+        {
+            return string.Format(System.Globalization.CultureInfo.InvariantCulture, format, values);
         }
     }
 }

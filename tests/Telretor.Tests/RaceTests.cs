@@ -1,7 +1,14 @@
+using System;
+using System.Text.RegularExpressions;
+
+using UnityEngine;
 using Xunit;
 
 using Player;
+using Telretor.Application.Entities;
+using Telretor.Application.Generators;
 using Telretor.Application.Managers;
+using Telretor.Managers;
 
 using State = StatesManager.State;
 
@@ -21,6 +28,79 @@ namespace Telretor.Tests
 			WaitWhile(game, State.TUTORIAL, 10);
 
 			return game;
+		}
+
+		/// <summary>Waits out a state, then clicks a button of the screen that follows.</summary>
+		private static void Leave(Session game, State state, string button)
+		{
+			WaitWhile(game, state, 10);
+			game.Execute("wait 1");
+			game.Execute("click " + button);
+		}
+
+		/// <summary>
+		/// Steers until reached: a loss is revived once, and a run lost again is started over
+		/// from GAMEOVER.
+		/// </summary>
+		private static Pilot RaceUntil(Session game, Func<bool> reached, params string[] seek)
+		{
+			Pilot pilot = new Pilot(game);
+			pilot.seek = seek.Length > 0 ? seek : pilot.seek;
+			for (int run = 0; run < 4; run++)
+			{
+				pilot.Race(reached);
+				if (StatesManager.currentState == State.LOSE && !reached())
+				{
+					Leave(game, State.LOSE, "continue");
+					WaitWhile(game, State.REVIVE, 5);
+					pilot.Race(reached);
+				}
+				if (reached())
+				{
+					return pilot;
+				}
+				Leave(game, State.LOSE, "nothanks");
+				Leave(game, State.MISSION, "continue");
+				WaitWhile(game, State.MISSION, 5);
+				NextRace(game, "restart");
+			}
+			throw new Xunit.Sdk.XunitException("no run reached it: " + StatesManager.currentState + " " + MarkerManager.Instance.joints.GetPositionZ() + " " + pilot.screen);
+		}
+
+		private static bool Finished()
+		{
+			return !Pilot.Racing() && MarkerManager.Instance.joints.GetPositionZ() >= LevelsManager.GetLevelDistance();
+		}
+
+		/// <summary>
+		/// Clicks the button that starts the next race, and turns down the winter level's offer
+		/// that comes after a first game.
+		/// </summary>
+		private static void NextRace(Session game, string button, bool declineWinter = true)
+		{
+			State screen = StatesManager.currentState;
+			game.Execute("wait 1");
+			game.Execute("click " + button);
+			WaitWhile(game, screen, 5);
+			if (StatesManager.currentState == State.OBSERVE && declineWinter)
+			{
+				game.Execute("wait 1");
+				game.Execute("click nothanks");
+				WaitWhile(game, State.OBSERVE, 5);
+			}
+			WaitWhile(game, State.TUTORIAL, 10);
+		}
+
+		/// <summary>Bots at their lowest speeds, so the pen overtakes them all.</summary>
+		private static void SlowBots()
+		{
+			SettingsManager.application.botMaxSpeed = SettingsManager.application.botMinSpeed;
+			SettingsManager.application.botStartMaxSpeed = SettingsManager.application.botStartMinSpeed;
+		}
+
+		private static int Shown(string screen, string text)
+		{
+			return int.Parse(Regex.Match(screen, "  " + text + ": (\\d+)").Groups[1].Value);
 		}
 
 		private static void WaitWhile(Session game, State state, float seconds)
@@ -79,6 +159,153 @@ namespace Telretor.Tests
 			{
 				Assert.Contains(StatesManager.currentState, new[] { State.COMPLETE, State.MISSION });
 			}
+		}
+
+		[Fact]
+		public void ACoinPaysOneABotHitPaysThreeAndABoostSpeedsThePenUp()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = StartRace();
+			Pilot pilot = new Pilot(game);
+			pilot.seek = new string[0];
+			float speed = Speed(pilot);
+			Vector3 pen = MarkerManager.Instance.joints.transform.position;
+			TableGenerator.SpawnBoost(pen.x, pen.z + 4);
+			Steer(pilot, 0.3f);
+			float boosted = Speed(pilot);
+			Steer(pilot, SettingsManager.application.boostTime);
+			float after = Speed(pilot);
+			Assert.True(boosted > speed + 10 && after < boosted - 10, speed + " " + boosted + " " + after + pilot.screen);
+
+			pen = MarkerManager.Instance.joints.transform.position;
+			TableGenerator.SpawnCoin(pen.x, pen.z + 3);
+			int coins = Shown(game.Execute("show"), "coins");
+			Assert.Equal(coins + 1, Shown(game.Execute("wait 0.3"), "coins"));
+
+			int collected = 0;
+			int hits = 0;
+			Telretor.Application.Events.CoinCollected += () => collected++;
+			Telretor.Application.Events.BotBoost += () => hits++;
+			RaceUntil(game, () => hits > 0, "bot");
+			Assert.Equal(coins + 1 + collected + 3 * hits, CounterManager.values.currency);
+		}
+
+		private static void Steer(Pilot pilot, float seconds)
+		{
+			for (float end = Time.time + seconds; Time.time < end;)
+			{
+				pilot.Step();
+			}
+		}
+
+		/// <summary>The pen's speed over the next quarter second.</summary>
+		private static float Speed(Pilot pilot)
+		{
+			float z = MarkerManager.Instance.joints.GetPositionZ();
+			float time = Time.time;
+			Steer(pilot, 0.25f);
+			return (MarkerManager.Instance.joints.GetPositionZ() - z) / (Time.time - time);
+		}
+
+		[Fact]
+		public void PassingTheBotsBringsThePenToFirstPlaceWithTheCrown()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = StartRace();
+			SlowBots();
+			Assert.Contains("place 25\n", game.Execute("wait 0.1"));
+
+			Pilot pilot = RaceUntil(game, () => StatesManager.currentState == State.GAME && BotsManager.playerPosition == 1);
+			pilot.Step();
+			Assert.Equal(1, Shown(pilot.screen, "position"));
+			Assert.Contains("place 1  crown", pilot.screen);
+		}
+
+		[Fact]
+		public void AFinishRaisesTheSavedLevelAndNextStartsANewTrack()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = StartRace();
+			SettingsManager.application.bonusProbability = 0;
+			RaceUntil(game, Finished);
+
+			Assert.Equal(BotsManager.playerPosition == 1 ? State.COMPLETE : State.MISSION, StatesManager.currentState);
+			Assert.Equal(2, StorageManager.GetInt("values.level", 0));
+
+			Leave(game, State.COMPLETE, "continue");
+			WaitWhile(game, State.MISSION, 5);
+			bool podium = BotsManager.playerPosition <= 3;
+			Assert.Equal(podium ? State.FINISH : State.GAMEOVER, StatesManager.currentState);
+
+			NextRace(game, podium ? "next" : "restart");
+			Assert.Equal(State.GAME, StatesManager.currentState);
+			Assert.InRange(MarkerManager.Instance.joints.GetPositionZ(), 0, 100);
+			Assert.Contains("LEVEL 2", game.Execute("show"));
+		}
+
+		[Fact]
+		public void FallingOffABridgeLoses()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = StartRace();
+			RaceUntil(game, () => StatesManager.currentState == State.LOSE && !Physics.Raycast(MarkerManager.Instance.joints.transform.position + Vector3.up, Vector3.down, out RaycastHit hit, 5f, LayerMask.GetMask("Ground")), "edge");
+			WaitWhile(game, State.LOSE, 5);
+			Assert.Contains(StatesManager.currentState, new[] { State.REVIVE, State.MISSION });
+		}
+
+		[Fact]
+		public void FirstPlaceOffersTheBonusLevelWhoseCoinsAreCounted()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = StartRace();
+			SlowBots();
+			SettingsManager.application.bonusProbability = 100;
+			RaceUntil(game, Finished);
+			Assert.Equal(State.COMPLETE, StatesManager.currentState);
+			Assert.Contains("buttons: bonus, nothanks", game.Execute("wait 1"));
+
+			game.Execute("click bonus");
+			WaitWhile(game, State.COMPLETE, 5);
+			WaitWhile(game, State.TUTORIAL, 10);
+			Assert.True(PatternManager.isBonusLevel);
+			int coins = CounterManager.values.currency;
+			Pilot pilot = RaceUntil(game, () => !Pilot.Racing() && MarkerManager.Instance.joints.GetPositionZ() >= SettingsManager.application.bonusLevelDistance, "coin");
+			int bonus = Shown(pilot.screen, "bonus");
+			Assert.True(bonus > 0);
+			Assert.Equal(coins + bonus, CounterManager.values.currency);
+		}
+
+		[Fact]
+		public void TheWinterLevelIsOfferedAfterTheFirstGameThenEveryFiveToSeven()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = StartRace();
+			var offers = new System.Collections.Generic.List<int>();
+			while (offers.Count < 2)
+			{
+				WaitWhile(game, State.GAME, 120);
+				for (int i = 0; i < 40 && StatesManager.currentState != State.GAMEOVER && StatesManager.currentState != State.FINISH; i++)
+				{
+					game.Execute("wait 0.5");
+					game.Execute(StatesManager.currentState == State.REVIVE ? "click nothanks" : StatesManager.currentState == State.MISSION ? "click continue" : "show");
+				}
+				NextRace(game, StatesManager.currentState == State.FINISH ? "next" : "restart", false);
+				if (StatesManager.currentState == State.OBSERVE)
+				{
+					offers.Add(CounterManager.values.games);
+					Assert.Equal(PatternManager.Location.NEWYEAR, PatternManager.currentLocation);
+					NextRace(game, "nothanks");
+					Assert.NotEqual(PatternManager.Location.NEWYEAR, PatternManager.currentLocation);
+				}
+			}
+			Assert.Equal(1, offers[0]);
+			Assert.InRange(offers[1] - offers[0], 5, 7);
 		}
 	}
 }
