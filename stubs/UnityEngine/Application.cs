@@ -19,7 +19,7 @@ namespace UnityEngine
             {
                 if (m_PersistentDataPath == null)
                 {
-                    m_PersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Telretor");
+                    m_PersistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Telretor");
                 }
                 if (createdPath != m_PersistentDataPath)
                 {
