@@ -132,5 +132,59 @@ namespace Telretor.Tests
 			game.Execute("wait 2");
 			Assert.Equal(Ad.State.DISABLED, Ad.state);
 		}
+
+		public void BuyAndWearAPen()
+		{
+			Session game = new Session();
+			CounterManager.AddCurrency(849);
+			game.Execute("wait 1");
+			game.Execute("click store");
+			game.Execute("wait 2");
+			game.Execute("click storeitem(Clone) 2");
+			ItemManager.DBItem pen = ItemManager.allItems.Find(item => item.state == ItemManager.ItemState.LOCKED && ItemManager.structure.markers.regular.Contains(item));
+			Assert.Contains("buy", game.Execute("wait 0.5"));
+			game.Execute("click buy");
+			Assert.Equal(849, CounterManager.values.currency);
+
+			CounterManager.AddCurrency(1);
+			game.Execute("click buy");
+			Assert.Equal(0, CounterManager.values.currency);
+			Assert.Equal(ItemManager.ItemState.AVAILABLE, pen.state);
+
+			game.Execute("click storeitem(Clone) 2");
+			game.Execute("click storeitem(Clone) 2");
+			game.Execute("wait 2");
+			Assert.Equal(StatesManager.State.MENU, StatesManager.currentState);
+			Assert.Equal(pen.index, ItemManager.current.index);
+		}
+
+		public void FindThePenWorn()
+		{
+			new Session().Execute("wait 1");
+			Assert.Equal(ItemManager.structure.markers.regular[1].index, ItemManager.current.index);
+			Assert.Equal(ItemManager.ItemState.AVAILABLE, ItemManager.structure.markers.regular[1].state);
+		}
+
+		[Fact]
+		public void ABoughtPenIsWornAndKeptAcrossARestart()
+		{
+			Fresh.Run(this, nameof(BuyAndWearAPen), folder);
+			Fresh.Run(this, nameof(FindThePenWorn), folder);
+		}
+
+		[Fact]
+		public void TheStoreVideoPaysFiftyCoins()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = new Session();
+			game.Execute("wait 1");
+			game.Execute("click store");
+			game.Execute("wait 2");
+			game.Execute("click video");
+			game.Execute("wait 3");
+			Assert.Equal(StatesManager.State.GIFT, StatesManager.currentState);
+			Assert.Equal(50, CounterManager.values.currency);
+		}
 	}
 }

@@ -131,7 +131,7 @@ namespace Telretor.Tests
 		}
 
 		[Fact]
-		public void TheRaceEndsInAFinishOrALossThatOffersARevive()
+		public void TheRaceEndsInAFinishOrALossWhoseGameOverVideoSkipsTheLevel()
 		{
 			if (Fresh.Start(this)) return;
 
@@ -154,6 +154,11 @@ namespace Telretor.Tests
 				WaitWhile(game, State.MISSION, 5);
 				Assert.Equal(State.GAMEOVER, StatesManager.currentState);
 				Assert.Equal(1, CounterManager.values.level);
+
+				// The video skips the level.
+				NextRace(game, "video");
+				Assert.Equal(State.GAME, StatesManager.currentState);
+				Assert.Equal(2, CounterManager.values.level);
 			}
 			else
 			{
@@ -306,6 +311,24 @@ namespace Telretor.Tests
 			}
 			Assert.Equal(1, offers[0]);
 			Assert.InRange(offers[1] - offers[0], 5, 7);
+		}
+
+		[Fact]
+		public void ReviveGoesOnFromWhereThePenWasLostWithTheTrapsAheadCleared()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = StartRace();
+			WaitWhile(game, State.GAME, 120);
+			float z = MarkerManager.Instance.joints.GetPositionZ();
+			Leave(game, State.LOSE, "continue");
+			WaitWhile(game, State.REVIVE, 5);
+
+			string screen = game.Execute("wait 0.1");
+			Assert.Contains(StatesManager.currentState, new[] { State.TUTORIAL, State.GAME });
+			Assert.InRange(MarkerManager.Instance.joints.GetPositionZ(), z - 10, z + 10);
+			Assert.Contains("  ground ", screen);
+			Assert.DoesNotContain("  trap ", screen);
 		}
 	}
 }
