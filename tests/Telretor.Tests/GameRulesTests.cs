@@ -125,5 +125,27 @@ namespace Telretor.Tests
 			Assert.Equal(StatesManager.State.STORE, StatesManager.previousState);
 			Assert.Equal(2, changes);
 		}
+
+		[Fact]
+		public void ACompletedMissionPaysItsRewardOnceEvenWhenTheScreenIsLeftAtOnce()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = new Session();
+			game.Execute("wait 1");
+			MissionManager.DailyMission mission = MissionManager.dailyMissions[0];
+			mission.value = mission.reachValue;
+			game.Execute("click mission");
+			game.Execute("wait 0.8");
+			game.Execute("click continue");
+			game.Execute("wait 3");
+			Assert.Equal(mission.reward, CounterManager.values.currency);
+
+			game.Execute("click mission");
+			game.Execute("wait 3");
+			game.Execute("click continue");
+			game.Execute("wait 3");
+			Assert.Equal(mission.reward, CounterManager.values.currency);
+		}
 	}
 }

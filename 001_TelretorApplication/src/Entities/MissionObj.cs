@@ -30,7 +30,8 @@ namespace Telretor.Application.Entities
         public Color colorGreen;
 
         /// <summary>
-        /// Holds a copy of the struct, so writes to Ref do not change the caller's mission.
+        /// The caller's mission itself (DailyMission is a class), so a reward marked on Ref is seen
+        /// by Reset.
         /// </summary>
         MissionManager.DailyMission Ref;
         bool isFinished = false;
@@ -92,8 +93,9 @@ namespace Telretor.Application.Entities
                             progressBar.fillAmount = (float)Ref.value / (float)Ref.reachValue;
                             // A threshold just under 1 allows for float rounding in value /
                             // reachValue.
-                            if(progressBar.fillAmount >= 0.9999f)
+                            if(progressBar.fillAmount >= 0.9999f && !Ref.rewardRecived)
                             {
+                                Ref.rewardRecived = true;
                                 Events.OnMissionComplete();
 
                                 // The upper bound is re-rolled on every loop check, so the coin
@@ -118,12 +120,12 @@ namespace Telretor.Application.Entities
                                         coin.Finish(() => { coin.Destroy(); }));
                                 }
 
-                                // Reward is paid 0.6 s later, while the coins are in flight, and
-                                // marked on the copy in Ref.
+                                // Reward is paid 0.6 s later, while the coins are in flight; it
+                                // is marked received at once, so Reset does not pay it again when
+                                // the screen is left before then.
                                 Sequence(Delay(0.6f, () =>
                                 {
                                     CounterManager.AddCurrency(Ref.reward);
-                                    Ref.rewardRecived = true;
                                     CounterManager.Save();
 
                                     MissionManager.SaveDaily(Ref.index);
