@@ -59,7 +59,7 @@ namespace Telretor.Tests
 		}
 
 		[Fact]
-		public void ThePauseScreenRestartsTheRaceOrGoesToTheMenu()
+		public void ThePauseScreenOpensTheSettingsRestartsTheRaceOrGoesToTheMenu()
 		{
 			if (Fresh.Start(this)) return;
 
@@ -71,6 +71,12 @@ namespace Telretor.Tests
 			float reached = MarkerManager.Instance.joints.GetPositionZ();
 			game.Execute("resume");
 			game.Execute("wait 1");
+			game.Execute("click settings");
+			Assert.Contains("soundstate: ON", game.Execute("wait 1"));
+			Assert.Contains("soundstate: OFF", game.Execute("click sound"));
+			game.Execute("click back");
+			game.Execute("wait 1");
+			Assert.Equal(StatesManager.State.PAUSE, StatesManager.currentState);
 			game.Execute("click restart");
 			game.Execute("wait 2");
 			Assert.Equal(StatesManager.State.GAME, StatesManager.currentState);
