@@ -330,5 +330,34 @@ namespace Telretor.Tests
 			Assert.Contains("  ground ", screen);
 			Assert.DoesNotContain("  trap ", screen);
 		}
+
+		[Fact]
+		public void TheFinishScreensSharePaysTwentyItsVideoFiftyAndRateOpensTheStorePage()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = StartRace();
+			SlowBots();
+			SettingsManager.application.bonusProbability = 0;
+			RaceUntil(game, Finished);
+			Leave(game, State.COMPLETE, "continue");
+			WaitWhile(game, State.MISSION, 5);
+			string screen = game.Execute("wait 1");
+			Assert.Equal(State.FINISH, StatesManager.currentState);
+
+			int coins = CounterManager.values.currency;
+			var written = new System.IO.StringWriter();
+			System.IO.TextWriter output = Console.Out;
+			Console.SetOut(written);
+			// An even game count offers the video, an odd one share or rate.
+			string button = screen.Contains("share,") ? "share" : screen.Contains("video,") ? "video" : "rate";
+			game.Execute("click " + button);
+			game.Execute("wait 3");
+			Console.SetOut(output);
+
+			Assert.Equal(button == "video", !written.ToString().Contains("com.telretor.application"));
+			Assert.Equal(button == "rate" ? State.FINISH : State.GIFT, StatesManager.currentState);
+			Assert.Equal(coins + (button == "share" ? 20 : button == "video" ? 50 : 0), CounterManager.values.currency);
+		}
 	}
 }
