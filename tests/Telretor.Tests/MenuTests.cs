@@ -15,7 +15,7 @@ namespace Telretor.Tests
 		private readonly string folder = Fresh.NewFolder();
 
 		[Fact]
-		public void TheGiftPaysOnceEveryHalfHour()
+		public void TheGiftPaysOnceEveryHalfHourAndItsVideoPaysAgain()
 		{
 			if (Fresh.Start(this)) return;
 
@@ -27,9 +27,14 @@ namespace Telretor.Tests
 			Assert.Equal(StatesManager.State.GIFT, StatesManager.currentState);
 			Assert.Contains(CounterManager.values.currency, new[] { 40, 60, 80, 100 });
 
-			int paid = CounterManager.values.currency;
-			game.Execute("click nothanks");
+			int first = CounterManager.values.currency;
+			game.Execute("click video");
 			game.Execute("wait 2");
+			Assert.Contains(CounterManager.values.currency - first, new[] { 40, 60, 80, 100 });
+
+			int paid = CounterManager.values.currency;
+			game.Execute("wait 4");
+			Assert.Equal(StatesManager.State.MENU, StatesManager.currentState);
 			game.Execute("click gift");
 			game.Execute("wait 6");
 

@@ -91,6 +91,16 @@ namespace Telretor.Tests
 			WaitWhile(game, State.TUTORIAL, 10);
 		}
 
+		/// <summary>A race won against slow bots, with the bonus level offered at bonusProbability.</summary>
+		private static Session WinARace(float bonusProbability)
+		{
+			Session game = StartRace();
+			SlowBots();
+			SettingsManager.application.bonusProbability = bonusProbability;
+			RaceUntil(game, Finished);
+			return game;
+		}
+
 		/// <summary>Bots at their lowest speeds, so the pen overtakes them all.</summary>
 		private static void SlowBots()
 		{
@@ -267,10 +277,7 @@ namespace Telretor.Tests
 		{
 			if (Fresh.Start(this)) return;
 
-			Session game = StartRace();
-			SlowBots();
-			SettingsManager.application.bonusProbability = 100;
-			RaceUntil(game, Finished);
+			Session game = WinARace(100);
 			Assert.Equal(State.COMPLETE, StatesManager.currentState);
 			Assert.Contains("buttons: bonus, nothanks", game.Execute("wait 1"));
 
@@ -286,7 +293,7 @@ namespace Telretor.Tests
 		}
 
 		[Fact]
-		public void TheWinterLevelIsOfferedAfterTheFirstGameThenEveryFiveToSeven()
+		public void TheWinterLevelIsOfferedAfterTheFirstGameThenEveryFiveToSevenAndGoRacesIt()
 		{
 			if (Fresh.Start(this)) return;
 
@@ -305,8 +312,11 @@ namespace Telretor.Tests
 				{
 					offers.Add(CounterManager.values.games);
 					Assert.Equal(PatternManager.Location.NEWYEAR, PatternManager.currentLocation);
-					NextRace(game, "nothanks");
-					Assert.NotEqual(PatternManager.Location.NEWYEAR, PatternManager.currentLocation);
+					// No thanks goes on to a normal level; Go, after its rewarded ad, races the winter one.
+					bool go = offers.Count == 2;
+					NextRace(game, go ? "go" : "nothanks");
+					Assert.Equal(State.GAME, StatesManager.currentState);
+					Assert.Equal(go, PatternManager.currentLocation == PatternManager.Location.NEWYEAR);
 				}
 			}
 			Assert.Equal(1, offers[0]);
@@ -336,10 +346,7 @@ namespace Telretor.Tests
 		{
 			if (Fresh.Start(this)) return;
 
-			Session game = StartRace();
-			SlowBots();
-			SettingsManager.application.bonusProbability = 0;
-			RaceUntil(game, Finished);
+			Session game = WinARace(0);
 			Leave(game, State.COMPLETE, "continue");
 			WaitWhile(game, State.MISSION, 5);
 			string screen = game.Execute("wait 1");
