@@ -191,5 +191,34 @@ namespace Telretor.Tests
 			Assert.Equal(StatesManager.State.GIFT, StatesManager.currentState);
 			Assert.Equal(50, CounterManager.values.currency);
 		}
+
+		[Fact]
+		public void AVideoPenUnlocksAfterItsVideosAndAMissionPenWhenItsMissionIsReached()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = new Session();
+			game.Execute("wait 1");
+			game.Execute("click store");
+			game.Execute("wait 2");
+			ItemManager.DBItem video = ItemManager.structure.markers.video[0];
+			int videos = video.cost;
+			game.Execute("click storeitem(Clone) 17");
+			for (int watched = 0; watched < videos; watched++)
+			{
+				Assert.Contains("videos: " + (videos - watched), game.Execute("wait 0.5"));
+				game.Execute("click watch");
+				game.Execute("wait 2");
+			}
+			Assert.Equal(ItemManager.ItemState.AVAILABLE, video.state);
+			Assert.DoesNotContain("watch", game.Execute("show"));
+
+			ItemManager.DBItem mission = ItemManager.structure.markers.mission[0];
+			game.Execute("click storeitem(Clone) 25");
+			Application.Events.OnMissionUpdated(mission.mission.type, mission.mission.value - 1);
+			Assert.Equal(ItemManager.ItemState.LOCKED, mission.state);
+			Application.Events.OnMissionUpdated(mission.mission.type, mission.mission.value);
+			Assert.Equal(ItemManager.ItemState.AVAILABLE, mission.state);
+		}
 	}
 }
