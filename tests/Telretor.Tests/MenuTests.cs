@@ -14,6 +14,14 @@ namespace Telretor.Tests
 	{
 		private readonly string folder = Fresh.NewFolder();
 
+		private static Session OpenTheStore(Session game)
+		{
+			game.Execute("wait 1");
+			game.Execute("click store");
+			game.Execute("wait 2");
+			return game;
+		}
+
 		[Fact]
 		public void TheGiftPaysOnceEveryHalfHourAndItsVideoPaysAgain()
 		{
@@ -50,9 +58,7 @@ namespace Telretor.Tests
 			Session game = new Session();
 			int unlocked = ItemManager.allItems.FindAll(item => item.state == ItemManager.ItemState.AVAILABLE).Count;
 			CounterManager.AddCurrency(499);
-			game.Execute("wait 1");
-			game.Execute("click store");
-			game.Execute("wait 2");
+			OpenTheStore(game);
 			int reported = -1;
 			Application.Events.CurrencyChanged += previous => reported = previous;
 
@@ -142,9 +148,7 @@ namespace Telretor.Tests
 		{
 			Session game = new Session();
 			CounterManager.AddCurrency(849);
-			game.Execute("wait 1");
-			game.Execute("click store");
-			game.Execute("wait 2");
+			OpenTheStore(game);
 			game.Execute("click storeitem(Clone) 2");
 			ItemManager.DBItem pen = ItemManager.allItems.Find(item => item.state == ItemManager.ItemState.LOCKED && ItemManager.structure.markers.regular.Contains(item));
 			Assert.Contains("buy", game.Execute("wait 0.5"));
@@ -182,10 +186,7 @@ namespace Telretor.Tests
 		{
 			if (Fresh.Start(this)) return;
 
-			Session game = new Session();
-			game.Execute("wait 1");
-			game.Execute("click store");
-			game.Execute("wait 2");
+			Session game = OpenTheStore(new Session());
 			game.Execute("click video");
 			game.Execute("wait 3");
 			Assert.Equal(StatesManager.State.GIFT, StatesManager.currentState);
@@ -197,10 +198,7 @@ namespace Telretor.Tests
 		{
 			if (Fresh.Start(this)) return;
 
-			Session game = new Session();
-			game.Execute("wait 1");
-			game.Execute("click store");
-			game.Execute("wait 2");
+			Session game = OpenTheStore(new Session());
 			ItemManager.DBItem video = ItemManager.structure.markers.video[0];
 			int videos = video.cost;
 			game.Execute("click storeitem(Clone) 17");

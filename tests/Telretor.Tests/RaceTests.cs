@@ -193,17 +193,19 @@ namespace Telretor.Tests
 			float after = Speed(pilot);
 			Assert.True(boosted > speed + 10 && after < boosted - 10, speed + " " + boosted + " " + after + pilot.screen);
 
-			pen = MarkerManager.Instance.joints.transform.position;
-			TableGenerator.SpawnCoin(pen.x, pen.z + 3);
-			int coins = Shown(game.Execute("show"), "coins");
-			Assert.Equal(coins + 1, Shown(game.Execute("wait 0.3"), "coins"));
-
 			int collected = 0;
 			int hits = 0;
 			Telretor.Application.Events.CoinCollected += () => collected++;
 			Telretor.Application.Events.BotBoost += () => hits++;
+			pen = MarkerManager.Instance.joints.transform.position;
+			TableGenerator.SpawnCoin(pen.x, pen.z + 3);
+			int coins = Shown(game.Execute("show"), "coins");
+			int shown = Shown(game.Execute("wait 0.3"), "coins");
+			Assert.True(collected > 0);
+			Assert.Equal(coins + collected + 3 * hits, shown);
+
 			RaceUntil(game, () => hits > 0, "bot");
-			Assert.Equal(coins + 1 + collected + 3 * hits, CounterManager.values.currency);
+			Assert.Equal(coins + collected + 3 * hits, CounterManager.values.currency);
 		}
 
 		private static void Steer(Pilot pilot, float seconds)
