@@ -129,6 +129,7 @@ namespace Telretor.Tests
 			Session game = StartRace();
 			Assert.Equal(State.GAME, StatesManager.currentState);
 			Assert.Equal(1, CounterManager.values.games);
+			Assert.Equal(1, MissionManager.missions[MissionManager.MISSION_TYPE.PLAY_GAME].currentValue);
 
 			float z = MarkerManager.Instance.joints.GetPositionZ();
 			float x = MarkerManager.Instance.joints.GetPositionX();
