@@ -8,8 +8,8 @@
 //   pause          the app goes to the background
 //   resume         the app comes back
 //   show           print the screen again
-// While a race runs, the screen also shows the track ahead of the pen (see Track).
 //   quit           stop
+// While a race runs, the screen also shows the track ahead of the pen (see Track).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -187,7 +187,8 @@ namespace Player
         /// <summary>How far ahead of the pen the track is shown.</summary>
         private const float Ahead = 30f;
 
-        private static readonly string[,] Kinds = { { "Ground", "ground" }, { "Obstacle", "trap" }, { "Coin", "coin" }, { "Boost", "boost" }, { "Bot", "bot" } };
+        /// <summary>What the track shows of each layer.</summary>
+        private static readonly Dictionary<string, string> Kinds = new Dictionary<string, string> { { "Ground", "ground" }, { "Obstacle", "trap" }, { "Coin", "coin" }, { "Boost", "boost" }, { "Bot", "bot" } };
 
         /// <summary>
         /// What the camera shows while the pen races: its x, z, place and crown, then each piece of ground,
@@ -208,24 +209,21 @@ namespace Player
             foreach (Collider collider in Physics.OverlapBox(pen + new Vector3(0, 0, Ahead / 2), new Vector3(20, 20, Ahead / 2)).OrderBy(c => c.bounds.min.z))
             {
                 Bounds bounds = collider.bounds;
-                for (int i = 0; i < Kinds.GetLength(0); i++)
+                string kind = Kinds.Where(layer => LayerMask.NameToLayer(layer.Key) == collider.gameObject.layer).Select(layer => layer.Value).FirstOrDefault();
+                if (kind == null || (kind == "trap" && (collider.isTrigger || bounds.min.y >= top)))
                 {
-                    string kind = Kinds[i, 1];
-                    if (collider.gameObject.layer != LayerMask.NameToLayer(Kinds[i, 0]) || (kind == "trap" && (collider.isTrigger || bounds.min.y >= top)))
-                    {
-                        continue;
-                    }
-                    // Pieces of ground of the same width that meet are shown as one.
-                    int last = seen.FindLastIndex(item => item.Key == kind);
-                    if (kind == "ground" && last >= 0 && seen[last].Value.min.x == bounds.min.x && seen[last].Value.max.x == bounds.max.x && seen[last].Value.max.z >= bounds.min.z - 0.01f)
-                    {
-                        bounds.Encapsulate(seen[last].Value);
-                        seen[last] = new KeyValuePair<string, Bounds>(kind, bounds);
-                    }
-                    else
-                    {
-                        seen.Add(new KeyValuePair<string, Bounds>(kind, bounds));
-                    }
+                    continue;
+                }
+                // Pieces of ground of the same width that meet are shown as one.
+                int last = seen.FindLastIndex(item => item.Key == kind);
+                if (kind == "ground" && last >= 0 && seen[last].Value.min.x == bounds.min.x && seen[last].Value.max.x == bounds.max.x && seen[last].Value.max.z >= bounds.min.z - 0.01f)
+                {
+                    bounds.Encapsulate(seen[last].Value);
+                    seen[last] = new KeyValuePair<string, Bounds>(kind, bounds);
+                }
+                else
+                {
+                    seen.Add(new KeyValuePair<string, Bounds>(kind, bounds));
                 }
             }
             foreach (KeyValuePair<string, Bounds> item in seen)

@@ -460,7 +460,7 @@ namespace UnityEngine
             var result = new List<Collider>();
             foreach (Collider collider in liveColliders)
             {
-                if (collider.enabled && !collider.isDestroyed && collider.gameObject.activeInHierarchy)
+                if (collider.Counts())
                 {
                     result.Add(collider);
                 }
