@@ -5,7 +5,6 @@ using UnityEngine;
 using Xunit;
 
 using Player;
-using Telretor.Application.Entities;
 using Telretor.Application.Generators;
 using Telretor.Application.Managers;
 using Telretor.Managers;
@@ -39,8 +38,8 @@ namespace Telretor.Tests
 		}
 
 		/// <summary>
-		/// Steers until reached: a loss is revived once, and a run lost again is started over
-		/// from GAMEOVER.
+		/// Steers until reached: a loss is revived once, and a run that ends without reaching it
+		/// is followed by the next one.
 		/// </summary>
 		private static Pilot RaceUntil(Session game, Func<bool> reached, params string[] seek)
 		{
@@ -59,10 +58,7 @@ namespace Telretor.Tests
 				{
 					return pilot;
 				}
-				Leave(game, State.LOSE, "nothanks");
-				Leave(game, State.MISSION, "continue");
-				WaitWhile(game, State.MISSION, 5);
-				NextRace(game, "restart");
+				EndRun(game);
 			}
 			throw new Xunit.Sdk.XunitException("no run reached it: " + StatesManager.currentState + " " + MarkerManager.Instance.joints.GetPositionZ() + " " + pilot.screen);
 		}
@@ -70,6 +66,20 @@ namespace Telretor.Tests
 		private static bool Finished()
 		{
 			return !Pilot.Racing() && MarkerManager.Instance.joints.GetPositionZ() >= LevelsManager.GetLevelDistance();
+		}
+
+		/// <summary>
+		/// Goes from the end of a race, lost or finished, through REVIVE (declined) and MISSION to
+		/// GAMEOVER or FINISH, and starts the next race there.
+		/// </summary>
+		private static void EndRun(Session game, bool declineWinter = true)
+		{
+			for (int i = 0; i < 40 && StatesManager.currentState != State.GAMEOVER && StatesManager.currentState != State.FINISH; i++)
+			{
+				game.Execute("wait 0.5");
+				game.Execute(StatesManager.currentState == State.REVIVE ? "click nothanks" : StatesManager.currentState == State.MISSION ? "click continue" : "show");
+			}
+			NextRace(game, StatesManager.currentState == State.FINISH ? "next" : "restart", declineWinter);
 		}
 
 		/// <summary>
@@ -305,12 +315,7 @@ namespace Telretor.Tests
 			while (offers.Count < 2)
 			{
 				WaitWhile(game, State.GAME, 120);
-				for (int i = 0; i < 40 && StatesManager.currentState != State.GAMEOVER && StatesManager.currentState != State.FINISH; i++)
-				{
-					game.Execute("wait 0.5");
-					game.Execute(StatesManager.currentState == State.REVIVE ? "click nothanks" : StatesManager.currentState == State.MISSION ? "click continue" : "show");
-				}
-				NextRace(game, StatesManager.currentState == State.FINISH ? "next" : "restart", false);
+				EndRun(game, false);
 				if (StatesManager.currentState == State.OBSERVE)
 				{
 					offers.Add(CounterManager.values.games);
