@@ -97,9 +97,9 @@ namespace Telretor.Application.Screens
                             StatesManager.ChangeState(StatesManager.State.TUTORIAL);
                         });
                         break;
-                    // An ad closed before its end (NONE) gives no reward. The button shakes sideways by
-                    // +20, -30, +10, ending where it started.
-                    case Ad.Result.NONE:
+                    // A skipped ad gives no reward. The button shakes sideways by +20, -30, +10,
+                    // ending where it started.
+                    case Ad.Result.FAILED:
                         Events.OnCurrencyLacked();
                         goButton.Sequence(
                         goButton.Delay(0.3f),

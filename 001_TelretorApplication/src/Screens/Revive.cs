@@ -113,7 +113,7 @@ namespace Telretor.Application.Screens
                             StatesManager.ChangeState(StatesManager.State.TUTORIAL);
                         });
                         break;
-                    case Ad.Result.NONE:
+                    case Ad.Result.FAILED:
                         Events.OnCurrencyLacked();
                         video.Sequence(
                         video.Delay(0.3f),
