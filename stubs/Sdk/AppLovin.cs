@@ -2,8 +2,8 @@
 // a shown interstitial or rewarded ad plays at once and is watched to the end. As the real SDK,
 // it reports through a message "onAppLovinEventReceived" to the active scene object named by
 // SetUnityAdListener: "DISPLAYEDINTER" then "HIDDENINTER" for an interstitial, and
-// "DISPLAYEDREWARDED", "REWARDAPPROVED" then "HIDDENREWARDED" for a rewarded one. Banners only keep
-// whether they are showing.
+// "DISPLAYEDREWARDED", "REWARDAPPROVED" then "HIDDENREWARDED" for a rewarded one. Banners show
+// nothing.
 using UnityEngine;
 
 public static class AppLovin
@@ -11,9 +11,6 @@ public static class AppLovin
     private const string ListenerMethod = "onAppLovinEventReceived";
 
     private static string listenerName;
-
-    /// <summary>Whether a banner is showing.</summary>
-    internal static bool bannerShowing;
 
     public static void SetSdkKey(string sdkKey)
     {
@@ -60,12 +57,10 @@ public static class AppLovin
     /// <summary>Shows the banner (x and y are the SDK's position codes).</summary>
     public static void ShowAd(float x, float y)
     {
-        bannerShowing = true;
     }
 
     public static void HideAd()
     {
-        bannerShowing = false;
     }
 
     public static void ShowInterstitial()

@@ -1,8 +1,8 @@
 // Stand-in for the Heyzap ads SDK (Heyzap.HeyzapAds, HZBannerAd, HZInterstitialAd,
 // HZIncentivizedAd, HZVideoAd): no network. Every ad is available; a shown interstitial or
 // incentivized ad plays at once and is watched to the end, which its display listener hears as
-// "show", then (incentivized only) "incentivized_result_complete", then "hide". Banners only keep
-// whether they are showing.
+// "show", then (incentivized only) "incentivized_result_complete", then "hide". Banners show
+// nothing.
 using System;
 
 namespace Heyzap
@@ -44,24 +44,16 @@ namespace Heyzap
 
     public static class HZBannerAd
     {
-        private static AdDisplayListener listener;
-
-        /// <summary>Whether a banner is showing.</summary>
-        internal static bool showing;
-
         public static void SetDisplayListener(AdDisplayListener displayListener)
         {
-            listener = displayListener;
         }
 
         public static void ShowWithOptions(HZBannerShowOptions options)
         {
-            showing = true;
         }
 
         public static void Hide()
         {
-            showing = false;
         }
     }
 

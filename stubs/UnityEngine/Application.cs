@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine's Application, Screen and Debug. persistentDataPath defaults to a
 // folder "Telretor" under the local application data folder, created on first use; tests point it
-// elsewhere through its setter. OpenURL only writes the address to standard output. The screen is a
-// 1080 x 1920 portrait phone. Debug writes to standard error.
+// elsewhere through its setter. The screen is a 1080 x 1920 portrait phone. Debug writes to
+// standard error.
 using System;
 using System.IO;
 
@@ -36,28 +36,7 @@ namespace UnityEngine
             get { return "com.telretor.application"; }
         }
 
-        public static string version
-        {
-            get { return "1.0"; }
-        }
-
         public static int targetFrameRate { get; set; } = -1;
-
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        /// <summary>Writes "OpenURL: url" to standard output; opens nothing.</summary>
-        public static void OpenURL(string url)
-        {
-            Console.Out.WriteLine("OpenURL: " + url);
-        }
-
-        /// <summary>Does nothing: the player program decides when the run ends.</summary>
-        public static void Quit()
-        {
-        }
     }
 
     public static class Screen
@@ -78,21 +57,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.Error.WriteLine(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Console.Error.WriteLine(message);
-        }
-
-        public static void LogError(object message)
-        {
-            Console.Error.WriteLine(message);
-        }
-
-        public static void LogFormat(string format, params object[] args)
-        {
-            Console.Error.WriteLine(string.Format(format, args));
         }
     }
 }

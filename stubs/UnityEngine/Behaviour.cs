@@ -98,60 +98,6 @@ namespace UnityEngine
             PlayerLoop.StopCoroutines(this, methodName);
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            PlayerLoop.StopCoroutine(this, routine);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && ReferenceEquals(routine.owner, this))
-            {
-                routine.Finish();
-            }
-        }
-
-        public void StopAllCoroutines()
-        {
-            PlayerLoop.StopCoroutines(this, null);
-        }
-
-        #endregion
-
-        #region Invoke
-
-        /// <summary>Calls the parameterless method of that name after time seconds (scaled time).</summary>
-        public void Invoke(string methodName, float time)
-        {
-            PlayerLoop.AddInvoke(this, methodName, time, -1f);
-        }
-
-        /// <summary>Calls it after time seconds, then every repeatRate seconds.</summary>
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            PlayerLoop.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            PlayerLoop.CancelInvokes(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            PlayerLoop.CancelInvokes(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return PlayerLoop.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return PlayerLoop.IsInvoking(this, methodName);
-        }
-
         #endregion
     }
 
@@ -170,16 +116,6 @@ namespace UnityEngine
         {
             this.seconds = seconds;
         }
-    }
-
-    /// <summary>Resumes after LateUpdate, at the end of the frame.</summary>
-    public sealed class WaitForEndOfFrame : YieldInstruction
-    {
-    }
-
-    /// <summary>Resumes after the next fixed step.</summary>
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
     }
 
     /// <summary>
@@ -201,30 +137,6 @@ namespace UnityEngine
 
         public virtual void Reset()
         {
-        }
-    }
-
-    /// <summary>Waits the given seconds of unscaled time.</summary>
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float seconds;
-        private double until = -1;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            seconds = time;
-        }
-
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (until < 0)
-                {
-                    until = Time.realtime + seconds;
-                }
-                return Time.realtime < until - PlayerLoop.Epsilon;
-            }
         }
     }
 
@@ -251,20 +163,16 @@ namespace UnityEngine
         {
             NextFrame,
             Seconds,
-            EndOfFrame,
-            FixedUpdate,
             Routine,
             Operation
         }
 
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
         internal readonly string methodName;
         internal bool finished;
 
         internal Wait wait;
         internal int readyFrame;
-        internal int readyStep;
         internal double until;
         internal Coroutine waitedRoutine;
         internal AsyncOperation waitedOperation;
@@ -274,7 +182,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
             this.owner = owner;
-            this.routine = routine;
             this.methodName = methodName;
             stack.Push(routine);
         }
@@ -285,21 +192,14 @@ namespace UnityEngine
             stack.Clear();
         }
 
-        /// <summary>Whether the thing waited for is over, in the given phase of the frame.</summary>
-        internal bool IsReady(Wait phase)
+        /// <summary>Whether the thing waited for is over.</summary>
+        internal bool IsReady()
         {
             if (finished)
             {
                 return false;
             }
-            switch (wait)
-            {
-                case Wait.EndOfFrame:
-                    return phase == Wait.EndOfFrame && Time.frameCount >= readyFrame;
-                case Wait.FixedUpdate:
-                    return phase == Wait.FixedUpdate && PlayerLoop.fixedStepCount >= readyStep;
-            }
-            if (phase != Wait.NextFrame || Time.frameCount < readyFrame)
+            if (Time.frameCount < readyFrame)
             {
                 return false;
             }
@@ -371,16 +271,6 @@ namespace UnityEngine
             {
                 wait = Wait.Seconds;
                 until = Time.timeExact + ((WaitForSeconds)current).seconds;
-            }
-            else if (current is WaitForEndOfFrame)
-            {
-                wait = Wait.EndOfFrame;
-                readyFrame = PlayerLoop.inEndOfFrame ? Time.frameCount + 1 : Time.frameCount;
-            }
-            else if (current is WaitForFixedUpdate)
-            {
-                wait = Wait.FixedUpdate;
-                readyStep = PlayerLoop.fixedStepCount + 1;
             }
             else if (current is Coroutine)
             {

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine's Color, Color32 and ColorUtility: RGBA colours as floats (0..1) or
-// bytes, and the parsing of HTML colour strings.
+// bytes, and the parsing of "#RRGGBB" strings.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 
 namespace UnityEngine
@@ -32,47 +31,6 @@ namespace UnityEngine
         public static Color white
         {
             get { return new Color(1f, 1f, 1f, 1f); }
-        }
-
-        public static Color black
-        {
-            get { return new Color(0f, 0f, 0f, 1f); }
-        }
-
-        public static Color clear
-        {
-            get { return new Color(0f, 0f, 0f, 0f); }
-        }
-
-        public static Color red
-        {
-            get { return new Color(1f, 0f, 0f, 1f); }
-        }
-
-        public static Color green
-        {
-            get { return new Color(0f, 1f, 0f, 1f); }
-        }
-
-        public static Color blue
-        {
-            get { return new Color(0f, 0f, 1f, 1f); }
-        }
-
-        public static Color yellow
-        {
-            get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); }
-        }
-
-        public static Color gray
-        {
-            get { return new Color(0.5f, 0.5f, 0.5f, 1f); }
-        }
-
-        public static Color Lerp(Color a, Color b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
 
         public static implicit operator Color(Color32 c)
@@ -144,35 +102,8 @@ namespace UnityEngine
 
     public static class ColorUtility
     {
-        private static readonly Dictionary<string, uint> names = new Dictionary<string, uint>(StringComparer.OrdinalIgnoreCase)
-        {
-            { "red", 0xff0000 },
-            { "cyan", 0x00ffff },
-            { "blue", 0x0000ff },
-            { "darkblue", 0x0000a0 },
-            { "lightblue", 0xadd8e6 },
-            { "purple", 0x800080 },
-            { "yellow", 0xffff00 },
-            { "lime", 0x00ff00 },
-            { "fuchsia", 0xff00ff },
-            { "white", 0xffffff },
-            { "silver", 0xc0c0c0 },
-            { "grey", 0x808080 },
-            { "black", 0x000000 },
-            { "orange", 0xffa500 },
-            { "brown", 0xa52a2a },
-            { "maroon", 0x800000 },
-            { "green", 0x008000 },
-            { "olive", 0x808000 },
-            { "navy", 0x000080 },
-            { "teal", 0x008080 },
-            { "aqua", 0x00ffff },
-            { "magenta", 0xff00ff },
-        };
-
         /// <summary>
-        /// Reads "#RGB", "#RRGGBB", "#RRGGBBAA" or a basic colour name. On failure color is
-        /// default (all zero) and the answer is false.
+        /// Reads "#RRGGBB". On failure color is default (all zero) and the answer is false.
         /// </summary>
         public static bool TryParseHtmlString(string htmlString, out Color color)
         {
@@ -181,42 +112,13 @@ namespace UnityEngine
             {
                 return false;
             }
-            uint rgb;
-            if (names.TryGetValue(htmlString, out rgb))
-            {
-                color = new Color32((byte)(rgb >> 16), (byte)(rgb >> 8), (byte)rgb, 255);
-                return true;
-            }
-            if (htmlString[0] != '#')
-            {
-                return false;
-            }
-            string hex = htmlString.Substring(1);
             uint value;
-            if (!uint.TryParse(hex, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out value))
+            if (htmlString[0] != '#' || htmlString.Length != 7 || !uint.TryParse(htmlString.Substring(1), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out value))
             {
                 return false;
             }
-            switch (hex.Length)
-            {
-                case 3:
-                    color = new Color32(Nibble(value >> 8), Nibble(value >> 4), Nibble(value), 255);
-                    return true;
-                case 6:
-                    color = new Color32((byte)(value >> 16), (byte)(value >> 8), (byte)value, 255);
-                    return true;
-                case 8:
-                    color = new Color32((byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value);
-                    return true;
-                default:
-                    return false;
-            }
-        }
-
-        /// <summary>One hex digit doubled: 0xA becomes 0xAA.</summary>
-        private static byte Nibble(uint value)
-        {
-            return (byte)((value & 0xf) * 17);
+            color = new Color32((byte)(value >> 16), (byte)(value >> 8), (byte)value, 255);
+            return true;
         }
     }
 }

@@ -1,15 +1,12 @@
-// Stand-in for UnityEngine.Events: UnityAction and UnityEvent. A UnityEvent calls its persistent
-// listeners (an object and a method name, as a prefab names them; called by reflection with no
-// arguments) and then the listeners added at run time. Instantiate copies the persistent listeners,
-// pointing them at the copies of their targets; run-time listeners are not copied (as in Unity).
+// Stand-in for UnityEngine.Events: UnityEvent. A UnityEvent calls its persistent listeners (an
+// object and a method name, as a prefab names them; called by reflection with no arguments).
+// Instantiate copies them, pointing them at the copies of their targets.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
-
     public abstract class UnityEventBase
     {
         private readonly List<KeyValuePair<Object, string>> persistentCalls = new List<KeyValuePair<Object, string>>();
@@ -74,31 +71,9 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
-        private readonly List<UnityAction> listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call)
-        {
-            listeners.Add(call);
-        }
-
-        public void RemoveListener(UnityAction call)
-        {
-            listeners.Remove(call);
-        }
-
-        /// <summary>Removes the listeners added at run time (not the persistent ones).</summary>
-        public void RemoveAllListeners()
-        {
-            listeners.Clear();
-        }
-
         public void Invoke()
         {
             InvokePersistent();
-            foreach (UnityAction listener in listeners.ToArray())
-            {
-                listener();
-            }
         }
     }
 }

@@ -246,7 +246,6 @@ namespace UnityEngine
             if (component is MonoBehaviour)
             {
                 PlayerLoop.StopCoroutines((MonoBehaviour)component, null);
-                PlayerLoop.CancelInvokes((MonoBehaviour)component, null);
                 if (component.awoken && !isAsset)
                 {
                     Messages.Send(component, "OnDestroy");
@@ -279,8 +278,7 @@ namespace UnityEngine
                     if (component is MonoBehaviour)
                     {
                         PlayerLoop.StopCoroutines((MonoBehaviour)component, null);
-                        PlayerLoop.CancelInvokes((MonoBehaviour)component, null);
-                    }
+                            }
                 }
             }
             foreach (GameObject go in all)

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's JsonUtility, handing on to Newtonsoft.Json with Unity's rules: only
-// fields are read and written, the public ones and those marked [SerializeField] (no properties,
+// fields are read, the public ones and those marked [SerializeField] (no properties,
 // no static, readonly or [NonSerialized] fields); JSON members with no such field are ignored.
 using System;
 using System.Collections.Generic;
@@ -25,20 +25,6 @@ namespace UnityEngine
                 return default(T);
             }
             return JsonConvert.DeserializeObject<T>(json, settings);
-        }
-
-        public static string ToJson(object obj)
-        {
-            return ToJson(obj, false);
-        }
-
-        public static string ToJson(object obj, bool prettyPrint)
-        {
-            if (obj == null)
-            {
-                return "";
-            }
-            return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
         }
 
         /// <summary>Serializes the fields Unity serializes, and nothing else.</summary>

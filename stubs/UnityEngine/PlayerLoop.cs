@@ -1,5 +1,5 @@
 // Stand-in for the Unity player's frame loop (the engine's own part, not a Unity API): it runs
-// the MonoBehaviour messages, coroutines, Invokes, physics steps and tweens frame by frame, at a
+// the MonoBehaviour messages, coroutines, physics steps and tweens frame by frame, at a
 // fixed 1/60 s of unscaled time per frame. stubs/Player and the tests drive it:
 //   PlayerLoop.Frame()        one frame;
 //   PlayerLoop.Run(seconds)   frames until that much unscaled time has passed;
@@ -7,9 +7,9 @@
 //   PlayerLoop.Reset()        destroys every live object and starts the clock, Input, the
 //                             PlayerPrefs cache and the tweens afresh (to boot the game again in
 //                             one process).
-// Order inside a frame: Start (for behaviours that need it); the fixed steps (FixedUpdate, physics,
-// WaitForFixedUpdate); Update; coroutines and Invokes that are due; DOTween; LateUpdate;
-// WaitForEndOfFrame. Each phase runs over a snapshot, so objects may come and go meanwhile.
+// Order inside a frame: Start (for behaviours that need it); the fixed steps (FixedUpdate,
+// physics); Update; coroutines that are due; DOTween; LateUpdate. Each phase runs over a snapshot,
+// so objects may come and go meanwhile.
 using System;
 using System.Collections.Generic;
 
@@ -28,14 +28,8 @@ namespace UnityEngine
         private static readonly List<GameObject> objects = new List<GameObject>();
         private static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        private static readonly List<InvokeCall> invokes = new List<InvokeCall>();
 
         private static double fixedAccumulator;
-
-        internal static int fixedStepCount;
-
-        /// <summary>True from the end-of-frame phase until the next frame starts.</summary>
-        internal static bool inEndOfFrame;
 
         public static int frameCount
         {
@@ -49,10 +43,8 @@ namespace UnityEngine
             Time.m_FrameCount++;
             Time.m_UnscaledDeltaTime = FrameTime;
             Time.unscaledExact += FrameTime;
-            Time.realtime += FrameTime;
             Time.m_DeltaTime = FrameTime * Time.timeScale;
             Time.timeExact += Time.m_DeltaTime;
-            inEndOfFrame = false;
 
             behaviours.RemoveAll(b => b.isDestroyed);
 
@@ -65,7 +57,6 @@ namespace UnityEngine
             {
                 fixedAccumulator -= Time.fixedDeltaTime;
                 steps++;
-                fixedStepCount++;
                 Time.m_DeltaTime = Time.fixedDeltaTime;
                 Dispatch("FixedUpdate");
                 try
@@ -76,7 +67,6 @@ namespace UnityEngine
                 {
                     Messages.LogException(e);
                 }
-                RunCoroutines(Coroutine.Wait.FixedUpdate);
                 Time.m_DeltaTime = frameDelta;
             }
             if (steps == MaxFixedSteps)
@@ -85,8 +75,7 @@ namespace UnityEngine
             }
 
             Dispatch("Update");
-            RunCoroutines(Coroutine.Wait.NextFrame);
-            RunInvokes();
+            RunCoroutines();
             try
             {
                 DG.Tweening.DOTween.ManualUpdate(Time.deltaTime, Time.unscaledDeltaTime);
@@ -97,11 +86,7 @@ namespace UnityEngine
             }
             Dispatch("LateUpdate");
 
-            inEndOfFrame = true;
-            RunCoroutines(Coroutine.Wait.EndOfFrame);
-
             coroutines.RemoveAll(c => c.finished);
-            invokes.RemoveAll(i => i.cancelled);
         }
 
         /// <summary>Runs frames until seconds of unscaled time have passed.</summary>
@@ -153,10 +138,7 @@ namespace UnityEngine
                 coroutine.Finish();
             }
             coroutines.Clear();
-            invokes.Clear();
             fixedAccumulator = 0;
-            fixedStepCount = 0;
-            inEndOfFrame = false;
             Time.Reset();
             Input.Reset();
             PlayerPrefs.ClearCache();
@@ -250,7 +232,7 @@ namespace UnityEngine
             coroutines.Add(coroutine);
         }
 
-        private static void RunCoroutines(Coroutine.Wait phase)
+        private static void RunCoroutines()
         {
             foreach (Coroutine coroutine in coroutines.ToArray())
             {
@@ -263,7 +245,7 @@ namespace UnityEngine
                     coroutine.Finish();
                     continue;
                 }
-                if (coroutine.IsReady(phase))
+                if (coroutine.IsReady())
                 {
                     coroutine.Step();
                 }
@@ -279,102 +261,6 @@ namespace UnityEngine
                 {
                     coroutine.Finish();
                 }
-            }
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, System.Collections.IEnumerator routine)
-        {
-            foreach (Coroutine coroutine in coroutines)
-            {
-                if (ReferenceEquals(coroutine.owner, owner) && ReferenceEquals(coroutine.routine, routine))
-                {
-                    coroutine.Finish();
-                }
-            }
-        }
-
-        #endregion
-
-        #region Invoke
-
-        private sealed class InvokeCall
-        {
-            public MonoBehaviour owner;
-            public string methodName;
-            public double time;
-            public float repeatRate;
-            public int readyFrame;
-            public bool cancelled;
-        }
-
-        internal static void AddInvoke(MonoBehaviour owner, string methodName, float time, float repeatRate)
-        {
-            invokes.Add(new InvokeCall
-            {
-                owner = owner,
-                methodName = methodName,
-                time = Time.timeExact + Math.Max(time, 0f),
-                repeatRate = repeatRate,
-                readyFrame = Time.frameCount + 1
-            });
-        }
-
-        internal static void CancelInvokes(MonoBehaviour owner, string methodName)
-        {
-            foreach (InvokeCall call in invokes)
-            {
-                if (ReferenceEquals(call.owner, owner) && (methodName == null || call.methodName == methodName))
-                {
-                    call.cancelled = true;
-                }
-            }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-        {
-            foreach (InvokeCall call in invokes)
-            {
-                if (!call.cancelled && ReferenceEquals(call.owner, owner) && (methodName == null || call.methodName == methodName))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        private static void RunInvokes()
-        {
-            foreach (InvokeCall call in invokes.ToArray())
-            {
-                if (call.cancelled)
-                {
-                    continue;
-                }
-                if (!Object.IsAlive(call.owner))
-                {
-                    call.cancelled = true;
-                    continue;
-                }
-                if (Time.frameCount < call.readyFrame || Time.timeExact < call.time - Epsilon)
-                {
-                    continue;
-                }
-                if (call.repeatRate > 0f)
-                {
-                    call.time += call.repeatRate;
-                    call.readyFrame = Time.frameCount + 1;
-                }
-                else
-                {
-                    call.cancelled = true;
-                }
-                if (Messages.FindMethod(call.owner.GetType(), call.methodName, 0) == null)
-                {
-                    Console.Error.WriteLine("Trying to Invoke method: " + call.owner.GetType().Name + "." + call.methodName + " couldn't be called.");
-                    call.cancelled = true;
-                    continue;
-                }
-                Messages.Send(call.owner, call.methodName);
             }
         }
 

@@ -18,7 +18,7 @@
 // name, or a simple one where only one component or asset type has it. The other keys of a
 // component or asset are its fields (public or [SerializeField]) or settable properties, by name:
 //   numbers, strings, booleans; enums by member name; Vector2/3/4 as [x, y, z, w]; Quaternion as
-//   Euler angles [x, y, z]; Color as "#RRGGBB" / "#RRGGBBAA" or [r, g, b, a]; Rect as [x, y, w, h];
+//   Euler angles [x, y, z]; Color as "#RRGGBB" or [r, g, b, a]; Rect as [x, y, w, h];
 //   arrays and lists as JSON arrays; [Serializable] classes and structs as JSON objects;
 //   an object of the same tree as its path from the root ("panel/start") or its name (the first
 //   found, depth first); for a component type, that object's component of the type;

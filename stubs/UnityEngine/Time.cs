@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's Time: the clock of the frame loop (PlayerLoop). Every frame lasts
-// 1/60 s of unscaled time; realtimeSinceStartup follows that simulated clock, not the wall clock,
-// so runs are repeatable. Inside FixedUpdate, deltaTime is fixedDeltaTime, as in Unity.
+// 1/60 s of unscaled time, not the wall clock's, so runs are repeatable. Inside FixedUpdate,
+// deltaTime is fixedDeltaTime, as in Unity.
 using System;
 
 namespace UnityEngine
@@ -17,7 +17,6 @@ namespace UnityEngine
         /// <summary>Scaled game time, as a double so that long runs do not drift.</summary>
         internal static double timeExact;
         internal static double unscaledExact;
-        internal static double realtime;
 
         public static float deltaTime
         {
@@ -46,16 +45,6 @@ namespace UnityEngine
             get { return (float)timeExact; }
         }
 
-        public static float unscaledTime
-        {
-            get { return (float)unscaledExact; }
-        }
-
-        public static float realtimeSinceStartup
-        {
-            get { return (float)realtime; }
-        }
-
         public static int frameCount
         {
             get { return m_FrameCount; }
@@ -70,7 +59,6 @@ namespace UnityEngine
             m_FrameCount = 0;
             timeExact = 0;
             unscaledExact = 0;
-            realtime = 0;
         }
     }
 }

@@ -126,11 +126,6 @@ namespace UnityEngine
             return children[index];
         }
 
-        public int GetSiblingIndex()
-        {
-            return m_Parent != null ? m_Parent.children.IndexOf(this) : 0;
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (m_Parent == null)
@@ -140,14 +135,6 @@ namespace UnityEngine
             List<Transform> siblings = m_Parent.children;
             siblings.Remove(this);
             siblings.Insert(Math.Max(0, Math.Min(index, siblings.Count)), this);
-        }
-
-        public void SetAsLastSibling()
-        {
-            if (m_Parent != null)
-            {
-                SetSiblingIndex(m_Parent.children.Count);
-            }
         }
 
         /// <summary>The child of that name, or a descendant by a path such as "a/b"; null if none.</summary>

@@ -120,20 +120,6 @@ namespace DG.Tweening
             return count;
         }
 
-        public static int KillAll(bool complete = false)
-        {
-            int count = 0;
-            foreach (Tween t in tweens.ToArray())
-            {
-                if (t.active)
-                {
-                    t.DoKill(complete);
-                    count++;
-                }
-            }
-            return count;
-        }
-
         /// <summary>Drops every tween without calling anything, and puts timeScale back to 1.</summary>
         public static void Clear()
         {
@@ -144,19 +130,6 @@ namespace DG.Tweening
                 t.Deactivate();
             }
             timeScale = 1f;
-        }
-
-        /// <summary>True if an active standalone tween has this target or id.</summary>
-        public static bool IsTweening(object targetOrId)
-        {
-            foreach (Tween t in Matching(targetOrId))
-            {
-                if (t.active && !t.isComplete)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         internal static void Remove(Tween t)

@@ -58,16 +58,6 @@ namespace DG.Tweening
             duration += Math.Max(0f, interval);
         }
 
-        internal void DoPrependInterval(float interval)
-        {
-            interval = Math.Max(0f, interval);
-            foreach (Item item in items)
-            {
-                item.at += interval;
-            }
-            duration += interval;
-        }
-
         internal float LastInsertTime
         {
             get { return lastInsertTime; }

@@ -357,25 +357,6 @@ namespace DG.Tweening
             isPlaying = true;
         }
 
-        internal void DoGoto(float to, bool andPlay)
-        {
-            if (!active)
-            {
-                return;
-            }
-            elapsedDelay = delay;
-            MoveTo(Math.Max(0f, to));
-            if (!active)
-            {
-                return;
-            }
-            isPlaying = andPlay && !isComplete;
-            if (isComplete && autoKill && parent == null)
-            {
-                DoKill(false);
-            }
-        }
-
         /// <summary>Marks this tween (and its children) killed without calling anything.</summary>
         internal void Deactivate()
         {

@@ -1,5 +1,5 @@
 // Stand-in for DOTween's TweenExtensions: controlling and asking a tween (kill, pause, play,
-// complete, restart, goto, state). Each does nothing on a null or killed tween.
+// complete, restart, state). Each does nothing on a null or killed tween.
 namespace DG.Tweening
 {
     public static class TweenExtensions
@@ -54,15 +54,6 @@ namespace DG.Tweening
             }
         }
 
-        /// <summary>Sends the playhead to a position over all loops (delay excluded); forward it fires what it passes.</summary>
-        public static void Goto(this Tween t, float to, bool andPlay = false)
-        {
-            if (t != null)
-            {
-                t.DoGoto(to, andPlay);
-            }
-        }
-
         public static int CompletedLoops(this Tween t)
         {
             return t != null && t.active ? t.completedLoops : 0;
@@ -71,26 +62,6 @@ namespace DG.Tweening
         public static bool IsComplete(this Tween t)
         {
             return t != null && t.active && t.isComplete;
-        }
-
-        public static bool IsActive(this Tween t)
-        {
-            return t != null && t.active;
-        }
-
-        public static bool IsPlaying(this Tween t)
-        {
-            return t != null && t.active && t.isPlaying;
-        }
-
-        /// <summary>Time played, delay excluded; over all loops unless includeLoops is false.</summary>
-        public static float Elapsed(this Tween t, bool includeLoops = true)
-        {
-            if (t == null || !t.active)
-            {
-                return 0f;
-            }
-            return includeLoops ? t.FullPosition : t.position;
         }
 
         /// <summary>Length of one loop, or of all loops (infinity for endless ones), delay excluded.</summary>

@@ -177,29 +177,11 @@ namespace DG.Tweening
             return s;
         }
 
-        public static Sequence PrependInterval(this Sequence s, float interval)
-        {
-            if (s != null)
-            {
-                s.DoPrependInterval(interval);
-            }
-            return s;
-        }
-
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
         {
             if (s != null && callback != null)
             {
                 s.DoInsertCallback(s.duration, callback);
-            }
-            return s;
-        }
-
-        public static Sequence InsertCallback(this Sequence s, float atPosition, TweenCallback callback)
-        {
-            if (s != null && callback != null)
-            {
-                s.DoInsertCallback(atPosition, callback);
             }
             return s;
         }
