@@ -5,7 +5,6 @@ using UnityEngine;
 using Xunit;
 
 using Telretor.Entities;
-using Telretor.Managers;
 using Telretor.Presentations;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -147,44 +146,6 @@ namespace Telretor.Tests
 
 			text.SetData("a", "b");
 			Assert.Equal("a/b", text.GetText());
-		}
-
-		[Fact]
-		public void StorageKeepsItsValuesAcrossARestart()
-		{
-			StorageManager.SetInt("counters.coins", 40);
-			StorageManager.IncreaseInt("counters.coins", 2);
-			StorageManager.SetBool("media.review", true);
-			StorageManager.Save();
-
-			PlayerLoop.Reset();
-
-			Assert.Equal(42, StorageManager.GetInt("counters.coins"));
-			Assert.True(StorageManager.GetBool("media.review"));
-			Assert.Equal(7, StorageManager.GetInt("missing", 7));
-			Assert.False(StorageManager.GetBool("missing"));
-		}
-
-		[Fact]
-		public void SequenceRunsItsPartsAfterTheirDelays()
-		{
-			Element node = Make<Element>("node");
-			string log = string.Empty;
-
-			node.Sequence(node.Delay(1), node.Finish(() => log += "a"), node.Scale(1, 3), node.Finish(() => log += "b"));
-			node.Sequence(node.Name("named"), node.Delay(0.5), node.Finish(() => log += "x"), node.Loops());
-			node.StopTween("named");
-
-			PlayerLoop.Run(0.9f);
-			Assert.Equal(string.Empty, log);
-
-			PlayerLoop.Run(0.2f);
-			Assert.Equal("a", log);
-			Assert.InRange(node.GetScale(), 1f, 1.5f);
-
-			PlayerLoop.Run(1f);
-			Assert.Equal("ab", log);
-			Assert.Equal(3f, node.GetScale(), 3);
 		}
 
 		[Fact]

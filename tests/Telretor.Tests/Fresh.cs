@@ -18,7 +18,7 @@ namespace Telretor.Tests
 		private static readonly string[] own = { "Stubs", "Telretor", "Telretor.Application", "Player", "Telretor.Tests" };
 
 		/// <summary>True inside a fresh copy.</summary>
-		private static bool inside;
+		private static bool inside = false;
 
 		private class Copy : AssemblyLoadContext
 		{
@@ -60,7 +60,7 @@ namespace Telretor.Tests
 				copy.LoadFromAssemblyName(new AssemblyName("Stubs")).GetType("UnityEngine.Application").GetProperty("persistentDataPath").SetValue(null, folder);
 
 				Type type = tests.GetType(test.GetType().FullName);
-				type.GetMethod(method).Invoke(Activator.CreateInstance(type), null);
+				type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(Activator.CreateInstance(type), null);
 			}
 			catch (TargetInvocationException e)
 			{

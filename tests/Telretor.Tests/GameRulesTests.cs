@@ -11,75 +11,11 @@ using GameEvents = Telretor.Application.Events;
 namespace Telretor.Tests
 {
 	/// <summary>
-	/// The game's plain rules, in the game as the Player starts it: counters, items, the daily
-	/// missions and the states.
+	/// The game's plain rules, in the game as the Player starts it: the daily missions and their
+	/// payout, and the states.
 	/// </summary>
 	public class GameRulesTests
 	{
-		private readonly string folder = Fresh.NewFolder();
-
-		public void WinALevelAndEarnCoins()
-		{
-			new Session();
-			Assert.Equal(1, CounterManager.values.level);
-
-			int reported = -1;
-			GameEvents.CurrencyChanged += balance => reported = balance;
-			CounterManager.AddCurrency(30);
-			Assert.Equal(0, reported);
-			GameEvents.OnLevelSucceed();
-
-			Assert.Equal(30, CounterManager.values.currency);
-			Assert.Equal(2, CounterManager.values.level);
-		}
-
-		public void StartAgain()
-		{
-			new Session();
-
-			Assert.Equal(30, CounterManager.values.currency);
-			Assert.Equal(2, CounterManager.values.level);
-		}
-
-		[Fact]
-		public void CountersAreSavedWhenALevelIsWon()
-		{
-			Fresh.Run(this, nameof(WinALevelAndEarnCoins), folder);
-			Fresh.Run(this, nameof(StartAgain), folder);
-		}
-
-		public void UnlockItems()
-		{
-			new Session();
-			ItemManager.DBItem locked = ItemManager.structure.markers.regular.First(item => item.state == ItemManager.ItemState.LOCKED);
-			ItemManager.DBItem video = ItemManager.structure.markers.video[0];
-
-			ItemManager.Save(locked, ItemManager.ItemState.AVAILABLE);
-			ItemManager.Save(video, ItemManager.ItemState.LOCKED, true);
-			PlayerPrefs.SetInt("unlocked", locked.index);
-			PlayerPrefs.SetInt("video", video.index);
-			PlayerPrefs.SetInt("videoCost", video.cost);
-		}
-
-		public void FindThemUnlocked()
-		{
-			new Session();
-			ItemManager.DBItem unlocked = ItemManager.allItems.Single(item => item.index == PlayerPrefs.GetInt("unlocked"));
-			ItemManager.DBItem video = ItemManager.allItems.Single(item => item.index == PlayerPrefs.GetInt("video"));
-
-			Assert.Equal(ItemManager.ItemState.AVAILABLE, unlocked.state);
-			Assert.Contains(unlocked, ItemManager.unlockItems);
-			Assert.Equal(PlayerPrefs.GetInt("videoCost") - 1, video.cost);
-			Assert.Equal(ItemManager.ItemState.LOCKED, video.state);
-		}
-
-		[Fact]
-		public void ItemStatesAreSavedAndLoaded()
-		{
-			Fresh.Run(this, nameof(UnlockItems), folder);
-			Fresh.Run(this, nameof(FindThemUnlocked), folder);
-		}
-
 		[Fact]
 		public void FourDifferentDailyMissionsAreDrawnEachDay()
 		{

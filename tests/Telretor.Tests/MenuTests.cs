@@ -75,7 +75,7 @@ namespace Telretor.Tests
 			Assert.Equal(unlocked + 1, ItemManager.allItems.FindAll(item => item.state == ItemManager.ItemState.AVAILABLE).Count);
 		}
 
-		public void TurnTheMusicOff()
+		private void TurnTheMusicOff()
 		{
 			Session game = new Session();
 			game.Execute("wait 1");
@@ -87,7 +87,7 @@ namespace Telretor.Tests
 			Assert.Equal(Audio.Music.State.DISABLED, Audio.Music.state);
 		}
 
-		public void FindTheMusicOff()
+		private void FindTheMusicOff()
 		{
 			new Session();
 
@@ -144,7 +144,7 @@ namespace Telretor.Tests
 			Assert.Equal(Ad.State.DISABLED, Ad.state);
 		}
 
-		public void BuyAndWearAPen()
+		private void BuyAndWearAPen()
 		{
 			Session game = new Session();
 			CounterManager.AddCurrency(849);
@@ -167,7 +167,7 @@ namespace Telretor.Tests
 			Assert.Equal(pen.index, ItemManager.current.index);
 		}
 
-		public void FindThePenWorn()
+		private void FindThePenWorn()
 		{
 			new Session().Execute("wait 1");
 			Assert.Equal(ItemManager.structure.markers.regular[1].index, ItemManager.current.index);

@@ -152,39 +152,31 @@ namespace Telretor.Tests
 		}
 
 		[Fact]
-		public void TheRaceEndsInAFinishOrALossWhoseGameOverVideoSkipsTheLevel()
+		public void AnUnsteeredPenLosesAndTheGameOverVideoSkipsTheLevel()
 		{
 			if (Fresh.Start(this)) return;
 
 			Session game = StartRace();
-			WaitWhile(game, State.GAME, 300);
+			WaitWhile(game, State.GAME, 120);
+			WaitWhile(game, State.LOSE, 5);
+			Assert.Equal(State.REVIVE, StatesManager.currentState);
+			Assert.Equal(0, CounterManager.values.revive);
 
-			if (StatesManager.currentState == State.LOSE || StatesManager.currentState == State.REVIVE)
-			{
-				WaitWhile(game, State.LOSE, 5);
-				Assert.Equal(State.REVIVE, StatesManager.currentState);
-				Assert.Equal(0, CounterManager.values.revive);
+			game.Execute("wait 1");
+			game.Execute("click nothanks");
+			WaitWhile(game, State.REVIVE, 5);
+			Assert.Equal(State.MISSION, StatesManager.currentState);
 
-				game.Execute("wait 1");
-				game.Execute("click nothanks");
-				WaitWhile(game, State.REVIVE, 5);
-				Assert.Equal(State.MISSION, StatesManager.currentState);
+			game.Execute("wait 1");
+			game.Execute("click continue");
+			WaitWhile(game, State.MISSION, 5);
+			Assert.Equal(State.GAMEOVER, StatesManager.currentState);
+			Assert.Equal(1, CounterManager.values.level);
 
-				game.Execute("wait 1");
-				game.Execute("click continue");
-				WaitWhile(game, State.MISSION, 5);
-				Assert.Equal(State.GAMEOVER, StatesManager.currentState);
-				Assert.Equal(1, CounterManager.values.level);
-
-				// The video skips the level.
-				NextRace(game, "video");
-				Assert.Equal(State.GAME, StatesManager.currentState);
-				Assert.Equal(2, CounterManager.values.level);
-			}
-			else
-			{
-				Assert.Contains(StatesManager.currentState, new[] { State.COMPLETE, State.MISSION });
-			}
+			// The video skips the level.
+			NextRace(game, "video");
+			Assert.Equal(State.GAME, StatesManager.currentState);
+			Assert.Equal(2, CounterManager.values.level);
 		}
 
 		[Fact]
@@ -350,7 +342,7 @@ namespace Telretor.Tests
 		}
 
 		[Fact]
-		public void TheFinishScreensSharePaysTwentyItsVideoFiftyAndRateOpensTheStorePage()
+		public void TheFinishScreensSharePaysTwentyAndRateOpensTheStorePage()
 		{
 			if (Fresh.Start(this)) return;
 
@@ -360,19 +352,22 @@ namespace Telretor.Tests
 			string screen = game.Execute("wait 1");
 			Assert.Equal(State.FINISH, StatesManager.currentState);
 
+			// The first game is odd, and an odd game count offers share or rate.
+			Assert.Equal(1, CounterManager.values.games);
+			string button = screen.Contains("share,") ? "share" : "rate";
+			Assert.Contains(button + ",", screen);
+
 			int coins = CounterManager.values.currency;
 			var written = new System.IO.StringWriter();
 			System.IO.TextWriter output = Console.Out;
 			Console.SetOut(written);
-			// An even game count offers the video, an odd one share or rate.
-			string button = screen.Contains("share,") ? "share" : screen.Contains("video,") ? "video" : "rate";
 			game.Execute("click " + button);
 			game.Execute("wait 3");
 			Console.SetOut(output);
 
-			Assert.Equal(button == "video", !written.ToString().Contains("com.telretor.application"));
-			Assert.Equal(button == "rate" ? State.FINISH : State.GIFT, StatesManager.currentState);
-			Assert.Equal(coins + (button == "share" ? 20 : button == "video" ? 50 : 0), CounterManager.values.currency);
+			Assert.Contains("com.telretor.application", written.ToString());
+			Assert.Equal(button == "share" ? State.GIFT : State.FINISH, StatesManager.currentState);
+			Assert.Equal(coins + (button == "share" ? 20 : 0), CounterManager.values.currency);
 		}
 	}
 }

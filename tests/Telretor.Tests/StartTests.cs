@@ -12,7 +12,7 @@ namespace Telretor.Tests
 	{
 		private readonly string folder = Fresh.NewFolder();
 
-		public void PlayTheFirstLevel()
+		private void PlayTheFirstLevel()
 		{
 			Session game = new Session();
 
@@ -53,7 +53,7 @@ namespace Telretor.Tests
 			CounterManager.Save();
 		}
 
-		public void StartAgain()
+		private void StartAgain()
 		{
 			Assert.Contains("state: MENU  coins: 25  level: 3", new Session().Execute("wait 1"));
 		}
