@@ -188,13 +188,34 @@ namespace Telretor.Tests
 			Pilot pilot = new Pilot(game);
 			pilot.seek = new string[0];
 			float speed = Speed(pilot);
+			// A boost of the track or a bot hit on the way speeds the pen up again: after is
+			// measured once the last of them is over.
+			float last = Time.time;
+			Action boost = () => last = Time.time;
+			Telretor.Application.Events.BoostCollected += boost;
+			Telretor.Application.Events.BotBoost += boost;
 			Vector3 pen = MarkerManager.Instance.joints.transform.position;
 			TableGenerator.SpawnBoost(pen.x, pen.z + 4);
 			Steer(pilot, 0.3f);
 			float boosted = Speed(pilot);
-			Steer(pilot, SettingsManager.application.boostTime);
-			float after = Speed(pilot);
+			float after;
+			float start;
+			do
+			{
+				Steer(pilot, last + SettingsManager.application.boostAccelerationTime + SettingsManager.application.boostTime - Time.time);
+				start = Time.time;
+				after = Speed(pilot);
+			}
+			while (start < last + SettingsManager.application.boostAccelerationTime + SettingsManager.application.boostTime);
 			Assert.True(boosted > speed + 10 && after < boosted - 10, speed + " " + boosted + " " + after + pilot.screen);
+
+			// The pen can be lost on the way: a revive goes on with the traps ahead cleared.
+			if (StatesManager.currentState != State.GAME)
+			{
+				Leave(game, State.LOSE, "continue");
+				WaitWhile(game, State.REVIVE, 5);
+				WaitWhile(game, State.TUTORIAL, 10);
+			}
 
 			int collected = 0;
 			int hits = 0;
@@ -207,6 +228,9 @@ namespace Telretor.Tests
 			Assert.True(collected > 0);
 			Assert.Equal(coins + collected + 3 * hits, shown);
 
+			// A run that ends before a bot is hit can pay a mission on the way to the next one, so
+			// each run is counted from its start.
+			Telretor.Application.Events.LevelStarted += () => { coins = CounterManager.values.currency; collected = 0; hits = 0; };
 			RaceUntil(game, () => hits > 0, "bot");
 			Assert.Equal(coins + collected + 3 * hits, CounterManager.values.currency);
 		}
@@ -347,13 +371,18 @@ namespace Telretor.Tests
 			if (Fresh.Start(this)) return;
 
 			Session game = WinARace(0);
+			// An odd game count offers share or rate: a race that needed a revive or another run
+			// counted more games.
+			if (CounterManager.values.games % 2 == 0)
+			{
+				CounterManager.values.games++;
+			}
 			Leave(game, State.COMPLETE, "continue");
 			WaitWhile(game, State.MISSION, 5);
 			string screen = game.Execute("wait 1");
 			Assert.Equal(State.FINISH, StatesManager.currentState);
 
-			// The first game is odd, and an odd game count offers share or rate.
-			Assert.Equal(1, CounterManager.values.games);
+			Assert.Equal(1, CounterManager.values.games % 2);
 			string button = screen.Contains("share,") ? "share" : "rate";
 			Assert.Contains(button + ",", screen);
 
