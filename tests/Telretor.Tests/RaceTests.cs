@@ -37,6 +37,13 @@ namespace Telretor.Tests
 			game.Execute("click " + button);
 		}
 
+		/// <summary>Takes the revive that a lost pen is offered.</summary>
+		private static void Revive(Session game)
+		{
+			Leave(game, State.LOSE, "continue");
+			WaitWhile(game, State.REVIVE, 5);
+		}
+
 		/// <summary>
 		/// Steers until reached: a loss is revived once, and a run that ends without reaching it
 		/// is followed by the next one.
@@ -50,8 +57,7 @@ namespace Telretor.Tests
 				pilot.Race(reached);
 				if (StatesManager.currentState == State.LOSE && !reached())
 				{
-					Leave(game, State.LOSE, "continue");
-					WaitWhile(game, State.REVIVE, 5);
+					Revive(game);
 					pilot.Race(reached);
 				}
 				if (reached())
@@ -198,22 +204,22 @@ namespace Telretor.Tests
 			TableGenerator.SpawnBoost(pen.x, pen.z + 4);
 			Steer(pilot, 0.3f);
 			float boosted = Speed(pilot);
+			float boostOver = SettingsManager.application.boostAccelerationTime + SettingsManager.application.boostTime;
 			float after;
 			float start;
 			do
 			{
-				Steer(pilot, last + SettingsManager.application.boostAccelerationTime + SettingsManager.application.boostTime - Time.time);
+				Steer(pilot, last + boostOver - Time.time);
 				start = Time.time;
 				after = Speed(pilot);
 			}
-			while (start < last + SettingsManager.application.boostAccelerationTime + SettingsManager.application.boostTime);
+			while (start < last + boostOver);
 			Assert.True(boosted > speed + 10 && after < boosted - 10, speed + " " + boosted + " " + after + pilot.screen);
 
 			// The pen can be lost on the way: a revive goes on with the traps ahead cleared.
 			if (StatesManager.currentState != State.GAME)
 			{
-				Leave(game, State.LOSE, "continue");
-				WaitWhile(game, State.REVIVE, 5);
+				Revive(game);
 				WaitWhile(game, State.TUTORIAL, 10);
 			}
 
@@ -355,8 +361,7 @@ namespace Telretor.Tests
 			Session game = StartRace();
 			WaitWhile(game, State.GAME, 120);
 			float z = MarkerManager.Instance.joints.GetPositionZ();
-			Leave(game, State.LOSE, "continue");
-			WaitWhile(game, State.REVIVE, 5);
+			Revive(game);
 
 			string screen = game.Execute("wait 0.1");
 			Assert.Contains(StatesManager.currentState, new[] { State.TUTORIAL, State.GAME });
