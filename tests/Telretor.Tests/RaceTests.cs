@@ -18,10 +18,15 @@ namespace Telretor.Tests
 	/// </summary>
 	public class RaceTests
 	{
-		private static Session StartRace()
+		/// <summary>
+		/// Starts a race from the menu, arranged before start is clicked: the bots get their
+		/// speeds when the countdown starts.
+		/// </summary>
+		private static Session StartRace(Action arrange = null)
 		{
 			Session game = new Session();
 			game.Execute("wait 1");
+			arrange?.Invoke();
 			game.Execute("click start");
 
 			WaitWhile(game, State.TUTORIAL, 10);
@@ -107,21 +112,26 @@ namespace Telretor.Tests
 			WaitWhile(game, State.TUTORIAL, 10);
 		}
 
-		/// <summary>A race won against slow bots, with the bonus level offered at bonusProbability.</summary>
+		/// <summary>
+		/// A race won against slow bots, with the bonus level offered at bonusProbability: only
+		/// first place leads to COMPLETE, and a run that ends in another place is followed by the next.
+		/// </summary>
 		private static Session WinARace(float bonusProbability)
 		{
-			Session game = StartRace();
-			SlowBots();
+			Session game = StartRace(SlowBots);
 			SettingsManager.application.bonusProbability = bonusProbability;
-			RaceUntil(game, Finished);
+			RaceUntil(game, () => StatesManager.currentState == State.COMPLETE);
 			return game;
 		}
 
-		/// <summary>Bots at their lowest speeds, so the pen overtakes them all.</summary>
+		/// <summary>
+		/// Bots at about half the pen's speeds, so the pen overtakes them all before the finish: at
+		/// the game's lowest bot speeds the last bots can still be ahead there without a boost.
+		/// </summary>
 		private static void SlowBots()
 		{
-			SettingsManager.application.botMaxSpeed = SettingsManager.application.botMinSpeed;
-			SettingsManager.application.botStartMaxSpeed = SettingsManager.application.botStartMinSpeed;
+			SettingsManager.application.botMinSpeed = SettingsManager.application.botMaxSpeed = -SettingsManager.application.markerFinishSpeed / 2;
+			SettingsManager.application.botStartMinSpeed = SettingsManager.application.botStartMaxSpeed = -SettingsManager.application.markerStartSpeed / 2;
 		}
 
 		private static int Shown(string screen, string text)
@@ -263,8 +273,7 @@ namespace Telretor.Tests
 		{
 			if (Fresh.Start(this)) return;
 
-			Session game = StartRace();
-			SlowBots();
+			Session game = StartRace(SlowBots);
 			Assert.Contains("place 25\n", game.Execute("wait 0.1"));
 
 			Pilot pilot = RaceUntil(game, () => StatesManager.currentState == State.GAME && BotsManager.playerPosition == 1);
