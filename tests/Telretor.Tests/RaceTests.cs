@@ -80,15 +80,15 @@ namespace Telretor.Tests
 		}
 
 		/// <summary>
-		/// Goes from the end of a race, lost or finished, through REVIVE (declined) and MISSION to
-		/// GAMEOVER or FINISH, and starts the next race there.
+		/// Goes from the end of a race, lost or finished, through REVIVE or the bonus level of
+		/// COMPLETE (declined) and MISSION to GAMEOVER or FINISH, and starts the next race there.
 		/// </summary>
 		private static void EndRun(Session game, bool declineWinter = true)
 		{
 			for (int i = 0; i < 40 && StatesManager.currentState != State.GAMEOVER && StatesManager.currentState != State.FINISH; i++)
 			{
 				game.Execute("wait 0.5");
-				game.Execute(StatesManager.currentState == State.REVIVE ? "click nothanks" : StatesManager.currentState == State.MISSION ? "click continue" : "show");
+				game.Execute(StatesManager.currentState == State.REVIVE || StatesManager.currentState == State.COMPLETE ? "click nothanks" : StatesManager.currentState == State.MISSION ? "click continue" : "show");
 			}
 			NextRace(game, StatesManager.currentState == State.FINISH ? "next" : "restart", declineWinter);
 		}
