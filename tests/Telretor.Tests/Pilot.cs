@@ -163,7 +163,7 @@ namespace Telretor.Tests
 					.OrderBy(s => System.Math.Abs((s.from + s.to) / 2 - middle)).FirstOrDefault();
 				if (known == null)
 				{
-					known = new Seen { left = trap.Item2, right = trap.Item3, from = trap.Item2, to = trap.Item3, time = Time.time };
+					known = new Seen { left = trap.Item2, right = trap.Item3 };
 					seen.Add(known);
 				}
 				else if (Time.time > known.time)
@@ -183,8 +183,9 @@ namespace Telretor.Tests
 		}
 
 		/// <summary>
-		/// The traps to keep clear of: kind, x from, x to, z from, z to, as Ahead. Each spans every
-		/// x it has been seen at, and where it goes at its speed until the pen gets there.
+		/// The traps to keep clear of: kind, x from, x to, z from, z to, as Ahead. A trap seen moving
+		/// now is where it gets at its speed by the time the pen is there; any other spans every x
+		/// it has been seen at.
 		/// </summary>
 		private List<Tuple<string, float, float, float, float>> Traps(float z)
 		{
