@@ -75,6 +75,25 @@ namespace Telretor.Tests
 			Assert.Equal(unlocked + 1, ItemManager.allItems.FindAll(item => item.state == ItemManager.ItemState.AVAILABLE).Count);
 		}
 
+		[Fact]
+		public void APenBoughtDuringTheRandomRollIsPaidFromWhatTheRollLeaves()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = new Session();
+			CounterManager.AddCurrency(900);
+			OpenTheStore(game);
+			// A locked pen selected before the roll keeps its buy button during it.
+			game.Execute("click storeitem(Clone) 2");
+			game.Execute("wait 0.5");
+			game.Execute("click random");
+			Assert.Contains("buy", game.Execute("wait 0.5"));
+			game.Execute("click buy");
+			game.Execute("wait 5");
+
+			Assert.Equal(400, CounterManager.values.currency);
+		}
+
 		private void TurnTheMusicOff()
 		{
 			Session game = new Session();

@@ -469,6 +469,8 @@ namespace Telretor.Application.Screens
                 {
                     randomBlock = true;
                     Events.OnStoreRandomBuy();
+                    // Taken with the check, so nothing bought during the roll can spend it again.
+                    CounterManager.RemoveCurrency(500);
                     CounterManager.Save();
                     int randomIndex = 0;
                     Events.OnStoreItemClick(previev, true);
@@ -490,12 +492,10 @@ namespace Telretor.Application.Screens
                                 ItemManager.Save(randomItems[randomIndex].itemRef, ItemManager.ItemState.AVAILABLE, false);
                                 Events.OnStoreItemBuy();
                                 // OnStoreItemClick above set selected to the chosen pen, so this
-                                // removes that pen from the pool. Currency is taken only here,
-                                // after the animation ends.
+                                // removes that pen from the pool.
                                 randomItems.Remove(selected);
                                 costButton.Destroy();
                                 CheckRandom();
-                                CounterManager.RemoveCurrency(500);
                                 CounterManager.Save();
                                 this.previev.Create(this, selected.itemRef, 0);
                                 randomBlock = false;
