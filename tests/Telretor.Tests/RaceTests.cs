@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text.RegularExpressions;
 
 using UnityEngine;
@@ -165,6 +166,53 @@ namespace Telretor.Tests
 
 			game.Execute("drag -3000");
 			Assert.InRange(MarkerManager.Instance.joints.GetPositionX(), -7f, -1f);
+
+			// The floors share the ground mesh, and no copy is made for each.
+			Assert.All(PoolsManager.GetPoolActiveElements<Telretor.Application.Entities.EnvironmentFloor>(), floor => Assert.Same(SettingsManager.GetPatternSettings().grounds[0], floor.GetComponent<MeshFilter>().sharedMesh));
+		}
+
+		[Fact]
+		public void APlaceGainedCountsAsPassingAnOpponentAndAPlaceLostDoesNot()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = StartRace();
+			game.Execute("wait 0.1");
+			MissionManager.DailyMission mission = MissionManager.dailyMissions[0];
+			mission.type = MissionManager.DAILY_MISSION_TYPE.PASS_OPPONENTS;
+			mission.value = 0;
+			float pen = MarkerManager.Instance.joints.GetPositionZ();
+
+			// Two bots fall behind at once: one place change.
+			BotsManager.bots[0].SetPositionZ(pen - 5);
+			BotsManager.bots[1].SetPositionZ(pen - 5);
+			game.Execute("wait 0.05");
+			Assert.Equal(1, mission.value);
+
+			BotsManager.bots[0].SetPositionZ(pen + 20);
+			game.Execute("wait 0.05");
+			Assert.Equal(24, BotsManager.playerPosition);
+			Assert.Equal(1, mission.value);
+		}
+
+		[Fact]
+		public void EveryFourthPickupOfTheTrackIsABoost()
+		{
+			if (Fresh.Start(this)) return;
+
+			StartRace();
+			float z = MarkerManager.Instance.joints.GetPositionZ() + 100;
+			int coins = PoolsManager.GetPoolActiveElements<Telretor.Application.Entities.Coin>().Count();
+			int boosts = PoolsManager.GetPoolActiveElements<Telretor.Application.Entities.Boost>().Count();
+			for (int i = 0; i < 200; i++)
+			{
+				TableGenerator.SpawnCoinOrBoost(0, z);
+			}
+
+			int coinsAdded = PoolsManager.GetPoolActiveElements<Telretor.Application.Entities.Coin>().Count() - coins;
+			int boostsAdded = PoolsManager.GetPoolActiveElements<Telretor.Application.Entities.Boost>().Count() - boosts;
+			Assert.True(coinsAdded > 0);
+			Assert.InRange(boostsAdded, coinsAdded / 3 - 1, coinsAdded / 3 + 1);
 		}
 
 		[Fact]

@@ -106,7 +106,7 @@ namespace Telretor.Application.Generators
             // The mesh must be assigned before its size is read. floorStep then tracks the depth
             // of the current ground mesh; a 100-unit mesh places floors at 0, 100, 200 and so on.
             element.GetComponent<UnityEngine.MeshFilter>().sharedMesh = SettingsManager.GetPatternSettings().grounds[0];
-            floorStep = element.GetComponent<UnityEngine.MeshFilter>().mesh.bounds.size.z;
+            floorStep = element.GetComponent<UnityEngine.MeshFilter>().sharedMesh.bounds.size.z;
             element.SetPosition(0, wallY, floorZ);
             floorZ += floorStep;
         }
@@ -142,7 +142,7 @@ namespace Telretor.Application.Generators
                         SettingsManager.GetPatternSettings().walls[gardenFenceLeft];
                     // Walls are rotated 90 degrees around Y, so the mesh's x size becomes its
                     // depth along z.
-                    wallStep = elementLeft.GetComponent<UnityEngine.MeshFilter>().mesh.bounds.size.x;
+                    wallStep = elementLeft.GetComponent<UnityEngine.MeshFilter>().sharedMesh.bounds.size.x;
                     // In scheme 6 a single wall is placed at x 0. Both cursors advance together,
                     // so the right lane never needs its own wall.
                     elementLeft.SetPosition(0, wallY, wallZ[Direction.LEFT]);
@@ -156,7 +156,7 @@ namespace Telretor.Application.Generators
                     var elementLeft = PoolsManager.CreateElement<EnvironmentWall>();
                     elementLeft.GetComponent<UnityEngine.MeshFilter>().sharedMesh =
                         SettingsManager.GetPatternSettings().walls[gardenFenceLeft];
-                    wallStep = elementLeft.GetComponent<UnityEngine.MeshFilter>().mesh.bounds.size.x;
+                    wallStep = elementLeft.GetComponent<UnityEngine.MeshFilter>().sharedMesh.bounds.size.x;
                     elementLeft.SetPosition(-wallX, wallY, wallZ[Direction.LEFT]);
                     elementLeft.SetRotationY(90);
                     wallZ[Direction.LEFT] += wallStep;
@@ -165,7 +165,7 @@ namespace Telretor.Application.Generators
                     var elementRight = PoolsManager.CreateElement<EnvironmentWall>();
                     elementRight.GetComponent<UnityEngine.MeshFilter>().sharedMesh =
                         SettingsManager.GetPatternSettings().walls[gardenFenceRight];
-                    wallStep = elementRight.GetComponent<UnityEngine.MeshFilter>().mesh.bounds.size.x;
+                    wallStep = elementRight.GetComponent<UnityEngine.MeshFilter>().sharedMesh.bounds.size.x;
                     elementRight.SetPosition(wallX, wallY, wallZ[Direction.RIGHT]);
                     elementRight.SetRotationY(270);
                     wallZ[Direction.RIGHT] += wallStep;
@@ -284,7 +284,7 @@ namespace Telretor.Application.Generators
 			// Pieces without a MeshFilter add no half-width.
 			if (prev[dir] != null && prev[dir].GetComponent<UnityEngine.MeshFilter>() != null)
 			{
-                decorZ[dir] += (prev[dir].GetComponent<UnityEngine.MeshFilter>().mesh.bounds.size.x) / 2;
+                decorZ[dir] += (prev[dir].GetComponent<UnityEngine.MeshFilter>().sharedMesh.bounds.size.x) / 2;
 			}
 
 			// Spacing is half the previous piece, plus a random step, plus half the new piece, so
@@ -295,13 +295,13 @@ namespace Telretor.Application.Generators
 			{
                 el.GetComponent<UnityEngine.MeshFilter>().sharedMesh = SettingsManager.GetPatternSettings().decors.Random();
                 decorZ[dir] += Math.Random(SettingsManager.GetPatternSettings().decorStepMin,
-					SettingsManager.GetPatternSettings().decorStepMax) + el.GetComponent<UnityEngine.MeshFilter>().mesh.bounds.size.x / 2;
+					SettingsManager.GetPatternSettings().decorStepMax) + el.GetComponent<UnityEngine.MeshFilter>().sharedMesh.bounds.size.x / 2;
 			}
 			else if (SettingsManager.GetPatternSettings().celingDecor.Length > 0)
 			{
                 el.GetComponent<UnityEngine.MeshFilter>().sharedMesh = SettingsManager.GetPatternSettings().celingDecor.Random();
                 decorZ[dir] += Math.Random(SettingsManager.GetPatternSettings().roofDecorStepMin,
-					SettingsManager.GetPatternSettings().roofDecorStepMax) + el.GetComponent<UnityEngine.MeshFilter>().mesh.bounds.size.x / 2;
+					SettingsManager.GetPatternSettings().roofDecorStepMax) + el.GetComponent<UnityEngine.MeshFilter>().sharedMesh.bounds.size.x / 2;
 			}
 
             switch (dir)

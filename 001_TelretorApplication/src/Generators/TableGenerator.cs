@@ -81,10 +81,20 @@ namespace Telretor.Application.Generators
 
         public static void SpawnCoinOrBoost (float x, float z)
         {
-            // About 30 percent of calls place a coin; the rest place nothing.
+            // About 30 percent of calls place a coin, or a boost after every cointToBoost coins;
+            // the rest place nothing.
             if (Math.Probably (30))
             {
-                SpawnCoin (x, z);
+                if (coinSpawned < cointToBoost)
+                {
+                    SpawnCoin (x, z);
+                    coinSpawned++;
+                }
+                else
+                {
+                    SpawnBoost (x, z);
+                    coinSpawned = 0;
+                }
             }
         }
 

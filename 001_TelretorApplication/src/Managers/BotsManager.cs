@@ -19,7 +19,7 @@ namespace Telretor.Application.Managers
         public static int playerPosition = 0;
         public static int botsCount = 0;
 
-        private static int lastPosition = 0;
+        public static int lastPosition = 0;
         private static int botTimer = 0;
         private static float botZ = 0f;
 
@@ -86,9 +86,10 @@ namespace Telretor.Application.Managers
             }
             bots.Clear ();
 
-            // Scheme 7 gets a single bot at z 40.
+            // Scheme 7 gets a single bot at z 40, and none pending.
             if (GeneratorManager.schemeIndex == 7)
             {
+                botsCount = 0;
                 Bot bot = CreateBot ();
                 bot.SetStartPosition (new Vector3 (Math.Random (-6f, 6f), 0f, 40f));
             }
@@ -145,7 +146,7 @@ namespace Telretor.Application.Managers
             var first = MarkerManager.Instance.joints.GetPositionZ ();
             foreach (var bot in bots)
             {
-                if (bot.GetPositionZ () > MarkerManager.Instance.joints.GetPositionZ ())
+                if (bot.GetPositionZ () > first)
                 {
                     first = bot.GetPositionZ ();
                 }

@@ -139,9 +139,9 @@ namespace Telretor.Application.Managers
 
 		private static void OnCharacterPositionChanged()
 		{
-			// Any position below 25 counts as passing an opponent, and position 1 also counts
-			// toward the crown, so one change can advance both.
-			if (BotsManager.playerPosition < 25)
+			// A better position than the last one counts as passing an opponent, and position 1
+			// also counts toward the crown, so one change can advance both.
+			if (BotsManager.playerPosition < BotsManager.lastPosition)
 				OnDailyMissionUpdate(DAILY_MISSION_TYPE.PASS_OPPONENTS, 1);
 
 			if (BotsManager.playerPosition == 1)
