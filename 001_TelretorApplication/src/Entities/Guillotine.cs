@@ -20,20 +20,20 @@ namespace Telretor.Application.Entities
         }
 
         /// <summary>
-        /// Starts tilted to one side and rotates by twice the angle, yoyoing; it then flips the
-        /// side for the next call.
+        /// Starts tilted to one side about Z and rotates by twice the angle to the other, yoyoing;
+        /// it then flips the side for the next call.
         /// </summary>
         void SetAngle()
         {
             if (isLeft)
             {
-                SetRotationX(angle);
-                Sequence(RotateBy(1, 0, 0, angle * 2).SetEase(Ease.InOutSine), Loops(LoopType.Yoyo));
+                SetRotationZ(angle);
+                Sequence(RotateBy(1, 0, 0, -angle * 2).SetEase(Ease.InOutSine), Loops(LoopType.Yoyo));
             }
             else
             {
-                SetRotationX(-angle);
-                Sequence(RotateBy(1, 0, 0, -angle * 2).SetEase(Ease.InOutSine), Loops(LoopType.Yoyo));
+                SetRotationZ(-angle);
+                Sequence(RotateBy(1, 0, 0, angle * 2).SetEase(Ease.InOutSine), Loops(LoopType.Yoyo));
             }
             isLeft = !isLeft;
         }

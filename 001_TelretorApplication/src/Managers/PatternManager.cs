@@ -245,13 +245,12 @@ namespace Telretor.Application.Managers
         {
             locationPatterns.Clear();
 
-            // Patterns take currentLocation as it stands before SelectRandomLocation runs, so gate
-            // patterns receive the previous location.
+            // Each location's gate patterns take that location.
             locationPatterns.Add(Location.CHILDROOM, new List<Pattern>()
             {
                 new BubbleCoinPattern<TrapBubble>(25.0f, 5f, 120.0f, false),
-                new GatesPattern(30, 5f, 120f, currentLocation, false),
-                new GatesBubblePattern<TrapBubble>(20, 5f, 120, currentLocation, false),
+                new GatesPattern(30, 5f, 120f, Location.CHILDROOM, false),
+                new GatesBubblePattern<TrapBubble>(20, 5f, 120, Location.CHILDROOM, false),
                 new ToyCarsPattern(15.0f, 15.0f, false),
                 new ToysMovingCarsPattern(20f, 5f, 90f, false),
                 new ApplePattern(25, 10, 120, false)
@@ -260,8 +259,8 @@ namespace Telretor.Application.Managers
             locationPatterns.Add(Location.KITCHEN, new List<Pattern>()
             {
                 new BubbleCoinPattern<Salt>(20f, 5f, 120f, false),
-                new GatesPattern(30, 5f, 120f, currentLocation, false),
-                new GatesBubblePattern<Salt>(30, 5f, 120, currentLocation, false),
+                new GatesPattern(30, 5f, 120f, Location.KITCHEN, false),
+                new GatesBubblePattern<Salt>(30, 5f, 120, Location.KITCHEN, false),
                 new KnifePattern(30f, 5f, 100f, false),
                 new ToasterPattern(20f, false),
                 new PlatesPattern(22.5f, 5f, 100f, false),
@@ -271,8 +270,8 @@ namespace Telretor.Application.Managers
             locationPatterns.Add(Location.WASHROOM, new List<Pattern>()
             {
                 new BubbleCoinPattern<Creme>(20, 5, 120, false),
-                new GatesPattern(30, 5f, 120f, currentLocation, false),
-                new GatesBubblePattern<CremeGlass>(30, 5, 120, currentLocation, false),
+                new GatesPattern(30, 5f, 120f, Location.WASHROOM, false),
+                new GatesBubblePattern<CremeGlass>(30, 5, 120, Location.WASHROOM, false),
                 new ToothbrushPattern(25, 5, 100, false),
                 new SoupPattern(25, 5, 100, false),
                 new CremeGlassPattern(25, 5, 80, false),
@@ -282,8 +281,8 @@ namespace Telretor.Application.Managers
             locationPatterns.Add(Location.GARAGE, new List<Pattern>()
             {
                 new BubbleCoinPattern<Tape>(20, 5, 120, false),
-                new GatesPattern(30, 5f, 120f, currentLocation, false),
-                new GatesBubblePattern<Tape>(30, 5, 120, currentLocation, false),
+                new GatesPattern(30, 5f, 120f, Location.GARAGE, false),
+                new GatesBubblePattern<Tape>(30, 5, 120, Location.GARAGE, false),
                 new DrillPattern(20, 5, 120, false),
                 new ToolsPattern(25, 5, 100, false),
                 new SawPattern(20, 7.5f, 120, false)
@@ -292,8 +291,8 @@ namespace Telretor.Application.Managers
             locationPatterns.Add(Location.STREET, new List<Pattern>()
             {
                 new BubbleCoinPattern<Cola>(20, 5, 120, false),
-                new GatesPattern(30, 5f, 120f, currentLocation, false),
-                new GatesBubblePattern<Cola>(30, 5, 120, currentLocation, false),
+                new GatesPattern(30, 5f, 120f, Location.STREET, false),
+                new GatesBubblePattern<Cola>(30, 5, 120, Location.STREET, false),
                 new BallPattern(20, 25, false),
                 new DrinkPattern(25, 5, 120, false),
                 new TennisPattern(25, 10, 150, false)
@@ -302,8 +301,8 @@ namespace Telretor.Application.Managers
             locationPatterns.Add(Location.SHOP, new List<Pattern>()
             {
                 new BubbleCoinPattern<Cola>(20, 5, 120, false),
-                new GatesPattern(30, 5f, 120f, currentLocation, false),
-                new GatesBubblePattern<Cola>(30, 5, 120, currentLocation, false),
+                new GatesPattern(30, 5f, 120f, Location.SHOP, false),
+                new GatesBubblePattern<Cola>(30, 5, 120, Location.SHOP, false),
                 new VegetablesPattern(40, 5, 120, false),
                 new AlcoholPattern(35, 5, 110, false),
                 new ToiletPaperPattern(25, 25, false)
@@ -312,8 +311,8 @@ namespace Telretor.Application.Managers
             locationPatterns.Add(Location.CAVE, new List<Pattern>()
             {
                 new BubbleCoinPattern<Candle>(20, 5, 120, false),
-                new GatesPattern(30, 10, 120, currentLocation, false),
-                new GatesBubblePattern<Candle>(30, 5, 120, currentLocation, false),
+                new GatesPattern(30, 10, 120, Location.CAVE, false),
+                new GatesBubblePattern<Candle>(30, 5, 120, Location.CAVE, false),
                 new StonePattern(25, 10, 120, false),
                 new TrowelPattern(30, 10, 120, false),
                 new GuillotinePattern(20, 10, 120, false),
@@ -323,8 +322,8 @@ namespace Telretor.Application.Managers
             locationPatterns.Add(Location.NEWYEAR, new List<Pattern>()
             {
                 new BubbleCoinPattern<Sleigh>(20, 5, 120, false),
-                new GatesPattern(30, 10, 120, currentLocation, false),
-                new GatesBubblePattern<Sleigh>(30, 5, 120, currentLocation, false),
+                new GatesPattern(30, 10, 120, Location.NEWYEAR, false),
+                new GatesBubblePattern<Sleigh>(30, 5, 120, Location.NEWYEAR, false),
                 new LollipopPattern(25, 5, 100, false),
                 new SnowmanPattern(20, 5, 80, false),
                 new SleighPattern(25, 5, 100, false),

@@ -76,7 +76,8 @@ namespace Telretor.Application.Managers
 		static void OnProgressBarStep(float lenght)
 		{
 			var node = Play(SettingsManager.sound.progressBarStep, SettingsManager.sound.progressBarStep.clip.length / lenght);
-			node.Sequence(node.Delay(lenght,() =>{}));
+			if (node != null)
+				node.Sequence(node.Delay(lenght,() =>{}));
 		}
 
 		static void OnCoinToCounter()
@@ -96,8 +97,7 @@ namespace Telretor.Application.Managers
 
 		static void OnStartTimer(int time)
 		{
-			// The bound check allows time equal to Length, which then indexes one past the end.
-			if(SettingsManager.sound.startTimer.Length > time - 1 && SettingsManager.sound.startTimer[time].clip != null)
+			if(SettingsManager.sound.startTimer.Length > time && SettingsManager.sound.startTimer[time].clip != null)
 			{
 				Play(SettingsManager.sound.startTimer[time]);
 			}
@@ -136,6 +136,9 @@ namespace Telretor.Application.Managers
 			// Shared by the tween callback and the inner sequence, this flag lets a new particle
 			// sound start only after the current gap ends.
 			var delayFinished = true;
+
+			// The tween of an earlier boost stops, so only the newest one is paused and killed.
+			boostSound.Kill();
 
 			// The tweened value climbs from 0 to 0.3 and is used as the gap after each particle
 			// sound, so the particles thin out over 55% of the boost time. With a boost time of 10

@@ -53,8 +53,8 @@ namespace Telretor.Application.Patterns
                 return false;
             }
 
-            // A longer offer consumes what is left and adds the trailing gap. A shorter offer is
-            // used up.
+            // A longer offer consumes what is left, adds the trailing gap and returns false. A
+            // shorter offer is used up and returns true.
             if (spawnLength > patternLengthLeft)
             {
                 spawnLength -= patternLengthLeft;
@@ -68,7 +68,7 @@ namespace Telretor.Application.Patterns
                 patternLengthLeft -= spawnLength;
                 var maxZ = currentZ + spawnLength;
                 SpawnCycle(ref currentZ, maxZ, lastSpawn);
-                return false;
+                return true;
             }
             return false;
         }
@@ -82,10 +82,9 @@ namespace Telretor.Application.Patterns
         {
             while (currentZ < maxZ)
             {
-                // The loop covers indices 0 to 3 only, and the drawn index among them is left
-                // empty.
+                // The drawn lane is left empty.
                 var random = UnityEngine.Random.Range(0, positions.Length);
-                for (int i = 0; i < positions.Length - 1; i++)
+                for (int i = 0; i < positions.Length; i++)
                 {
                     if (i == random) continue;
 

@@ -126,12 +126,12 @@ namespace Telretor.Application.Patterns
                 doubleBubble = !doubleBubble;
             }
 
-            // diff is negative here, so the overshoot is added back. With maxZ 100 and currentZ
-            // 104, patternLengthLeft grows by 4.
+            // diff is negative here, so the overshoot is taken off. With maxZ 100 and currentZ
+            // 104, patternLengthLeft shrinks by 4.
             if (currentZ > maxZ)
             {
                 var diff = maxZ - currentZ;
-                patternLengthLeft -= diff;
+                patternLengthLeft += diff;
             }
             
 

@@ -141,12 +141,12 @@ namespace Telretor.Application.Patterns
                 count++;
                 SelectTurn();
             }
-            // Same overshoot handling: the negative diff adds the overrun back to
+            // Same overshoot handling: the negative diff takes the overrun off
             // patternLengthLeft.
             if (currentZ > maxZ)
             {              
                 var diff = maxZ - currentZ;
-                patternLengthLeft -= diff;
+                patternLengthLeft += diff;
             }
         }
 

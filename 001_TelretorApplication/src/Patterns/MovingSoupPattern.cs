@@ -19,15 +19,13 @@ namespace Telretor.Application.Patterns
         static int limit = 4;
         static int count = 0;
 
-        /// <summary>
-        /// The bridgePattern argument is accepted but not stored.
-        /// </summary>
         public MovingSoupPattern(float distanceBetweenLines, float spaceToAndAfter, float patternLength, bool bridgePattern) 
         {
             this.distanceBetweenLines = distanceBetweenLines;
             this.spaceToAndAfter = spaceToAndAfter;
             patternLengthLeft = patternLength;
             this.patternLength = patternLength;
+            this.bridgePattern = bridgePattern;
         }
         public override void Initialize()
         {

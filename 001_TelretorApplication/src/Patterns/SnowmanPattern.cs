@@ -25,6 +25,7 @@ namespace Telretor.Application.Patterns
             this.spaceToAndAfter = spaceToAndAfter;
             this.patternLengthLeft = patternLength;
             this.patternLength = patternLength;
+            this.bridgePattern = bridgePattern;
         }
 
         public override void Initialize()

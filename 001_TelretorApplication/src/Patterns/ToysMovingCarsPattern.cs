@@ -15,15 +15,13 @@ namespace Telretor.Application.Patterns
     {
         float distanceBetweenLines;
 
-        /// <summary>
-        /// The bridgePattern argument is accepted but not stored.
-        /// </summary>
         public ToysMovingCarsPattern(float distanceBetweenLines, float spaceToAndAfter, float patternLength, bool bridgePattern)
         {
             this.distanceBetweenLines = distanceBetweenLines;
             this.spaceToAndAfter = spaceToAndAfter;
             patternLengthLeft = patternLength;
             this.patternLength = patternLength;
+            this.bridgePattern = bridgePattern;
         }
         public override void Initialize()
         {

@@ -152,10 +152,9 @@ namespace Telretor.Application.Screens
                                     ++delta;
                                 }
 
-                                // Runs at once, before the ticks fire, so the exact final value
-                                // may be overwritten by the last tick when the gain is not a
-                                // multiple of the step.
-                                text.SetData(CounterManager.values.currency);
+                                // Runs after the last tick, so the exact final value stays when
+                                // the gain is not a multiple of the step.
+                                Sequence(Delay(0.02f * delta, () => text.SetData(CounterManager.values.currency)));
                             })
                         );
                     }
