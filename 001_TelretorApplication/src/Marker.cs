@@ -84,7 +84,8 @@ public class Marker : MonoBehaviour
             Events.OnBoostCollected();
 
             // Boost particle emission fades from 30 to 0 over 70% of the boost time, e.g.
-            // boostTime 2 fades over 1.4 seconds.
+            // boostTime 2 fades over 1.4 seconds. An earlier boost's fade stops first.
+            boostParticleTween.Kill();
             boostParticleTween = DOTween.To(parameter =>
             {
                 // While not MOVING or not in GAME the tween keeps running but stops writing, so

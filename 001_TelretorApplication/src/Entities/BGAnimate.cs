@@ -51,7 +51,7 @@ namespace Telretor.Application.Entities
                 
                 newBG.SetParent(this, false);
                 // New balls go to the end of the sibling order.
-                newBG.transform.SetSiblingIndex(newBG.transform.childCount - 1);
+                newBG.transform.SetSiblingIndex(transform.childCount - 1);
                 // Alternates color1 and color2 so neighbouring balls always differ.
                 if(color)
                 {

@@ -52,6 +52,9 @@ namespace Telretor.Application.Entities
         protected override void OnDestroy()
         {
             base.OnDestroy();
+
+            Events.Reset -= OnReset;
+            Events.Tutorial -= OnTutorial;
         }
 
         public virtual void OnPointerDown()

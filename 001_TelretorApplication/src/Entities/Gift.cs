@@ -41,6 +41,14 @@ namespace Telretor.Application.Entities
             Events.Update += OnUpdate;
         }
 
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+
+            Events.GiftReady -= OnGiftReady;
+            Events.Update -= OnUpdate;
+        }
+
         void OnGiftReady()
         {
             image.SetActive(false);

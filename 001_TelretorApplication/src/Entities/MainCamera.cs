@@ -19,10 +19,9 @@ namespace Telretor.Application.Entities
         public RenderTexture shareRenderTexture;
         
         /// <summary>
-        /// The default of -11.5 lies outside the inspector Range of 1 to 20. Editing it in the
-        /// inspector clamps it to a positive value, which puts the camera ahead of the marker.
+        /// Negative, so the camera stays behind the marker.
         /// </summary>
-        [Range(1, 20)]
+        [Range(-20, -1)]
         public float offsetZ = -11.5f;
 
         protected override void Awake()

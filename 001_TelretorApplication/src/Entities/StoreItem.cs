@@ -310,8 +310,8 @@ namespace Telretor.Application.Entities {
 					hat.GetComponent<MeshRenderer>().sharedMaterial = standart;
 					hat.SetTexture($"Hats/character-decoration-youtube-texture");
 				}
-				// Starts the hat spin without stopping an earlier one, so a spin already running
-				// can run alongside it.
+				// Stops an earlier spin first, so only one runs.
+				hat.StopTweens(false);
 				hat.Sequence(
 					hat.RotateBy(0.1f, 0, 10f, 0),
 					hat.Loops(-1, LoopType.Incremental)

@@ -128,6 +128,7 @@ namespace Telretor.Application.Entities
             // The handles drop together with the toast, which takes 0.15 s.
             handleBar.Sequence(handleBar.MoveBy(0.15f, 0, 2.5, 0));
             handleBar_2.Sequence(handleBar_2.MoveBy(0.15f, 0, 2.5, 0));
+            isActivated = true;
         }
 
         #endregion

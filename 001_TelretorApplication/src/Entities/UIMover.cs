@@ -19,9 +19,10 @@ namespace Telretor.Application.Entities
         public int extraMoveCount = 60;
         /// <summary>
         /// When false, ShowButton re-runs Awake so that positions are measured at show time, not
-        /// once at startup.
+        /// once at startup; an element that HideButton hid keeps what was measured before.
         /// </summary>
         public bool auto = true;
+        bool hidden;
         float startFade;
         float startScale;
         Vector3 inScreenPosition;
@@ -75,9 +76,10 @@ namespace Telretor.Application.Entities
         public void ShowButton()
         {
             // Re-measures positions, which overwrites the cached in-screen target with wherever
-            // the element is now.
-            if (!auto)
+            // the element is now; a hidden element would give its hidden state.
+            if (!auto && !hidden)
                 Awake();
+            hidden = false;
 
             if (direction == DIRECTION.NONE)
             {
@@ -103,6 +105,7 @@ namespace Telretor.Application.Entities
         }
         public void HideButton()
         {
+            hidden = true;
             if (direction == DIRECTION.NONE)
                 Sequence(Fade(.3f, 0));
 

@@ -503,8 +503,9 @@ namespace Telretor.Application.Managers
 
 		public void Boost()
 		{
-			// Speed rises from 0 to boostSpeed, then falls back to 0. A new call replaces the
-			// reference without killing the old tween, and both write boostSpeed.
+			// Speed rises from 0 to boostSpeed, then falls back to 0. A new call kills the old
+			// tween, so only one writes boostSpeed.
+			boost?.Kill();
 			boost = this.Sequence(new Tween[]
 								{
 									this.Value(SettingsManager.application.boostAccelerationTime, 0, SettingsManager.application.boostSpeed, parameter => { boostSpeed = parameter; }),
@@ -515,6 +516,7 @@ namespace Telretor.Application.Managers
 		public void BotBoost()
 		{
 			// Same shape as Boost at half the peak speed, and it shares the same boostSpeed field.
+			botBoost?.Kill();
 			botBoost = this.Sequence(new Tween[]
 								{
 									this.Value(SettingsManager.application.boostAccelerationTime, 0, SettingsManager.application.boostSpeed / 2f, parameter => { boostSpeed = parameter; }),
@@ -525,11 +527,11 @@ namespace Telretor.Application.Managers
 		public void OnReviveSuccess()
 		{
 			jointsXDelta = 0;
-			// The old anchor position is kept so the first frame after revive shows no sideways
-			// jump in the scratch sound.
-			jointsPreviousPosition = joints.transform.position;
 			DestroyMarker();
 			CreateMarker();
+			// The new anchor position is kept so the first frame after revive shows no sideways
+			// jump in the scratch sound.
+			jointsPreviousPosition = joints.transform.position;
 			ResetMarkerTextureSound();
 		}
 

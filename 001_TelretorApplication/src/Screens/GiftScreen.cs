@@ -85,6 +85,7 @@ namespace Telretor.Application.Screens
 			idle.Destroy ();
 			particle.Play ();
 			BonusButton.Create (true);
+			StopCoroutine ("Coin");
 			StartCoroutine ("Coin");
 			if (!reward) {
 				// Random.Range (2, 6) gives 2 to 5, so the gift pays 40, 60, 80 or 100 coins.
@@ -112,11 +113,9 @@ namespace Telretor.Application.Screens
 			gift.Create (true);
 			gift.Reset ();
 			gift.StartAnimation ("gift");
-			// A new handler is attached on every call, so after a bonus replay spine events fire
-			// once per handler attached.
-			gift.GetComponent<SkeletonAnimation> ().AnimationState.Event += delegate(TrackEntry trackEntry, Esoteric.Spine.Event e) {
-				Events.OnSpineEvent (e.ToString ());
-			};
+			// Removed before it is added, so a bonus replay keeps one handler.
+			gift.GetComponent<SkeletonAnimation> ().AnimationState.Event -= OnGiftEvent;
+			gift.GetComponent<SkeletonAnimation> ().AnimationState.Event += OnGiftEvent;
 			if (!bonus) {
 				Sequence (
 					Delay (4f),
@@ -146,6 +145,11 @@ namespace Telretor.Application.Screens
 					});
 				}));
 			}
+		}
+
+		void OnGiftEvent (TrackEntry trackEntry, Esoteric.Spine.Event e)
+		{
+			Events.OnSpineEvent (e.ToString ());
 		}
 
 		public void OnBonusClick ()

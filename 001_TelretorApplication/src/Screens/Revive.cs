@@ -128,6 +128,7 @@ namespace Telretor.Application.Screens
 
         public void OnNoThanksClick()
         {
+            StopCoroutine("Timer");
             Hide(delegate {
                 StatesManager.ChangeState(StatesManager.State.MISSION);
             });

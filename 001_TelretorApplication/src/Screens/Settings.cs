@@ -236,7 +236,7 @@ namespace Telretor.Application.Screens {
 	public void OnLeaderClick()
 	{
 			Services.ShowLeaderboards((result)=>{
-				if(result.Equals(Services.Result.SUCCEED))
+				if(result.Equals(Services.Result.FAILED))
 				{
 									// The nudge of +20, -30, +10 returns the button to its start
 									// position, since the moves add up to zero.

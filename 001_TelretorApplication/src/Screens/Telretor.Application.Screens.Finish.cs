@@ -283,7 +283,7 @@ namespace Telretor.Application.Screens
         public void OnRateClick()
         {
             // Success opens the gift state with 20 for a share or 50 for a video; failure signals
-            // lack of currency and shakes the share button, whose offsets 20-30+10 sum to zero.
+            // lack of currency and shakes the pressed button, whose offsets 20-30+10 sum to zero.
             if (rate == Rate.SHARE)
             {
                 Share.Picture($"OMG! I won {CounterManager.values.level} races in #PenRun!\n{Platform.Settings.GetStoreLink()}", result =>
@@ -314,11 +314,11 @@ namespace Telretor.Application.Screens
                     {
                         Events.OnCurrencyLacked();
 
-                        socialShareButton.Sequence(
-                            socialShareButton.Delay(0.3f),
-                            socialShareButton.MoveBy(0.10f,  20f, 0f, 0f),
-                            socialShareButton.MoveBy(0.07f, -30f, 0f, 0f),
-                            socialShareButton.MoveBy(0.05f,  10f, 0f, 0f)
+                        socialVideoButton.Sequence(
+                            socialVideoButton.Delay(0.3f),
+                            socialVideoButton.MoveBy(0.10f,  20f, 0f, 0f),
+                            socialVideoButton.MoveBy(0.07f, -30f, 0f, 0f),
+                            socialVideoButton.MoveBy(0.05f,  10f, 0f, 0f)
                         );
                     }
                 });

@@ -28,6 +28,8 @@ namespace Telretor.Application.Screens
 
         public override void Unsubscribe()
         {
+            Events.Game -= OnGame;
+            Events.Tutorial -= OnTutorial;
         }
         
         #region Show/Hide listeners
