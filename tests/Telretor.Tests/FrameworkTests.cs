@@ -1,10 +1,14 @@
 using System;
 using System.IO;
+using System.Linq;
 
 using UnityEngine;
 using Xunit;
 
+using Player;
 using Telretor.Entities;
+using Telretor.Managers;
+using Telretor.Platform;
 using Telretor.Presentations;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -169,6 +173,26 @@ namespace Telretor.Tests
 			node.Destroy();
 			PlayerLoop.Run(1f);
 			Assert.Equal(3, ticks);
+		}
+
+		[Fact]
+		public void MusicPausedByAnAdPlaysAgainWhenThePlayerTurnsItOn()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = new Session();
+			game.Execute("wait 1");
+			game.Execute("click settings");
+			game.Execute("wait 1");
+			Audio.Entities.Music menu = PoolsManager.GetPoolsActiveElements<Audio.Entities.Music>().Single(music => music.source.isPlaying);
+			Events.OnAdShowed(Ad.Type.VIDEO);
+			Assert.Equal(Audio.Music.State.PAUSED, Audio.Music.state);
+			Assert.False(menu.source.isPlaying);
+
+			game.Execute("click music");
+
+			Assert.Equal(Audio.Music.State.ENABLED, Audio.Music.state);
+			Assert.True(menu.source.isPlaying);
 		}
 	}
 }

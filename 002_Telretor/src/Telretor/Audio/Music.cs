@@ -40,6 +40,7 @@ namespace Telretor.Audio
             Events.ApplicationPaused += OnApplicationPaused;
             Events.ApplicationResumed += OnApplicationResumed;
 
+            Events.MusicEnabled += OnMusicEnabled;
             Events.MusicDisabled += OnMusicDisabled;
             Events.MusicPaused += OnMusicPaused;
             Events.MusicResumed += OnMusicResumed;
