@@ -215,8 +215,8 @@ namespace Telretor.Audio
 
                 Deployment.Log("Music", string.Format("ChangeState({0})", state));
 
-                // PAUSED is saved too, so a launch after quitting during an ad starts PAUSED until
-                // an ad hide or app resume re-enables it.
+                // PAUSED is saved as ENABLED, so a launch after quitting during an ad starts with
+                // music on.
                 SaveState();
             }
 
@@ -251,8 +251,9 @@ namespace Telretor.Audio
         private static void SaveState()
         {
             // Saved as the enum's int, under the key the static constructor reads; reordering
-            // State or renaming the key changes what stored choices mean.
-            StorageManager.SetInt("states.music", (int)state);
+            // State or renaming the key changes what stored choices mean. PAUSED only lasts while
+            // an ad or a pause holds the music, so the player's choice, ENABLED, is saved for it.
+            StorageManager.SetInt("states.music", (int)(state == State.PAUSED ? State.ENABLED : state));
             StorageManager.Save();
 
             Deployment.Log("Music", string.Format("SaveState"));
