@@ -176,6 +176,22 @@ namespace Telretor.Tests
 		}
 
 		[Fact]
+		public void AButtonShowsItsDisabledSpriteOnlyWhileDisabled()
+		{
+			UnityEngine.UI.Image image = Make<UnityEngine.UI.Image>("button");
+			Sprite own = new Sprite();
+			image.sprite = own;
+			Button button = image.gameObject.AddComponent<Button>();
+			button.buttonSprites.onDisabled = new Sprite();
+
+			button.DisableInteractions();
+			Assert.Same(button.buttonSprites.onDisabled, image.sprite);
+
+			button.EnableInteractions();
+			Assert.Same(own, image.sprite);
+		}
+
+		[Fact]
 		public void MusicPausedByAnAdPlaysAgainWhenThePlayerTurnsItOn()
 		{
 			if (Fresh.Start(this)) return;

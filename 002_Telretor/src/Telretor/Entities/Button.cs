@@ -440,10 +440,11 @@ namespace Telretor.Entities
 
     protected virtual void OnInteractionsDisable ()
     {
-      // Shows onDisabled only if set; otherwise the current sprite stays.
+      // Shows onDisabled only if set; otherwise the current sprite stays. onEnabled is left as it
+      // is, for EnableInteractions to show again.
       if (buttonSprites.onDisabled != null)
       {
-        SetSprite (buttonSprites.onDisabled);
+        base.SetSprite (buttonSprites.onDisabled);
       }
 
       if (GetComponent <Button> () != null) { 
