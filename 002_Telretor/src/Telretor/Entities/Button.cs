@@ -179,6 +179,12 @@ namespace Telretor.Entities
 
         OnPointerUp ();
       }
+      else if (isDependentContent && isContentMoved)
+      {
+        // Interactions disabled while held: the content that the press moved still goes back.
+        MoveContent(-contentOffset);
+        isContentMoved = false;
+      }
     }
 
 
