@@ -182,13 +182,14 @@ namespace Telretor.Entities
         }
 
         /// <summary>
-        /// A timeScale of 0 freezes each active entry in place.
+        /// A timeScale of 0 freezes each active entry in place; an empty track holds null and is
+        /// passed over.
         /// </summary>
         public virtual void PauseAnimations()
         {
             foreach (TrackEntry entry in GetComponent<SkeletonAnimation>().state.Tracks)
             {
-                entry.timeScale = 0f;
+                if (entry != null) entry.timeScale = 0f;
             }
         }
 
@@ -198,7 +199,7 @@ namespace Telretor.Entities
             {
                 // Resuming always sets the scale to 1, so any earlier custom timeScale is not
                 // restored.
-                entry.timeScale = 1f;
+                if (entry != null) entry.timeScale = 1f;
             }
         }
 
