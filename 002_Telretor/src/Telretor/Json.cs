@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 
 namespace Telretor
@@ -12,8 +11,9 @@ namespace Telretor
 		public static T Get<T>(string filename)
 		{
 			// JsonUtility requires T to be a serializable class or struct with public or
-			// [SerializeField] fields. Properties are ignored.
-			return JsonUtility.FromJson<T>((Resources.Load(Path.Combine("Json", filename)) as TextAsset).text);
+			// [SerializeField] fields. Properties are ignored. Resources paths take '/' on every
+			// platform, so the path is not built with Path.Combine.
+			return JsonUtility.FromJson<T>((Resources.Load("Json/" + filename) as TextAsset).text);
 		}
 	}
 }
