@@ -210,5 +210,24 @@ namespace Telretor.Tests
 			Assert.Equal(Audio.Music.State.ENABLED, Audio.Music.state);
 			Assert.True(menu.source.isPlaying);
 		}
+
+		[Fact]
+		public void EachPresentIsAnnouncedWhenItsWaitIsOver()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = new Session();
+			int announced = 0;
+			Events.PresentBecameAvailable += () => announced++;
+
+			StorageManager.SetInt("present.time", Times.Now() - 1800);
+			game.Execute("wait 0.1");
+			Assert.Equal(1, announced);
+
+			Events.OnPresentReceived();
+			StorageManager.SetInt("present.time", Times.Now() - 1800);
+			game.Execute("wait 0.1");
+			Assert.Equal(2, announced);
+		}
 	}
 }

@@ -45,6 +45,8 @@ namespace Telretor.Managers {
 
 		private static void PresentReceived() {
 			Update();
+			// The next present's wait starts now, so polling goes on until it is available.
+			GetState();
 		}
 
 		/// <summary>
