@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 
@@ -228,6 +229,23 @@ namespace Telretor.Tests
 			StorageManager.SetInt("present.time", Times.Now() - 1800);
 			game.Execute("wait 0.1");
 			Assert.Equal(2, announced);
+		}
+
+		[Fact]
+		public void AnAdsCallbackHearsHowItsOwnAdEnded()
+		{
+			if (Fresh.Start(this)) return;
+
+			Session game = new Session();
+			game.Execute("wait 1");
+			List<Ad.Result> rewarded = new List<Ad.Result>(), interstitial = new List<Ad.Result>();
+
+			Ad.Show(Ad.Type.INCENTIVIZED, rewarded.Add);
+			game.Execute("wait 2");
+			Ad.Show(Ad.Type.INTERSTITIAL, interstitial.Add);
+			game.Execute("wait 2");
+			Assert.Contains(Ad.Result.SUCCEED, rewarded);
+			Assert.Equal(new[] { Ad.Result.SHOWED, Ad.Result.NONE, Ad.Result.HIDDEN }, interstitial);
 		}
 	}
 }

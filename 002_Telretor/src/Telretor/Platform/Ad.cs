@@ -84,7 +84,8 @@ namespace Telretor.Platform
 
         /// <summary>
         /// Keeps a SUCCEED result for interstitial, incentivized and video ads so it can be
-        /// replayed to the callback just before HIDDEN. Until one arrives it is NONE.
+        /// replayed to the callback just before HIDDEN. Until one arrives, and again once it has
+        /// been replayed, it is NONE.
         /// </summary>
         private static Result latestResult;
 
@@ -545,7 +546,7 @@ namespace Telretor.Platform
                         default:
                             // This handles HIDDEN, and also NONE, which is never raised here. The
                             // callback receives latestResult and then HIDDEN. latestResult is
-                            // never cleared, so a later ad can replay an old SUCCEED.
+                            // cleared then, so a later ad does not replay an old SUCCEED.
                             Events.OnLoadingHidden(delegate
                             {
                                 if(Ad.action != null)
@@ -555,6 +556,7 @@ namespace Telretor.Platform
                                 }
 
                                 Ad.action = null;
+                                Ad.latestResult = Result.NONE;
                             });
                             break;
                     }
