@@ -238,7 +238,7 @@ namespace Telretor.Tests
 
 			Session game = new Session();
 			game.Execute("wait 1");
-			List<Ad.Result> rewarded = new List<Ad.Result>(), interstitial = new List<Ad.Result>();
+			List<Ad.Result> rewarded = new List<Ad.Result>(), interstitial = new List<Ad.Result>(), promotion = new List<Ad.Result>();
 
 			Ad.Show(Ad.Type.INCENTIVIZED, rewarded.Add);
 			game.Execute("wait 2");
@@ -246,6 +246,10 @@ namespace Telretor.Tests
 			game.Execute("wait 2");
 			Assert.Contains(Ad.Result.SUCCEED, rewarded);
 			Assert.Equal(new[] { Ad.Result.SHOWED, Ad.Result.NONE, Ad.Result.HIDDEN }, interstitial);
+
+			Ad.Show(Ad.Type.PROMOTION, promotion.Add);
+			Assert.DoesNotContain("[Loading]", game.Execute("wait 16"));
+			Assert.Equal(new[] { Ad.Result.FAILED }, promotion);
 		}
 	}
 }

@@ -570,7 +570,8 @@ namespace Telretor.Platform
                 case Type.INCENTIVIZED:
                 case Type.VIDEO:
                     // Stops any 15-second repeaters still polling for availability, since the
-                    // request has reached a result. "ad.promotion.pause" is not killed here.
+                    // request has reached a result.
+                    DOTween.Kill("ad.promotion.pause", false);
                     DOTween.Kill("ad.interstitial.pause", false);
                     DOTween.Kill("ad.video.pause", false);
                     DOTween.Kill("ad.incentivized.pause", false);
@@ -664,12 +665,13 @@ namespace Telretor.Platform
                     {
                         case Type.PROMOTION:
 
-                            // Promotion raises no request-started event here, so no 15-second
-                            // timeout is armed for it. If it never becomes available,
-                            // "ad.promotion.pause" keeps polling every 15 seconds and nothing
-                            // kills it.
+                            // As for the other full-screen ads, the request-started event arms the
+                            // 15-second timeout, so a promotion that never becomes available
+                            // fails and the loading screen closes; its result stops the polling.
                             Events.OnLoadingShowed(delegate
                             {
+                                Events.OnAdRequestStarted(type);
+
                                 if(Ad.IsPromotionAvailable())
                                 {
                                     Ad.ShowPromotion();
