@@ -238,7 +238,7 @@ namespace Telretor.Tests
 
 			Session game = new Session();
 			game.Execute("wait 1");
-			List<Ad.Result> rewarded = new List<Ad.Result>(), interstitial = new List<Ad.Result>(), promotion = new List<Ad.Result>();
+			List<Ad.Result> rewarded = new List<Ad.Result>(), interstitial = new List<Ad.Result>(), promotion = new List<Ad.Result>(), failed = new List<Ad.Result>();
 
 			Ad.Show(Ad.Type.INCENTIVIZED, rewarded.Add);
 			game.Execute("wait 2");
@@ -250,6 +250,13 @@ namespace Telretor.Tests
 			Ad.Show(Ad.Type.PROMOTION, promotion.Add);
 			Assert.DoesNotContain("[Loading]", game.Execute("wait 16"));
 			Assert.Equal(new[] { Ad.Result.FAILED }, promotion);
+
+			Platform.Settings.settings.ad.interstitial.display = AdSettings.DisplaySettings.NONE;
+			Ad.Show(Ad.Type.INTERSTITIAL, failed.Add);
+			game.Execute("wait 1");
+			Make<Events>("events", false).onAppLovinEventReceived("DISPLAYFAILED");
+			Assert.DoesNotContain("[Loading]", game.Execute("wait 1"));
+			Assert.Equal(new[] { Ad.Result.FAILED, Ad.Result.HIDDEN }, failed);
 		}
 	}
 }

@@ -292,9 +292,14 @@ namespace Telretor
 
 					break;
 
-				// A DISPLAYFAILED is reported against BANNER regardless of which ad format failed
-				// to display.
+				// A DISPLAYFAILED names no format: it is reported against INTERSTITIAL, and Ad
+				// passes it, as any full-screen ad's failure, to the callback that waits for the
+				// interstitial or rewarded ad that failed to display.
 				case "DISPLAYFAILED":
+					OnAdFailed(Platform.Ad.Type.INTERSTITIAL);
+
+					break;
+
 				case "LOADBANNERFAILED":
 					OnAdFailed(Platform.Ad.Type.BANNER);
 
