@@ -202,9 +202,10 @@ namespace Telretor.Platform
                 // cached ones.
                 FirebaseRemoteConfig.FetchAsync(TimeSpan.Zero).ContinueWith(state =>
                 {
-                    // IsCompleted is also true when the task faulted or was cancelled, so the
-                    // values are activated and the action runs in those cases too.
-                    if (state.IsCompleted)
+                    // IsCompleted is also true when the task faulted or was cancelled, so those
+                    // are ruled out: a failed fetch activates nothing and leaves the fields as
+                    // they are.
+                    if (state.IsCompleted && !state.IsFaulted && !state.IsCanceled)
                     {
                         FirebaseRemoteConfig.ActivateFetched();
 
