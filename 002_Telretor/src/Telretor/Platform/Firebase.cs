@@ -153,8 +153,9 @@ namespace Telretor.Platform
                                 {
                                     // Each SetValue sits in its own empty catch, so a failed
                                     // assignment leaves that field unchanged and the loop carries
-                                    // on to the next field.
-                                    field.SetValue(value, Firebase.Parameters.GetValueInteger(field.Name));
+                                    // on to the next field. The value is converted to the field's
+                                    // own type, which reflection does not narrow to by itself.
+                                    field.SetValue(value, Convert.ChangeType(Firebase.Parameters.GetValueInteger(field.Name), field.FieldType));
                                 }
                                 catch { }
                                 break;
@@ -162,7 +163,7 @@ namespace Telretor.Platform
                             case TypeCode.Decimal:
                                 try
                                 {
-                                    field.SetValue(value, Firebase.Parameters.GetValueDouble(field.Name));
+                                    field.SetValue(value, Convert.ChangeType(Firebase.Parameters.GetValueDouble(field.Name), field.FieldType));
                                 }
                                 catch { }
                                 break;
