@@ -33,6 +33,7 @@ namespace Telretor.Platform
             Telretor.Events.PrivacyAccepted += Firebase.OnPrivacyAccepted;
             Telretor.Events.PrivacyRejected += Firebase.OnPrivacyRejected;
             Telretor.Events.AnalyticsRequest += Firebase.OnAnalyticsRequest;
+            Telretor.Events.AnalyticsScreenChangedRequest += Firebase.OnAnalyticsScreenChangedRequest;
         }
 
         private static void Unsubscribe()
@@ -78,6 +79,11 @@ namespace Telretor.Platform
         private static void OnAnalyticsRequest(Telretor.Events.Event e)
         {
             Events.Send(e);
+        }
+
+        private static void OnAnalyticsScreenChangedRequest(string name)
+        {
+            Events.Screen(name);
         }
 
         public static class Events
