@@ -24,7 +24,7 @@ namespace Telretor.Platform
 
         /// <summary>
         /// Set by the first Connect that gets past the offline check; once set, automatic connects
-        /// fail at once instead of signing in again.
+        /// fail at once instead of signing in again, unless the user is signed in.
         /// </summary>
         private static bool connections = false;
 
@@ -165,7 +165,7 @@ namespace Telretor.Platform
 
         /// <summary>
         /// Automatic connect: reports FAILED without prompting once a connect attempt has already
-        /// happened in this session.
+        /// happened in this session, unless the user is signed in.
         /// </summary>
         public static void UpdateAchievement(string id, double value, System.Action<Result> action = null)
         {
@@ -210,8 +210,8 @@ namespace Telretor.Platform
 
         /// <summary>
         /// automatic=true means a silent sign-in with no loading screen, allowed only before any
-        /// earlier connect attempt. action is invoked without a null check on the offline and
-        /// repeat paths, so callers here always pass one.
+        /// earlier connect attempt or while signed in. action is invoked without a null check on
+        /// the offline and repeat paths, so callers here always pass one.
         /// </summary>
         private static void Connect(bool automatic, System.Action<bool> action = null)
         {
@@ -225,7 +225,7 @@ namespace Telretor.Platform
                 return;
             }
 
-            if (automatic && connections)
+            if (automatic && connections && !State())
             {
                 action(false);
 
