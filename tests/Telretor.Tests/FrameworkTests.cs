@@ -35,6 +35,19 @@ namespace Telretor.Tests
 
 		public class Panel : Presentation
 		{
+			public bool locked;
+
+			protected override void LockContent()
+			{
+				base.LockContent();
+				locked = true;
+			}
+
+			protected override void UnlockContent()
+			{
+				base.UnlockContent();
+				locked = false;
+			}
 		}
 
 		public FrameworkTests()
@@ -134,6 +147,24 @@ namespace Telretor.Tests
 			panel.Hide(() => hidden++);
 			PlayerLoop.Run(0.3f);
 			Assert.Equal(1, hidden);
+		}
+
+		[Fact]
+		public void APresentationThatLocksOnShowingLocksEachTimeItShows()
+		{
+			Panel panel = Make<Panel>("panel", false);
+			panel.showingAnimationTime = 0.5f;
+			panel.shouldLockContentOnStartShowing = true;
+
+			panel.Show();
+			Assert.True(panel.locked);
+			PlayerLoop.Run(0.6f);
+			Assert.False(panel.locked);
+
+			panel.Hide();
+			PlayerLoop.Run(0.1f);
+			panel.Show();
+			Assert.True(panel.locked);
 		}
 
 		[Fact]

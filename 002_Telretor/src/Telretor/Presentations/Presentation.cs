@@ -103,13 +103,13 @@ namespace Telretor.Presentations
 
         protected virtual void OnStartShowing()
         {
-            // Locks only when asked to and not locked already; otherwise it unlocks, so a
-            // presentation starts interactive by default.
+            // Locks when asked to, unless the last hiding left it locked already; otherwise it
+            // unlocks, so a presentation starts interactive by default.
             if(shouldLockContentOnStartShowing && contentLocked == false)
             {
                 LockContent();
             }
-            else
+            else if(shouldLockContentOnStartShowing == false)
             {
                 UnlockContent();
             }
