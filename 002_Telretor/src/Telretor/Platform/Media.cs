@@ -194,7 +194,8 @@ namespace Telretor.Platform
         public static void SaveScreenshot(RenderTexture texture)
         {
             RenderTexture.active = texture;
-            if(screenshot == null)
+            // A texture of another size than the last one gets a screenshot of its own size.
+            if(screenshot == null || screenshot.width != texture.width || screenshot.height != texture.height)
             {
                 screenshot = new Texture2D(texture.width, texture.height);
             }
