@@ -193,6 +193,8 @@ namespace Telretor.Platform
 
         public static void SaveScreenshot(RenderTexture texture)
         {
+            // The active render texture is set back once the pixels are read.
+            RenderTexture active = RenderTexture.active;
             RenderTexture.active = texture;
             // A texture of another size than the last one gets a screenshot of its own size.
             if(screenshot == null || screenshot.width != texture.width || screenshot.height != texture.height)
@@ -201,6 +203,7 @@ namespace Telretor.Platform
             }
             screenshot.ReadPixels(new Rect(0, 0, texture.width, texture.height), 0, 0);
             screenshot.Apply();
+            RenderTexture.active = active;
 
             byte[] bytes = screenshot.EncodeToPNG();
             File.WriteAllBytes(Application.persistentDataPath + "/share.picture.png", bytes);
