@@ -75,7 +75,10 @@ namespace Telretor.Platform
                             });
                         };
 
-                        new AndroidJavaClass("com.telretor.share.Share").CallStatic("picture", Application.persistentDataPath + "/share.picture.png", text);
+                        using(AndroidJavaClass share = new AndroidJavaClass("com.telretor.share.Share"))
+                        {
+                            share.CallStatic("picture", Application.persistentDataPath + "/share.picture.png", text);
+                        }
                     });
 
                     break;
