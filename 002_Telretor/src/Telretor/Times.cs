@@ -8,8 +8,9 @@ namespace Telretor
     {
         public static int Now()
         {
-            // Seconds since 1970 by local clock time, so stored values shift with the time zone.
-            return (int)(DateTime.Now - new DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds;
+            // Seconds since 1970 in UTC, so stored values do not shift with the time zone or
+            // daylight saving.
+            return (int)(DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0)).TotalSeconds;
         }
 
         public static int Seconds(int count = 1)
