@@ -17,7 +17,8 @@ using Telretor.Presentations;
 namespace Telretor.Tests
 {
 	/// <summary>
-	/// The framework's own rules, on small scenes built in code and run by the frame loop.
+	/// The framework's own rules, on small scenes built in code and run by the frame loop, or on
+	/// the game started fresh where a rule needs its screens, music or ads.
 	/// </summary>
 	public class FrameworkTests
 	{
