@@ -107,7 +107,7 @@ namespace Telretor.Tests
 			Assert.Contains("[Currency]\n  coins: 150\n", screen);
 			Assert.Equal(150, CounterManager.values.currency);
 		}
-	
+
 		[Fact]
 		public void AnAlcoholPatternGoesOnUntilItsLengthIsSpent()
 		{

@@ -96,9 +96,6 @@ namespace Telretor.Application.Entities
                 if (distance < 25)
                 {
                     ActivateToaster(); 
-                    // The flag is set after the call, because ActivateToaster returns early when
-                    // it is already set.
-                    isActivated = true;
                 }
             }
         }
