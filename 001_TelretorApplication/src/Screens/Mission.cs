@@ -147,23 +147,22 @@ namespace Telretor.Application.Screens
 
         protected virtual void OnMission(int parameter)
         {
-            // Despite its name, this flag is true when at least one reward is still unclaimed. The
-            // screen then stays open; only when every reward is claimed does it close straight
-            // away.
-            bool allCompleted = false;
+            // True when at least one reward is still unclaimed. The screen then stays open; only
+            // when every reward is claimed does it close straight away.
+            bool anyRewardUnclaimed = false;
 
             for (int i = 0; i < missions.Length; i++)
             {
                 if (!MissionManager.dailyMissions[i].rewardRecived)
                 {
-                    allCompleted = true;
+                    anyRewardUnclaimed = true;
                     break;
                 }
             }
 
             Show();
 
-            if (!allCompleted)
+            if (!anyRewardUnclaimed)
             {
                 // Closes to the state that follows the screen the player came from. A race in GAME
                 // ends in FINISH only for places 1 to 3.
@@ -197,11 +196,11 @@ namespace Telretor.Application.Screens
         {
             for (int i = 0; i < missions.Length; i++)
             {
-                MissionManager.DailyMission instance1 = MissionManager.dailyMissions[i];
+                MissionManager.DailyMission instance = MissionManager.dailyMissions[i];
 
                 // Puts the bars at the stored progress ratio, which the next show compares against
                 // to decide what to animate.
-                missions[i].progressBar.fillAmount = (float)instance1.value / (float)instance1.reachValue;
+                missions[i].progressBar.fillAmount = (float)instance.value / (float)instance.reachValue;
             }
         }
 
