@@ -102,7 +102,7 @@ namespace Telretor.Application.Screens
             Events.StoreItemClick += OnStoreItemClick;
             // The layout is built on Reset. CreateStore guards itself, so repeated resets do not
             // add pages again.
-            Events.Reset += OnApplicationStarted;
+            Events.Reset += OnReset;
             Events.CurrencyChanged += OnCurrencyChanged;
             scroll.OnDragEnded += OnPointerUp;
             scroll.OnDownPointer += OnPointerDown;
@@ -112,7 +112,7 @@ namespace Telretor.Application.Screens
         {
         }
 
-        private void OnApplicationStarted()
+        private void OnReset()
         {
             CreateStore();
         }
