@@ -127,7 +127,7 @@ namespace Telretor.Application.Screens
                         Sequence(
                             Delay(delay, () =>
                             {
-                                int delta = 0;
+                                int tick = 0;
 
                                 // Counts up in about 20 steps whatever the gain. E.g. prev 100,
                                 // new 250: step 150/20 = 7, so 0,7,...,147, 22 ticks. Gains under
@@ -139,7 +139,7 @@ namespace Telretor.Application.Screens
                                     int value = i;
 
                                     Sequence(
-                                        Delay(0.02f * delta, () =>
+                                        Delay(0.02f * tick, () =>
                                         {
                                             text.SetData(prev + value);
                                             text.SetScale(1.05f);
@@ -149,12 +149,12 @@ namespace Telretor.Application.Screens
                                         })
                                     );
 
-                                    ++delta;
+                                    ++tick;
                                 }
 
                                 // Runs after the last tick, so the exact final value stays when
                                 // the gain is not a multiple of the step.
-                                Sequence(Delay(0.02f * delta, () => text.SetData(CounterManager.values.currency)));
+                                Sequence(Delay(0.02f * tick, () => text.SetData(CounterManager.values.currency)));
                             })
                         );
                     }
