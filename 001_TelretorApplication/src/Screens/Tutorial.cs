@@ -18,7 +18,7 @@ namespace Telretor.Application.Screens
         public Node bg;
         public Text startText;
 
-        private float loadingTime = 1.3f;
+        private float countdownTime = 1.3f;
 
         public override void Subscribe()
         {
@@ -62,25 +62,25 @@ namespace Telretor.Application.Screens
             Show();
 
             bg.SetFade(0.7f);
-            bg.Sequence(bg.Fade(loadingTime, 0.0).SetEase(Ease.InCubic));
+            bg.Sequence(bg.Fade(countdownTime, 0.0).SetEase(Ease.InCubic));
 
             // Starts at 4 because the callback decrements before use, so the three loops show 3,
             // 2, 1.
             int time = 4;
 
             startText.SetScale(0);
-            // Each loop runs the callback first and then waits loadingTime / 3, so the three
-            // counts fill loadingTime; with 1.3 that is about 0.43 s per count.
+            // Each loop runs the callback first and then waits countdownTime / 3, so the three
+            // counts fill countdownTime; with 1.3 that is about 0.43 s per count.
             Sequence(Finish(() =>
             {              
                 time--;
                 Events.OnStartTimer(time);
                 startText.SetData(time);
-                startText.Sequence(startText.Scale(0.05f, 1.5), startText.Scale(loadingTime * 0.7f, 0).SetEase(Ease.OutCubic));
-            }), Delay(loadingTime / 3), Loops(3));
+                startText.Sequence(startText.Scale(0.05f, 1.5), startText.Scale(countdownTime * 0.7f, 0).SetEase(Ease.OutCubic));
+            }), Delay(countdownTime / 3), Loops(3));
             // Runs alongside the countdown, so the state change lands when the last count's wait
-            // ends, at loadingTime.
-            Sequence(Delay(loadingTime, () =>
+            // ends, at countdownTime.
+            Sequence(Delay(countdownTime, () =>
             {
                 StatesManager.ChangeState(StatesManager.State.GAME);
             }));
