@@ -324,8 +324,8 @@ namespace Telretor.Application.Entities
             joint.Sequence(
                 joint.Move(0.2f, posX2, 0f, 0f).SetEase(Ease.OutQuint)
             );
-            // Pushing sets the body's rayLenght to -20.
-            body.rayLenght = -20f;
+            // Pushing sets the body's rayLength to -20.
+            body.rayLength = -20f;
         }
 
         public void MoveTo(float time, float posX, bool dodge = false)

@@ -16,7 +16,7 @@ namespace Telretor.Application.Entities
         RaycastHit hit;
         RaycastHit prevHit;
         Ray ray;
-        public float rayLenght;
+        public float rayLength;
         bool dodge;
 
         LayerMask mask;
@@ -74,10 +74,10 @@ namespace Telretor.Application.Entities
         {
             for (int i = 0; i < rays.Count; i++)
             {
-                ray = new Ray(gameObject.transform.position + rays[i].origin, rays[i].direction.normalized * rayLenght);
+                ray = new Ray(gameObject.transform.position + rays[i].origin, rays[i].direction.normalized * rayLength);
                 // The box starts at Parent's Z, and a new path is planned only when the hit
                 // collider differs from the last remembered one.
-                if (Physics.BoxCast(GetPosition() + new Vector3(0, 0, (float)Parent.GetPositionZ()), new Vector3(0.5f, 6), rays[i].direction, out hit, Quaternion.identity, rayLenght, ~mask))
+                if (Physics.BoxCast(GetPosition() + new Vector3(0, 0, (float)Parent.GetPositionZ()), new Vector3(0.5f, 6), rays[i].direction, out hit, Quaternion.identity, rayLength, ~mask))
                 {
                     if (prevHit.collider != hit.collider)
                     {
@@ -90,7 +90,7 @@ namespace Telretor.Application.Entities
                         prevHit = hit;
                     }
                 }
-                if (Physics.Raycast(ray, out hit, rayLenght, ~mask)) { }
+                if (Physics.Raycast(ray, out hit, rayLength, ~mask)) { }
             }
 
             for (int i1 = 0; i1 < sideRays.Count; i1++)
@@ -254,7 +254,7 @@ namespace Telretor.Application.Entities
                 }
             }
             // The look-ahead is reset short after each plan and grows again in FixedUpdate.
-            rayLenght = 0.05f * Parent.speed;
+            rayLength = 0.05f * Parent.speed;
         }
 
 
@@ -266,7 +266,7 @@ namespace Telretor.Application.Entities
                 Parent.BotDied();
             }
             // The look-ahead grows by half the distance covered each step, capped at 15 units.
-            rayLenght = Mathf.Clamp((float)(rayLenght + Parent.speed * Time.fixedDeltaTime * 0.5f), 0, 15);
+            rayLength = Mathf.Clamp((float)(rayLength + Parent.speed * Time.fixedDeltaTime * 0.5f), 0, 15);
             if (!Parent.stop)
             {
                 RayThrow();
