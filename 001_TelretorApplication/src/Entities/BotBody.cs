@@ -77,7 +77,7 @@ namespace Telretor.Application.Entities
                 ray = new Ray(gameObject.transform.position + rays[i].origin, rays[i].direction.normalized * rayLength);
                 // The box starts at Parent's Z, and a new path is planned only when the hit
                 // collider differs from the last remembered one.
-                if (Physics.BoxCast(GetPosition() + new Vector3(0, 0, (float)Parent.GetPositionZ()), new Vector3(0.5f, 6), rays[i].direction, out hit, Quaternion.identity, rayLength, ~mask))
+                if (Physics.BoxCast(GetPosition() + new Vector3(0, 0, Parent.GetPositionZ()), new Vector3(0.5f, 6), rays[i].direction, out hit, Quaternion.identity, rayLength, ~mask))
                 {
                     if (prevHit.collider != hit.collider)
                     {
@@ -98,7 +98,7 @@ namespace Telretor.Application.Entities
                 ray = new Ray(gameObject.transform.position + sideRays[i1].origin, sideRays[i1].direction);
                 // Short 1.5-unit sweep for anything alongside the bot; gates are excluded because
                 // WayBuilder already threads through their gaps.
-                if (Physics.BoxCast(GetPosition() + new Vector3(0, 0.4f, (float)Parent.GetPositionZ()), new Vector3(0.1f, 0.4f), sideRays[i1].direction, out hit, Quaternion.identity, 1.5f, ~mask))
+                if (Physics.BoxCast(GetPosition() + new Vector3(0, 0.4f, Parent.GetPositionZ()), new Vector3(0.1f, 0.4f), sideRays[i1].direction, out hit, Quaternion.identity, 1.5f, ~mask))
                 {
                     if (hit.collider.GetComponent<Gates>() == null && !dodge)
                     {
@@ -266,7 +266,7 @@ namespace Telretor.Application.Entities
                 Parent.BotDied();
             }
             // The look-ahead grows by half the distance covered each step, capped at 15 units.
-            rayLength = Mathf.Clamp((float)(rayLength + Parent.speed * Time.fixedDeltaTime * 0.5f), 0, 15);
+            rayLength = Mathf.Clamp(rayLength + Parent.speed * Time.fixedDeltaTime * 0.5f, 0, 15);
             if (!Parent.stop)
             {
                 RayThrow();

@@ -32,7 +32,7 @@ namespace Telretor.Application.Entities
         {
             if (parameter == 0) return;
             var upAmount = Math.Random(1f, 3f);
-            this.Sequence(this.MoveBy((float)Math.Random(0.2f,0.3f), 0, upAmount, 0).SetEase(Ease.OutSine),
+            this.Sequence(this.MoveBy(Math.Random(0.2f,0.3f), 0, upAmount, 0).SetEase(Ease.OutSine),
                           this.MoveBy(0.05f + upAmount / 30, 0, -upAmount, 0).SetEase(Ease.InSine)
                           );
         }

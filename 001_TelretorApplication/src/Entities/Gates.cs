@@ -146,14 +146,14 @@ namespace Telretor.Application.Entities
             meshFilter.mesh = mesh;
 
 
-            Color color = (Color32)colors[Random.Range(0, colors.Length)];
+            Color color = colors[Random.Range(0, colors.Length)];
             // The colour is applied only in the child room, where it is re-rolled until it differs
             // from the last gate.
             if (loc == Managers.PatternManager.Location.CHILDROOM)
             {
                 while (lastColor == color)
                 {
-                    color = (Color32)colors[Random.Range(0, colors.Length)];
+                    color = colors[Random.Range(0, colors.Length)];
                 }
                 lastColor = color;
                 GetComponent<Vertex>().SetColor(color);
