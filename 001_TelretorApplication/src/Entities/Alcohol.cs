@@ -15,8 +15,7 @@ namespace Telretor.Application.Entities
         {
             base.OnCreate();
 
-            Mesh m = meshes[Random.Range(0, meshes.Length)];
-            filter.mesh = m;
+            filter.mesh = meshes[Random.Range(0, meshes.Length)];
 
             // Replaces the capsule collider so that the new one is sized to the freshly assigned
             // mesh.

@@ -15,8 +15,7 @@ namespace Telretor.Application.Entities
         {
             base.OnCreate();
 
-            Mesh m = meshes[Random.Range(0, meshes.Length)];
-            filter.mesh = m;
+            filter.mesh = meshes[Random.Range(0, meshes.Length)];
         }
     }
 }

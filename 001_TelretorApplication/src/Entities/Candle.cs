@@ -21,8 +21,7 @@ namespace Telretor.Application.Entities
         {
             base.OnCreate();
             var ind = Random.Range(0, meshes.Length);
-            Mesh m = meshes[ind];
-            filter.mesh = m;
+            filter.mesh = meshes[ind];
             SetCandleFire(ind);
         }
 

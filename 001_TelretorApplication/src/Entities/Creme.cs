@@ -20,8 +20,7 @@ namespace Telretor.Application.Entities
 
             int index = Random.Range(0, meshes.Length);
 
-            Mesh m = meshes[index];
-            filter.mesh = m;
+            filter.mesh = meshes[index];
             // Collider children must be in the same order as meshes, since both use the same
             // index.
             colliders.GetChild(index).gameObject.SetActive(true);

@@ -42,11 +42,9 @@ namespace Telretor.Application.Entities
             // The index picks both the mesh and the child to show, so meshes and the children of
             // parent must line up one to one.
             int r = UnityEngine.Random.Range(0, meshes.Length);
-            Mesh mesh = meshes[r];
-            filter.mesh = mesh;
+            filter.mesh = meshes[r];
             parent.GetChild(r).gameObject.SetActive(true);
-            Color col = colors[UnityEngine.Random.Range(0, colors.Length)];
-            GetComponent<Vertex>().SetColor(col);
+            GetComponent<Vertex>().SetColor(colors[UnityEngine.Random.Range(0, colors.Length)]);
         }
 
         private void Clear()

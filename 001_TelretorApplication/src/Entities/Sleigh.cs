@@ -28,8 +28,7 @@ namespace Telretor.Application.Entities
             { Destroy(bc); }
             // The mesh is chosen before the collider is added, so the new box takes the new mesh's
             // bounds.
-            int r = UnityEngine.Random.Range(0, meshes.Length);
-            filter.mesh = meshes[r];
+            filter.mesh = meshes[UnityEngine.Random.Range(0, meshes.Length)];
             gameObject.AddComponent<BoxCollider>();
         }
 

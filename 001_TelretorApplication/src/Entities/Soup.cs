@@ -23,8 +23,7 @@ namespace Telretor.Application.Entities
         {
             base.OnCreate();
             // The mesh is chosen before the box collider is rebuilt, so the box fits this mesh.
-            Mesh mesh = meshes[UnityEngine.Random.Range(0, meshes.Length)];
-            filter.mesh = mesh;
+            filter.mesh = meshes[UnityEngine.Random.Range(0, meshes.Length)];
             // The old box is destroyed and a new one added so its bounds match the new mesh.
             // Destroy only takes effect at the end of the frame.
             BoxCollider bc = GetComponent<BoxCollider>();
@@ -32,8 +31,7 @@ namespace Telretor.Application.Entities
             { Destroy(bc); }
             gameObject.AddComponent<BoxCollider>();
             // The colour is set through Vertex, which must be on this object.
-            Color col = colors[UnityEngine.Random.Range(0, colors.Length)];
-            GetComponent<Vertex>().SetColor(col);
+            GetComponent<Vertex>().SetColor(colors[UnityEngine.Random.Range(0, colors.Length)]);
         }
 
         #endregion

@@ -30,8 +30,7 @@ namespace Telretor.Application.Entities
             StopTweens();
             // A new mesh is chosen on each reuse from the pool, and the collider below is rebuilt
             // to fit it.
-            Mesh mesh = meshes[UnityEngine.Random.Range(0, meshes.Length)];
-            filter.mesh = mesh;
+            filter.mesh = meshes[UnityEngine.Random.Range(0, meshes.Length)];
             // The box is removed and added again so its size follows the new mesh. Destroy only
             // takes effect at the end of the frame.
             BoxCollider bc = GetComponent<BoxCollider>();
@@ -41,8 +40,7 @@ namespace Telretor.Application.Entities
             // Unlike the snowman, the soup takes any yaw from 0 to 360 degrees.
             SetRotationY(Math.Random(0f, 360f));
             // The colour comes from the colors array; neither array may be empty.
-            Color col = colors[UnityEngine.Random.Range(0, colors.Length)];
-            GetComponent<Vertex>().SetColor(col);
+            GetComponent<Vertex>().SetColor(colors[UnityEngine.Random.Range(0, colors.Length)]);
         }
 
         #endregion

@@ -27,8 +27,7 @@ namespace Telretor.Application.Entities
             // Index r is both the mesh and the child, so the two lists must stay in the same
             // order.
             int r = UnityEngine.Random.Range(0, meshes.Length);
-            Mesh mesh = meshes[r];
-            meshFilter.mesh = mesh;
+            meshFilter.mesh = meshes[r];
             parent.GetChild(r).gameObject.SetActive(true);
         }
         #endregion

@@ -25,8 +25,7 @@ namespace Telretor.Application.Entities
             Clear();
             // Index r picks both the mesh and the matching child; their orders must match.
             int r = UnityEngine.Random.Range(0, meshes.Length);
-            Mesh mesh = meshes[r];
-            filter.mesh = mesh;
+            filter.mesh = meshes[r];
             parent.GetChild(r).gameObject.SetActive(true);
             SetRotationY(UnityEngine.Random.Range(0, 360));
         }

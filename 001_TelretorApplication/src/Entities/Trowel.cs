@@ -23,8 +23,7 @@ namespace Telretor.Application.Entities
             base.OnCreate();
             // Index r picks both the mesh and the collider child; their orders must match.
             int r = UnityEngine.Random.Range(0, meshes.Length);
-            Mesh mesh = meshes[r];
-            filter.mesh = mesh;
+            filter.mesh = meshes[r];
             // Every collider is hidden, then only the one for this mesh is turned on.
             Clear();
             colliderParent.GetChild(r).gameObject.SetActive(true);

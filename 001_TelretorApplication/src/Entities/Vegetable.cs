@@ -24,8 +24,7 @@ namespace Telretor.Application.Entities
             Clear();
             // Index r is shared by the mesh and the child; their orders must match.
             int r = UnityEngine.Random.Range(0, meshes.Length);
-            Mesh mesh = meshes[r];
-            filter.mesh = mesh;
+            filter.mesh = meshes[r];
             parent.GetChild(r).gameObject.SetActive(true);
             SetRotationY(UnityEngine.Random.Range(0, 360));
         }
