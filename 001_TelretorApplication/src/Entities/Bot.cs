@@ -286,9 +286,7 @@ namespace Telretor.Application.Entities
                     {
                         if (StatesManager.currentState == StatesManager.State.GAME && GetPositionZ() < LevelsManager.GetLevelDistance())
                         {
-                            EraseBlock asd = PoolsManager.CreateElement<EraseBlock>();
-
-                            asd.SetPosition(new Vector3(marker.GetPositionX(), 1f, GetPositionZ()));
+                            PoolsManager.CreateElement<EraseBlock>().SetPosition(new Vector3(marker.GetPositionX(), 1f, GetPositionZ()));
                         }
                     }),
                     Loops());
