@@ -317,10 +317,10 @@ namespace Telretor.Application.Entities
         public void Push(float posX)
         {
             // The 0.1 margin keeps the target strictly inside the borders.
-            float posX2 = Mathf.Clamp(posX, leftBorder + 0.1f, rightBorder - 0.1f);
+            float clampedX = Mathf.Clamp(posX, leftBorder + 0.1f, rightBorder - 0.1f);
             joint.StopTweens();
             joint.Sequence(
-                joint.Move(0.2f, posX2, 0f, 0f).SetEase(Ease.OutQuint)
+                joint.Move(0.2f, clampedX, 0f, 0f).SetEase(Ease.OutQuint)
             );
             // Pushing sets the body's rayLength to -20.
             body.rayLength = -20f;
@@ -337,7 +337,7 @@ namespace Telretor.Application.Entities
             {
                 ease = Ease.InOutCubic;
             }
-            float posX2 = Mathf.Clamp(posX, leftBorder + 0.1f, rightBorder - 0.1f);
+            float clampedX = Mathf.Clamp(posX, leftBorder + 0.1f, rightBorder - 0.1f);
             // Tween duration is kept between 0.1 s and 10 s.
             time = Mathf.Clamp(time, 0.1f, 10f);
             // evade stays true for the move plus a 0.5 s hold. After that the joint switches to an
@@ -345,7 +345,7 @@ namespace Telretor.Application.Entities
             evade = true;
             joint.StopTweens();
             joint.Sequence(
-                joint.Move(time, posX2, 0f, 0f).SetEase(ease),
+                joint.Move(time, clampedX, 0f, 0f).SetEase(ease),
                 joint.Delay(0.5f),
                 joint.Finish(() =>
                 {
