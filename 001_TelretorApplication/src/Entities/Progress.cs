@@ -13,7 +13,7 @@ namespace Telretor.Application.Entities
     {
         [Header("Progress references")]
         public Node background;
-        public Node foregoround;
+        public Node foreground;
 
         public override void Subscribe()
         {
@@ -45,7 +45,7 @@ namespace Telretor.Application.Entities
         {
             // The tutorial resets the bar except on bonus levels, where the bar keeps its value.
             if(!PatternManager.isBonusLevel)
-                foregoround.SetProgress(0);
+                foreground.SetProgress(0);
         }
 
         protected virtual void OnReset()
@@ -61,7 +61,7 @@ namespace Telretor.Application.Entities
             {
                 case StatesManager.State.GAME:
                     {
-                        foregoround.SetProgress(LevelsManager.GetLevelDistanceProgress());
+                        foreground.SetProgress(LevelsManager.GetLevelDistanceProgress());
                         
                         break;
                     }
