@@ -52,15 +52,15 @@ namespace Telretor.Application.Entities
         public void Animate(float minScale, float maxScale)
         {
             // One random duration is used for both growing and shrinking, from 0.5 to 2 s.
-            float minSpeed = 0.5f;
-            float maxSpeed = 2;
-            float rand = Math.Random(minSpeed, maxSpeed);
+            float minDuration = 0.5f;
+            float maxDuration = 2;
+            float duration = Math.Random(minDuration, maxDuration);
 
             // Start at the minimum size so the loop is smooth from the first frame.
             SetScaleX(minScale);
             SetScaleY(minScale);
             SetScaleZ(minScale);
-            Sequence(Scale(rand, maxScale), Scale(rand, minScale), Loops());
+            Sequence(Scale(duration, maxScale), Scale(duration, minScale), Loops());
         }
 
         public void PopBubble()
