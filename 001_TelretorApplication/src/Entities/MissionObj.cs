@@ -82,12 +82,12 @@ namespace Telretor.Application.Entities
                 
                 // Bar time is half the missing fraction, kept between 0.05 and 0.3 s; e.g. going
                 // from 0.2 to 0.8 takes 0.3 s.
-                float barSpeed = Mathf.Clamp(((float)Ref.value / (float)Ref.reachValue - progressBar.fillAmount) * 0.5f, 0.05f, 0.3f);
+                float barDuration = Mathf.Clamp(((float)Ref.value / (float)Ref.reachValue - progressBar.fillAmount) * 0.5f, 0.05f, 0.3f);
                 // Each row starts 0.35 s × index later, so the rows fill one after another.
                 progressBar.GetComponent<Node>().Sequence(progressBar.GetComponent<Node>().Delay(index * 0.35f),
                     progressBar.GetComponent<Node>().Finish(() => { if ((float)Ref.value / (float)Ref.reachValue - progressBar.fillAmount > 0.01f)
-                        Events.OnProgressBarStep(barSpeed); }),
-                    progressBar.GetComponent<Node>().Progress(barSpeed, (float)reference.value / (float)reference.reachValue).SetEase(Ease.OutCubic),
+                        Events.OnProgressBarStep(barDuration); }),
+                    progressBar.GetComponent<Node>().Progress(barDuration, (float)reference.value / (float)reference.reachValue).SetEase(Ease.OutCubic),
                     progressBar.GetComponent<Node>().Complete(() =>
                         {
                             progressBar.fillAmount = (float)Ref.value / (float)Ref.reachValue;
