@@ -36,16 +36,16 @@ namespace Telretor.Application.Entities
         /// </summary>
         void ClearTrailPart()
         {
-            Vector3[] poss = new Vector3[trail.positionCount];
-            trail.GetPositions(poss);
-            float dist = transform.position.z - 15;
-            List<Vector3> pos = new List<Vector3>();
-            foreach (var item in poss)
+            Vector3[] positions = new Vector3[trail.positionCount];
+            trail.GetPositions(positions);
+            float minZ = transform.position.z - 15;
+            List<Vector3> keptPositions = new List<Vector3>();
+            foreach (var item in positions)
             {
-                if (item.z > dist)
-                    pos.Add(item);
+                if (item.z > minZ)
+                    keptPositions.Add(item);
             }
-            trail.SetPositions(pos.ToArray());
+            trail.SetPositions(keptPositions.ToArray());
         }
     }
 }
