@@ -33,23 +33,23 @@ namespace Telretor.Application.Entities
 
                 int k = i;
                 k %= 2;
-                int isRight = 0;
+                int direction = 0;
                 // Even-indexed lights start at -30 and odd ones at +30, so neighbours swing in
                 // opposite phase.
                 if (k == 0)
                 {
                     lights[i2].SetRotationX(-30);
-                    isRight = 1;
+                    direction = 1;
                 }
                 else
                 {
                     lights[i2].SetRotationX(30);
-                    isRight = -1;
+                    direction = -1;
                 }
                 // Rotates by 30 one way and then back, .4s per leg, yoyoing forever.
                 lights[i2].Sequence(
-                    lights[i2].Rotate(.4f, 30 * isRight, 0, 0).SetEase(DG.Tweening.Ease.InOutSine),
-                    lights[i2].Rotate(.4f, -30 * isRight, 0, 0).SetEase(DG.Tweening.Ease.InOutSine),
+                    lights[i2].Rotate(.4f, 30 * direction, 0, 0).SetEase(DG.Tweening.Ease.InOutSine),
+                    lights[i2].Rotate(.4f, -30 * direction, 0, 0).SetEase(DG.Tweening.Ease.InOutSine),
                     lights[i2].Loops(-1, DG.Tweening.LoopType.Yoyo)
                     );
             }
