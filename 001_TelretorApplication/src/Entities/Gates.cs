@@ -96,46 +96,46 @@ namespace Telretor.Application.Entities
                 case Managers.PatternManager.Location.CHILDROOM:
                     // Each parent's children must be in the same order as its mesh array, and be
                     // at least as many.
-                    int index = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesChildRoom.Length);
-                    mesh = Managers.SettingsManager.pattern.gatesChildRoom[index];
-                    childRoomParent.GetChild(index).gameObject.SetActive(true);
+                    int childRoomIndex = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesChildRoom.Length);
+                    mesh = Managers.SettingsManager.pattern.gatesChildRoom[childRoomIndex];
+                    childRoomParent.GetChild(childRoomIndex).gameObject.SetActive(true);
                     break;
                 case Managers.PatternManager.Location.KITCHEN:
-                    int index1 = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesKitchenRoom.Length);
-                    mesh = Managers.SettingsManager.pattern.gatesKitchenRoom[index1];
-                    kitchenRoomParent.GetChild(index1).gameObject.SetActive(true);
+                    int kitchenIndex = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesKitchenRoom.Length);
+                    mesh = Managers.SettingsManager.pattern.gatesKitchenRoom[kitchenIndex];
+                    kitchenRoomParent.GetChild(kitchenIndex).gameObject.SetActive(true);
                     break;
                 case Managers.PatternManager.Location.WASHROOM:
-                    int index2 = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesWashroom.Length);
-                    mesh = Managers.SettingsManager.pattern.gatesWashroom[index2];
-                    washRoomParent.GetChild(index2).gameObject.SetActive(true);
+                    int washroomIndex = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesWashroom.Length);
+                    mesh = Managers.SettingsManager.pattern.gatesWashroom[washroomIndex];
+                    washRoomParent.GetChild(washroomIndex).gameObject.SetActive(true);
                     break;
                 case Managers.PatternManager.Location.GARAGE:
-                    int index3 = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesGarage.Length);
-                    mesh = Managers.SettingsManager.pattern.gatesGarage[index3];
-                    garageParent.GetChild(index3).gameObject.SetActive(true);
+                    int garageIndex = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesGarage.Length);
+                    mesh = Managers.SettingsManager.pattern.gatesGarage[garageIndex];
+                    garageParent.GetChild(garageIndex).gameObject.SetActive(true);
                     break;
                 case Managers.PatternManager.Location.STREET:
-                    int index4 = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesStreet.Length);
-                    mesh = Managers.SettingsManager.pattern.gatesStreet[index4];
-                    streetParent.GetChild(index4).gameObject.SetActive(true);
+                    int streetIndex = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesStreet.Length);
+                    mesh = Managers.SettingsManager.pattern.gatesStreet[streetIndex];
+                    streetParent.GetChild(streetIndex).gameObject.SetActive(true);
                     break;
                 case Managers.PatternManager.Location.SHOP:
-                    int index5 = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesStore.Length);
-                    mesh = Managers.SettingsManager.pattern.gatesStore[index5];
-                    storeParent.GetChild(index5).gameObject.SetActive(true);
+                    int storeIndex = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesStore.Length);
+                    mesh = Managers.SettingsManager.pattern.gatesStore[storeIndex];
+                    storeParent.GetChild(storeIndex).gameObject.SetActive(true);
                     break;
                 case Managers.PatternManager.Location.CAVE:
-                    int index6 = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesCave.Length);
-                    mesh = Managers.SettingsManager.pattern.gatesCave[index6];
-                    caveParent.GetChild(index6).gameObject.SetActive(true);
+                    int caveIndex = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesCave.Length);
+                    mesh = Managers.SettingsManager.pattern.gatesCave[caveIndex];
+                    caveParent.GetChild(caveIndex).gameObject.SetActive(true);
                     break;
                 case Managers.PatternManager.Location.NEWYEAR:
-                    int index7 = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesNewYear.Length);
-                    mesh = Managers.SettingsManager.pattern.gatesNewYear[index7];
-                    newYearParent.GetChild(index7).gameObject.SetActive(true);
+                    int newYearIndex = UnityEngine.Random.Range(0, Managers.SettingsManager.pattern.gatesNewYear.Length);
+                    mesh = Managers.SettingsManager.pattern.gatesNewYear[newYearIndex];
+                    newYearParent.GetChild(newYearIndex).gameObject.SetActive(true);
                     // Only the decorations at index 13 or lower use the winter material.
-                    if (index7 <= 13)
+                    if (newYearIndex <= 13)
                     {
                         meshRenderer.material = winterMaterial;
                     }
