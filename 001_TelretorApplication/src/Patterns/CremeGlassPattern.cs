@@ -90,8 +90,8 @@ namespace Telretor.Application.Patterns
 
                         // Random.Range with int arguments excludes its maximum, so 6 never comes
                         // up.
-                        Vector3 posCreme = new Vector3((float)UnityEngine.Random.Range(2, 6), 0.0f, (float)currentZ);
-                        Vector3 posCreme2 = new Vector3((float)(-UnityEngine.Random.Range(2, 6)), 0.0f, (float)currentZ);
+                        Vector3 posCreme = new Vector3((float)UnityEngine.Random.Range(2, 6), 0.0f, currentZ);
+                        Vector3 posCreme2 = new Vector3((float)(-UnityEngine.Random.Range(2, 6)), 0.0f, currentZ);
 
                         creme.SetPosition(posCreme);
                         creme2.SetPosition(posCreme2);
@@ -103,7 +103,7 @@ namespace Telretor.Application.Patterns
                     {
                         Creme creme = PoolsManager.CreateElement<Creme>();
                         // A single cream can land anywhere from -6 to 5, including the centre.
-                        Vector3 posCreme = new Vector3((float)UnityEngine.Random.Range(-6, 6), 0.0f, (float)currentZ);
+                        Vector3 posCreme = new Vector3((float)UnityEngine.Random.Range(-6, 6), 0.0f, currentZ);
                         creme.SetPosition(posCreme);
                         creme.SetRotationY(UnityEngine.Random.Range(0, 360));
 
