@@ -75,9 +75,9 @@ namespace Telretor.Application.Patterns
 
 				// Sets the number of drills placed in this row; pos records the lanes they already
 				// use.
-				int amountBombs = Math.Random(1, 2);
+				int amountDrills = Math.Random(1, 2);
                 List<float> pos = new List<float>();
-				for(int i = 0; i < amountBombs; i++)
+				for(int i = 0; i < amountDrills; i++)
 				{
 					Drill drill = PoolsManager.CreateElement<Drill>();
 					// pos holds the lanes used in this row, so drills in one row never share a
