@@ -82,7 +82,7 @@ namespace Telretor.Application.Patterns
 					Drill drill = PoolsManager.CreateElement<Drill>();
 					// pos holds the lanes used in this row, so drills in one row never share a
 					// lane.
-					Vector3 vector = new Vector3(SetPosition(ref pos), Random.Range(-5, 0), currentZ);
+					Vector3 vector = new Vector3(GetPosition(ref pos), Random.Range(-5, 0), currentZ);
 					drill.SetPosition(vector);
 				}
 
@@ -100,7 +100,7 @@ namespace Telretor.Application.Patterns
 		/// Chooses a lane not yet in pos and records it; this loops for as long as it keeps drawing
 		/// lanes that are already taken.
 		/// </summary>
-		private float SetPosition(ref List<float> pos)
+		private float GetPosition(ref List<float> pos)
 		{
 			float result = 0;
 			while (true)

@@ -96,13 +96,13 @@ namespace Telretor.Application.Patterns
             while (currentZ < maxZ)
             {
                 // Math.Random(1, 2) sets how many lanes this row uses. Each lane is drawn by
-                // SetPosition so no lane repeats.
+                // GetPosition so no lane repeats.
                 int rand = Math.Random(1, 2);
                 var positions = new List<float>();
                 for (int i = 0; i < rand; i++)
                 {
                     var lollipop = PoolsManager.CreateElement<LollipopRotator>();
-                    var pos = new Vector3(SetPosition(ref positions), 0f, currentZ);
+                    var pos = new Vector3(GetPosition(ref positions), 0f, currentZ);
                     lollipop.SetPosition(pos);
                 }
                 currentZ += distanceBetweenLines / 2;
@@ -121,7 +121,7 @@ namespace Telretor.Application.Patterns
         /// Keeps drawing until it finds a lane not yet in pos, so a row must never ask for more
         /// than three lanes.
         /// </summary>
-        float SetPosition(ref List<float> pos)
+        float GetPosition(ref List<float> pos)
         {
             float position;
             while (true)
