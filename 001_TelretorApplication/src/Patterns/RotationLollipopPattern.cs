@@ -98,11 +98,11 @@ namespace Telretor.Application.Patterns
                 // Math.Random(1, 2) sets how many lanes this row uses. Each lane is drawn by
                 // GetPosition so no lane repeats.
                 int rand = Math.Random(1, 2);
-                var positions = new List<float>();
+                var usedPositions = new List<float>();
                 for (int i = 0; i < rand; i++)
                 {
                     var lollipop = PoolsManager.CreateElement<LollipopRotator>();
-                    var pos = new Vector3(GetPosition(ref positions), 0f, currentZ);
+                    var pos = new Vector3(GetPosition(ref usedPositions), 0f, currentZ);
                     lollipop.SetPosition(pos);
                 }
                 currentZ += distanceBetweenLines / 2;
