@@ -105,7 +105,7 @@ namespace Telretor.Application.Patterns
 					knife2.SetRotationY(90);
 
 
-					float percent = currentZ;
+					float coinZ = currentZ;
 					if (Math.Probably(50))
                     {
                         // Three coins at x = 0 spaced 2 apart, e.g. row at z = 20 gives coins at
@@ -113,8 +113,8 @@ namespace Telretor.Application.Patterns
                         for (int i = 0; i < 3; i++)
                         {
 							Coin coin = PoolsManager.CreateElement<Coin>();
-							coin.SetPosition(0, 1, percent);
-							percent += 2f;
+							coin.SetPosition(0, 1, coinZ);
+							coinZ += 2f;
                         }
                     }
                 }
