@@ -24,9 +24,9 @@ namespace Telretor.Application.Patterns
         public override bool SpawnStep(ref float currentZ, ref float spawnLength, bool lastSpawn = false)
         {            
             currentZ += spaceToAndAfter;
-            var vegetable = PoolsManager.CreateElement<ToiletPaper>();
+            var toiletPaper = PoolsManager.CreateElement<ToiletPaper>();
             // The integer Range gives x from -5 to 4.
-            vegetable.SetPosition(UnityEngine.Random.Range(-5, 5), 0, currentZ);
+            toiletPaper.SetPosition(UnityEngine.Random.Range(-5, 5), 0, currentZ);
             
             currentZ += spaceToAndAfter;
             // Returning false means one call places the whole pattern.
