@@ -82,18 +82,18 @@ namespace Telretor.Application.Patterns
         {
             while (currentZ < maxZ)
             {
-                var mode = PoolsManager.CreateElement<SnowmanLeftRight>();
+                var snowman = PoolsManager.CreateElement<SnowmanLeftRight>();
                 // Start side is random, and the target point is the mirrored x, so the snowman
                 // always crosses the full width.
                 if (UnityEngine.Random.value > .5f)
                 {
-                    mode.SetPosition(SettingsManager.pattern.movingCarX, SettingsManager.pattern.movingCarY, currentZ);
-                    mode.SetPoint(- SettingsManager.pattern.movingCarX);
+                    snowman.SetPosition(SettingsManager.pattern.movingCarX, SettingsManager.pattern.movingCarY, currentZ);
+                    snowman.SetPoint(- SettingsManager.pattern.movingCarX);
                 }
                 else
                 {
-                    mode.SetPosition(-SettingsManager.pattern.movingCarX, SettingsManager.pattern.movingCarY, currentZ);
-                    mode.SetPoint(SettingsManager.pattern.movingCarX);
+                    snowman.SetPosition(-SettingsManager.pattern.movingCarX, SettingsManager.pattern.movingCarY, currentZ);
+                    snowman.SetPoint(SettingsManager.pattern.movingCarX);
                 }
                 currentZ += distanceBetweenLines / 2;
                 TableGenerator.SpawnCoin(-3, currentZ);
