@@ -77,18 +77,18 @@ namespace Telretor.Application.Patterns
 
             while (currentZ < maxZ)
             {
-                SoupLeftRight car = PoolsManager.CreateElement<SoupLeftRight>();
+                SoupLeftRight soup = PoolsManager.CreateElement<SoupLeftRight>();
                 // The start side is random and the target is always the opposite side. No rotation
                 // is set, unlike the car pattern.
                 if (UnityEngine.Random.value > 0.5f)
                 {
-                    car.SetPosition(SettingsManager.pattern.movingCarX, SettingsManager.pattern.movingCarY, currentZ);
-                    car.SetPoint(-SettingsManager.pattern.movingCarX);
+                    soup.SetPosition(SettingsManager.pattern.movingCarX, SettingsManager.pattern.movingCarY, currentZ);
+                    soup.SetPoint(-SettingsManager.pattern.movingCarX);
                 }
                 else
                 {
-                    car.SetPosition(-SettingsManager.pattern.movingCarX, SettingsManager.pattern.movingCarY, currentZ);
-                    car.SetPoint(SettingsManager.pattern.movingCarX);
+                    soup.SetPosition(-SettingsManager.pattern.movingCarX, SettingsManager.pattern.movingCarY, currentZ);
+                    soup.SetPoint(SettingsManager.pattern.movingCarX);
                 }
                 currentZ += distanceBetweenLines / 2;
 
