@@ -88,8 +88,8 @@ namespace Telretor.Application.Patterns
                 {
                     if (i == random) continue;
 
-                    var alchohol = PoolsManager.CreateElement<Alcohol>();
-                    alchohol.SetPosition(positions[i], 0, currentZ);
+                    var alcohol = PoolsManager.CreateElement<Alcohol>();
+                    alcohol.SetPosition(positions[i], 0, currentZ);
                 }
                 count++;
                 currentZ += distanceBetweenLines / 2;
