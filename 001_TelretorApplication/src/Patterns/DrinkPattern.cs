@@ -81,16 +81,16 @@ namespace Telretor.Application.Patterns
         {
             while (currentZ < maxZ)
             {
-                var cokctailLeft = PoolsManager.CreateElement<Coctail>();
-                var cokctailCenter = PoolsManager.CreateElement<Coctail>();
-                var cokctailRight = PoolsManager.CreateElement<Coctail>();
+                var cocktailLeft = PoolsManager.CreateElement<Coctail>();
+                var cocktailCenter = PoolsManager.CreateElement<Coctail>();
+                var cocktailRight = PoolsManager.CreateElement<Coctail>();
                 // The integer Range gives -5 to 4, so with the offsets of 2 the cocktails span -7
                 // to 6.
                 var xPos = UnityEngine.Random.Range(-5, 5);
-                cokctailLeft.SetPosition(xPos, 0, currentZ);
-                cokctailCenter.SetPosition(xPos - 2f, 0, currentZ);
-                cokctailRight.SetPosition(xPos + 2, 0, currentZ);
-                var cocktails = new Coctail[3] { cokctailLeft, cokctailCenter, cokctailRight };
+                cocktailLeft.SetPosition(xPos, 0, currentZ);
+                cocktailCenter.SetPosition(xPos - 2f, 0, currentZ);
+                cocktailRight.SetPosition(xPos + 2, 0, currentZ);
+                var cocktails = new Coctail[3] { cocktailLeft, cocktailCenter, cocktailRight };
 
                 // Two independent 50% removals. Both may hit the same index, so a row keeps one,
                 // two or three cocktails.
