@@ -81,16 +81,16 @@ namespace Telretor.Application.Patterns
         {
             while (currentZ < maxZ)
             {
-                var cocktailLeft = PoolsManager.CreateElement<Coctail>();
                 var cocktailCenter = PoolsManager.CreateElement<Coctail>();
+                var cocktailLeft = PoolsManager.CreateElement<Coctail>();
                 var cocktailRight = PoolsManager.CreateElement<Coctail>();
                 // The integer Range gives -5 to 4, so with the offsets of 2 the cocktails span -7
                 // to 6.
                 var xPos = UnityEngine.Random.Range(-5, 5);
-                cocktailLeft.SetPosition(xPos, 0, currentZ);
-                cocktailCenter.SetPosition(xPos - 2f, 0, currentZ);
+                cocktailCenter.SetPosition(xPos, 0, currentZ);
+                cocktailLeft.SetPosition(xPos - 2f, 0, currentZ);
                 cocktailRight.SetPosition(xPos + 2, 0, currentZ);
-                var cocktails = new Coctail[3] { cocktailLeft, cocktailCenter, cocktailRight };
+                var cocktails = new Coctail[3] { cocktailCenter, cocktailLeft, cocktailRight };
 
                 // Two independent 50% removals. Both may hit the same index, so a row keeps one,
                 // two or three cocktails.
