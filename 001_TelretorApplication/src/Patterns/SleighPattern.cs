@@ -87,11 +87,11 @@ namespace Telretor.Application.Patterns
                 bool rand = UnityEngine.Random.value > .5f;
                 if (rand)
                 {
-                    var deer = PoolsManager.CreateElement<Deer>();
-                    deer.SetPosition(UnityEngine.Random.Range(-6f, -2.5f), 0, currentZ);
+                    var deerLeft = PoolsManager.CreateElement<Deer>();
+                    deerLeft.SetPosition(UnityEngine.Random.Range(-6f, -2.5f), 0, currentZ);
 
-                    var deerf = PoolsManager.CreateElement<Deer>();
-                    deerf.SetPosition(UnityEngine.Random.Range(2.5f, 6f), 0, currentZ);
+                    var deerRight = PoolsManager.CreateElement<Deer>();
+                    deerRight.SetPosition(UnityEngine.Random.Range(2.5f, 6f), 0, currentZ);
                 }
                 else 
                 {
