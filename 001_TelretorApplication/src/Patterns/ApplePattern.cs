@@ -75,22 +75,22 @@ namespace Telretor.Application.Patterns
 			{
                 // A fresh copy each row lets the chosen lane be removed without changing the
                 // shared positions array.
-                List<float> posis = new List<float>(positions);
-                float randomX = posis[Random.Range(0, posis.Count)];
+                List<float> freePositions = new List<float>(positions);
+                float randomX = freePositions[Random.Range(0, freePositions.Count)];
 				Apple apple = PoolsManager.CreateElement<Apple>();
 				apple.SetPosition(randomX, 0, currentZ);
-				posis.Remove(randomX);
+				freePositions.Remove(randomX);
                 // Half the rows get a second apple; of the rest, half get a coin or boost, so
                 // about a quarter of rows have a pickup.
                 if (Math.Probably(50))
                 {
-                    randomX = posis[Random.Range(0, posis.Count)];
+                    randomX = freePositions[Random.Range(0, freePositions.Count)];
                     apple = PoolsManager.CreateElement<Apple>();
                     apple.SetPosition(randomX, 0, currentZ);
                 }
                 else if (Math.Probably(50))
                 {
-                    randomX = posis[Random.Range(0, posis.Count)];
+                    randomX = freePositions[Random.Range(0, freePositions.Count)];
                     Generators.TableGenerator.SpawnCoinOrBoost(randomX, currentZ);
                 }
 
