@@ -81,11 +81,11 @@ namespace Telretor.Application.Patterns
 				// The integer Range excludes its upper bound, so this yields 1 or 2.
 				int amount = Random.Range(1, 3);
 				// Lanes used in this row, so shakers in one row never share a lane.
-				List<float> lst_pos = new List<float>();
+				List<float> usedPositions = new List<float>();
 				for(int i = 0; i < amount; i++)
                 {
 					Salt salt = PoolsManager.CreateElement<Salt>();
-					salt.SetPosition(GetPosition(ref lst_pos), 0, currentZ);
+					salt.SetPosition(GetPosition(ref usedPositions), 0, currentZ);
 				}
 
 				currentZ += distanceBetweenLines;
@@ -95,18 +95,18 @@ namespace Telretor.Application.Patterns
 		}
 
 		/// <summary>
-		/// Redraws until it finds a lane not in lst, then records it; this needs a free lane to be
-		/// left, or it never returns.
+		/// Redraws until it finds a lane not in usedPositions, then records it; this needs a free
+		/// lane to be left, or it never returns.
 		/// </summary>
-		private static float GetPosition(ref List<float> lst)
+		private static float GetPosition(ref List<float> usedPositions)
 		{
 			float result = 0;
 			while (true)
 			{
 				result = positions[Random.Range(0, positions.Length)];
-				if (lst.IndexOf(result) < 0)
+				if (usedPositions.IndexOf(result) < 0)
 				{
-					lst.Add(result);
+					usedPositions.Add(result);
 					break;
 				}
 			}
