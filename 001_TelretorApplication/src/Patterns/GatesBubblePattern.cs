@@ -18,8 +18,7 @@ namespace Telretor.Application.Patterns
         float[] bubblePosition = new float[] { -4.5f, 0, 4.5f };
 
         /// <summary>
-        /// Static: shared by all instances and reset by Initialize. The local count in SpawnCycle
-        /// hides it only inside the bubble branch.
+        /// Static: shared by all instances and reset by Initialize.
         /// </summary>
         static int count;
         static int limit = 6;
@@ -103,7 +102,7 @@ namespace Telretor.Application.Patterns
 
                     // bubleMaxCount must not exceed the three lanes, since each bubble takes a
                     // lane not used before.
-                    var count = Math.Random(SettingsManager.pattern.bubleMinCount, SettingsManager.pattern.bubleMaxCount);
+                    var bubbleCount = Math.Random(SettingsManager.pattern.bubleMinCount, SettingsManager.pattern.bubleMaxCount);
                     // In the NEWYEAR location, bubble rows hold only three coins.
                     if (PatternManager.currentLocation == PatternManager.Location.NEWYEAR)
                     {
@@ -113,7 +112,7 @@ namespace Telretor.Application.Patterns
                     }
                     else
                     {
-                        for (int i = 0; i < count; i++)
+                        for (int i = 0; i < bubbleCount; i++)
                         {
                             var pos = GetBubblePosition(existingPositions);
                             existingPositions.Add(pos);
