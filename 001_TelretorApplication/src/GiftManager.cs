@@ -5,7 +5,7 @@ public class GiftManager {
 
   const int timeToGift = 1800;//seconds
   static int openTime;
-  static int remainingTime;
+  static int elapsedTime;
   public static bool gift;
 
   public static void Initialize()
@@ -15,14 +15,14 @@ public class GiftManager {
   }
 
   /// <summary>
-  /// While no gift is waiting, remainingTime is the time that has passed since the last opening,
-  /// not the time still to wait; the gift becomes ready once it exceeds 1800 seconds.
+  /// While no gift is waiting, elapsedTime is the time that has passed since the last opening;
+  /// the gift becomes ready once it exceeds 1800 seconds.
   /// </summary>
   static void Update()
   {
     if(!gift){
-      remainingTime = Telretor.Times.Now()-openTime;
-      if(remainingTime>timeToGift){
+      elapsedTime = Telretor.Times.Now()-openTime;
+      if(elapsedTime>timeToGift){
         Telretor.Application.Events.OnGiftReady();
         gift = true;
       }
@@ -42,9 +42,9 @@ public class GiftManager {
     StatesManager.ChangeState(StatesManager.State.GIFT, 0);
   }
 
-  public static int GetRemainingTime()
+  public static int GetElapsedTime()
   {
-    return remainingTime;
+    return elapsedTime;
   }
 
   public static int GetOpenTime()
