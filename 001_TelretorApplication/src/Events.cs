@@ -200,10 +200,10 @@ namespace Telretor.Application
         /// <summary>
         /// The float is passed through to listeners unchanged.
         /// </summary>
-        public static void OnProgressBarStep(float lenght)
+        public static void OnProgressBarStep(float length)
         {
             if (ProgressBarStep != null)
-                ProgressBarStep(lenght);
+                ProgressBarStep(length);
         }
 
 
