@@ -79,16 +79,16 @@ namespace Telretor.Application.Patterns
 			while(currentZ < maxZ)
 			{
 				Trowel trowel = PoolsManager.CreateElement<Trowel>();
-                float randomX = 0;
+                float x = 0;
 				if(leftSpawn)
 				{
-					randomX = -5;
+					x = -5;
 				}
 				else
 				{
-					randomX = 5;
+					x = 5;
 				}
-                trowel.SetPosition(randomX, 0, currentZ);
+                trowel.SetPosition(x, 0, currentZ);
 
 
                 currentZ += distanceBetweenLines;
