@@ -103,8 +103,7 @@ namespace Telretor.Application.Patterns
                     {
                         Creme creme = PoolsManager.CreateElement<Creme>();
                         // A single cream can land anywhere from -6 to 5, including the centre.
-                        Vector3 posCreme = new Vector3((float)UnityEngine.Random.Range(-6, 6), 0.0f, currentZ);
-                        creme.SetPosition(posCreme);
+                        creme.SetPosition(new Vector3((float)UnityEngine.Random.Range(-6, 6), 0.0f, currentZ));
                         creme.SetRotationY(UnityEngine.Random.Range(0, 360));
 
                     }

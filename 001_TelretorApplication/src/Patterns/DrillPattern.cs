@@ -82,8 +82,7 @@ namespace Telretor.Application.Patterns
 					Drill drill = PoolsManager.CreateElement<Drill>();
 					// pos holds the lanes used in this row, so drills in one row never share a
 					// lane.
-					Vector3 vector = new Vector3(GetPosition(ref pos), Random.Range(-5, 0), currentZ);
-					drill.SetPosition(vector);
+					drill.SetPosition(new Vector3(GetPosition(ref pos), Random.Range(-5, 0), currentZ));
 				}
 
                 // The row step is split in two so the pickup lands halfway between this row and

@@ -74,8 +74,7 @@ namespace Telretor.Application.Patterns
 
 				// The integer Range excludes 5, so x is one of -5 to 4; y = 0.36 sets the height
 				// it sits at.
-				Vector3 vector = new Vector3(Random.Range(-5, 5), 0.36f, currentZ);
-				lollipop.SetPosition(vector);
+				lollipop.SetPosition(new Vector3(Random.Range(-5, 5), 0.36f, currentZ));
 				lollipop.SetRotationY(Random.Range(0, -360));
 
                 // Coins at x = -3, 0 and 3 go halfway between rows, e.g. distanceBetweenLines 10

@@ -102,8 +102,7 @@ namespace Telretor.Application.Patterns
                 for (int i = 0; i < rand; i++)
                 {
                     var lollipop = PoolsManager.CreateElement<LollipopRotator>();
-                    var pos = new Vector3(GetPosition(ref usedPositions), 0f, currentZ);
-                    lollipop.SetPosition(pos);
+                    lollipop.SetPosition(new Vector3(GetPosition(ref usedPositions), 0f, currentZ));
                 }
                 currentZ += distanceBetweenLines / 2;
                 TableGenerator.SpawnCoin(-3, currentZ);

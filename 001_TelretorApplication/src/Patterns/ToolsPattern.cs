@@ -72,8 +72,7 @@ namespace Telretor.Application.Patterns
 				Tools tools = PoolsManager.CreateElement<Tools>();
 
 
-				Vector3 vector = new Vector3(Random.Range(-5, 5), 0, currentZ);
-				tools.SetPosition(vector);
+				tools.SetPosition(new Vector3(Random.Range(-5, 5), 0, currentZ));
 				tools.SetRotationY(Random.Range(0, -360));
 
                 // count goes up once per row, and rows are distanceBetweenLines apart.
