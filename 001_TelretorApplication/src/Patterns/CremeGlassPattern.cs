@@ -82,8 +82,7 @@ namespace Telretor.Application.Patterns
                 {
                     // The two-cream layout puts one on each side. Their x values are drawn from 2
                     // to 5 and from -5 to -2, so the two never share a side.
-                    bool side = UnityEngine.Random.value > 0.5f;
-                    if (side)
+                    if (UnityEngine.Random.value > 0.5f)
                     {
                         Creme creme = PoolsManager.CreateElement<Creme>();
                         Creme creme2 = PoolsManager.CreateElement<Creme>();

@@ -84,8 +84,7 @@ namespace Telretor.Application.Patterns
             {            
                 // Coin flip. Either two deer, one on each side within 2.5 to 6 of centre, which
                 // keeps the middle open, or one deer anywhere across -6 to 6.
-                bool rand = UnityEngine.Random.value > .5f;
-                if (rand)
+                if (UnityEngine.Random.value > .5f)
                 {
                     var deerLeft = PoolsManager.CreateElement<Deer>();
                     deerLeft.SetPosition(UnityEngine.Random.Range(-6f, -2.5f), 0, currentZ);

@@ -79,8 +79,7 @@ namespace Telretor.Application.Patterns
             {
                 // The paired layout keeps the ±2.5 centre band clear of soup. The float Range
                 // includes both ends.
-                bool side = UnityEngine.Random.value > 0.5f;
-                if(side)
+                if(UnityEngine.Random.value > 0.5f)
                 {
                     
                     Soup soupLeft = PoolsManager.CreateElement<Soup>();

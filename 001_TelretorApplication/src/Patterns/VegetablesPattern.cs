@@ -83,8 +83,7 @@ namespace Telretor.Application.Patterns
         {
             while (currentZ < maxZ)
             {                
-                var rand = UnityEngine.Random.value;
-                if (rand > .5f)
+                if (UnityEngine.Random.value > .5f)
                 {
                     var vegetable = PoolsManager.CreateElement<Vegetable>();
                     // The integer Range gives x from -5 to 4.
