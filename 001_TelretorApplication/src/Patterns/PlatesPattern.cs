@@ -95,19 +95,19 @@ namespace Telretor.Application.Patterns
 						currentZ += 1f;
 
 						// Plates and knives keep within ±3.5, while bottles range wider, up to ±5.
-						float randomPosX = Random.Range(-3.5f, 3.5f);
+						float plateX = Random.Range(-3.5f, 3.5f);
 						Plate plate = PoolsManager.CreateElement<Plate>();
-						plate.SetPosition(randomPosX, 0, currentZ);
+						plate.SetPosition(plateX, 0, currentZ);
 						break;
 					case TypeTrap.BOTTLE:
-						float randomPosX2 = Random.Range(-5f, 5f);
+						float bottleX = Random.Range(-5f, 5f);
 						Bottle bottle = PoolsManager.CreateElement<Bottle>();
-						bottle.SetPosition(randomPosX2, 0, currentZ);
+						bottle.SetPosition(bottleX, 0, currentZ);
 						break;
 					case TypeTrap.KNIFE:
-						float randomPosX3 = Random.Range(-3.5f, 3.5f);
+						float knifeX = Random.Range(-3.5f, 3.5f);
 						Knife knife = PoolsManager.CreateElement<Knife>();
-						knife.SetPosition(randomPosX3, 0, currentZ);
+						knife.SetPosition(knifeX, 0, currentZ);
 						knife.SetRotationY(0);
 						break;
 				}
