@@ -57,28 +57,28 @@ namespace Telretor.Entities
         {
             // Each call starts from the stored template, so filled values never build up. For
             // example, "{0}/{1}" with (3, 10) becomes "3/10".
-            string __data = parameter;
+            string data = parameter;
 
             // Argument k replaces "{k}". Placeholders with no matching argument are left as they
             // are.
             for (int i = 1; i < parameters.Length + 1; i++)
             {
-                __data = __data.Replace("{" + (i - 1) + "}", parameters[i - 1].ToString());
+                data = data.Replace("{" + (i - 1) + "}", parameters[i - 1].ToString());
             }
 
-            SetValue(__data);
+            SetValue(data);
         }
 
         public void SetData(params string[] parameters)
         {
-            string __data = parameter;
+            string data = parameter;
 
             for (int i = 1; i < parameters.Length + 1; i++)
             {
-                __data = __data.Replace("{" + (i - 1) + "}", parameters[i - 1].ToString());
+                data = data.Replace("{" + (i - 1) + "}", parameters[i - 1].ToString());
             }
 
-            SetValue(__data);
+            SetValue(data);
         }
     }
 }
