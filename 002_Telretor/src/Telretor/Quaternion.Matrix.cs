@@ -1,7 +1,7 @@
 using UnityEngine;
 
 namespace Telretor {
-    public static class Quatertion_Matrix {
+    public static class Quaternion_Matrix {
         /// <summary>
         /// Matrix4x4's constructor takes columns, so each Vector4 below fills one column of the
         /// rotation, with no translation and a last row of 0, 0, 0, 1. The 1 - 2y² - 2z² diagonal
