@@ -485,8 +485,8 @@ namespace Telretor
 		public static event Action<Popups.Popup> PopupStartShowing;
 		public static event Action<Popups.Popup> PopupFinishShowing;
 
-		public static event Action<Popups.Popup> PopupStartHidding;
-		public static event Action<Popups.Popup> PopupFinishHidding;
+		public static event Action<Popups.Popup> PopupStartHiding;
+		public static event Action<Popups.Popup> PopupFinishHiding;
 
 		#endregion
 
@@ -516,16 +516,16 @@ namespace Telretor
 				PopupFinishShowing(popup);
 		}
 
-		public static void OnPopupStartHidding(Popups.Popup popup)
+		public static void OnPopupStartHiding(Popups.Popup popup)
 		{
-			if (PopupStartHidding != null)
-				PopupStartHidding(popup);
+			if (PopupStartHiding != null)
+				PopupStartHiding(popup);
 		}
 
-		public static void OnPopupFinishHidding(Popups.Popup popup)
+		public static void OnPopupFinishHiding(Popups.Popup popup)
 		{
-			if (PopupFinishHidding != null)
-				PopupFinishHidding(popup);
+			if (PopupFinishHiding != null)
+				PopupFinishHiding(popup);
 		}
 
 		#endregion
@@ -802,8 +802,8 @@ namespace Telretor
 
 		public static event Action<Screens.Screen> ScreenStartShowing;
 		public static event Action<Screens.Screen> ScreenFinishShowing;
-		public static event Action<Screens.Screen> ScreenStartHidding;
-		public static event Action<Screens.Screen> ScreenFinishHidding;
+		public static event Action<Screens.Screen> ScreenStartHiding;
+		public static event Action<Screens.Screen> ScreenFinishHiding;
 
 		#endregion
 
@@ -833,16 +833,16 @@ namespace Telretor
 				ScreenFinishShowing(screen);
 		}
 
-		public static void OnScreenStartHidding(Screens.Screen screen)
+		public static void OnScreenStartHiding(Screens.Screen screen)
 		{
-			if (ScreenStartHidding != null)
-				ScreenStartHidding(screen);
+			if (ScreenStartHiding != null)
+				ScreenStartHiding(screen);
 		}
 
-		public static void OnScreenFinishHidding(Screens.Screen screen)
+		public static void OnScreenFinishHiding(Screens.Screen screen)
 		{
-			if (ScreenFinishHidding != null)
-				ScreenFinishHidding(screen);
+			if (ScreenFinishHiding != null)
+				ScreenFinishHiding(screen);
 		}
 
 		#endregion

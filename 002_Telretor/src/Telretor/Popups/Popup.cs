@@ -23,7 +23,7 @@ namespace Telretor.Popups
         {
             base.OnStartHiding();
 
-            Events.OnPopupStartHidding(this);
+            Events.OnPopupStartHiding(this);
         }
 
         protected override void OnFinishShowing()
@@ -42,7 +42,7 @@ namespace Telretor.Popups
         {
             base.OnFinishHiding();
 
-            Events.OnPopupFinishHidding(this);
+            Events.OnPopupFinishHiding(this);
 
             if (!disableAnalyticsEvents)
             {

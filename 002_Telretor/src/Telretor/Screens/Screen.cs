@@ -22,7 +22,7 @@ namespace Telretor.Screens
         {
             base.OnStartHiding();
 
-            Events.OnScreenStartHidding(this);
+            Events.OnScreenStartHiding(this);
         }
 
         protected override void OnFinishShowing()
@@ -41,7 +41,7 @@ namespace Telretor.Screens
         {
             base.OnFinishHiding();
 
-            Events.OnScreenFinishHidding(this);
+            Events.OnScreenFinishHiding(this);
 
             if (!disableAnalyticsEvents)
             {
