@@ -211,12 +211,12 @@ namespace Telretor.Application.Screens {
 	public void OnMusicToggleClick()
 	{
 		music.Switch();
-		Telretor.Audio.Music.ToogleState();
+		Telretor.Audio.Music.ToggleState();
 	}
 
 	public void OnSoundToggleClick()
 	{
-		Telretor.Audio.Sound.ToogleState();
+		Telretor.Audio.Sound.ToggleState();
 		sound.Switch();
 	}
 
@@ -224,7 +224,7 @@ namespace Telretor.Application.Screens {
 	{
 		
 			vibration.Switch();
-			Vibration.ToogleState();
+			Vibration.ToggleState();
 	    	// A short vibration is played only when vibration has just been turned on, as
 	    	// feedback.
 	    	if(Vibration.state.Equals(Telretor.Vibration.State.ENABLED))

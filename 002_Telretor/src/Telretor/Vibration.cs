@@ -92,7 +92,7 @@ namespace Telretor
         /// <summary>
         /// Always fires an event and saves, unlike ChangeState.
         /// </summary>
-        public static State ToogleState()
+        public static State ToggleState()
         {
             switch(state)
             {

@@ -223,7 +223,7 @@ namespace Telretor.Audio
             return Music.state;
         }
 
-        public static State ToogleState()
+        public static State ToggleState()
         {
             // Unlike ChangeState, this always fires an event and saves, and PAUSED goes to ENABLED
             // with MusicEnabled rather than MusicResumed.

@@ -64,7 +64,7 @@ namespace Telretor.Audio
       return Sound.state;
     }
 
-    public static State ToogleState ()
+    public static State ToggleState ()
     {
       // SoundDisabled handlers run while state still reads ENABLED; enabling sets the state before
       // raising.
