@@ -378,7 +378,7 @@ namespace Telretor.Entities
 		/// </summary>
 		public void SetMesh(string name)
 		{
-			GetComponent<MeshFilter>().mesh = MeshesManager.GetMeshesByName(name);
+			GetComponent<MeshFilter>().mesh = MeshesManager.GetMeshByName(name);
 		}
 
 		/// <summary>

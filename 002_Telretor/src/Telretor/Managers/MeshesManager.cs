@@ -48,7 +48,7 @@ namespace Telretor.Managers
 		/// </summary>
 		/// <returns>The mesh.</returns>
 		/// <param name="name">Mesh name.</param>
-		public static Mesh GetMeshesByName(string name)
+		public static Mesh GetMeshByName(string name)
         {
             // An unknown name throws KeyNotFoundException.
             return meshesByName[name];
