@@ -89,23 +89,23 @@ namespace Telretor.Managers
 		}
 
 		/// <summary>
-		/// Gets all prefabs at pathes.
+		/// Gets all prefabs at paths.
 		/// </summary>
 		/// <returns>All prefabs.</returns>
-		/// <param name="pathes">target pathes.</param>
+		/// <param name="paths">target paths.</param>
 		/// <typeparam name="T">The prefab type.</typeparam>
-		public static IEnumerable<T> GetPrefabs<T>(params string[] pathes) where T : Entities.Node
+		public static IEnumerable<T> GetPrefabs<T>(params string[] paths) where T : Entities.Node
 		{
 			// Each path is loaded separately, so overlapping paths yield the same prefab twice.
 			// With no paths, nothing is yielded.
-			foreach (string path in pathes)
+			foreach (string path in paths)
 				foreach (T prefab in Resources.LoadAll<T>("Prefabs/" + path))
 					yield return prefab;
 		}
 
-        public static IEnumerable<Entities.Node> GetPrefabs(params string[] pathes)
+        public static IEnumerable<Entities.Node> GetPrefabs(params string[] paths)
         {
-            return GetPrefabs<Entities.Node>(pathes);
+            return GetPrefabs<Entities.Node>(paths);
         }
 
 		public static IEnumerable<T> GetPrefabs<T>() where T : Entities.Node
