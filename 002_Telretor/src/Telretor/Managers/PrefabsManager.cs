@@ -40,15 +40,15 @@ namespace Telretor.Managers
 		#region Methods
 
 		/// <summary>
-		/// Instantiate the specified references.
+		/// Instantiate the specified reference.
 		/// </summary>
-		/// <param name="references">Prefab references.</param>
+		/// <param name="reference">Prefab reference.</param>
 		/// <typeparam name="T">The prefab type.</typeparam>
-		public static T Instantiate<T>(T references) where T : Entities.Node
+		public static T Instantiate<T>(T reference) where T : Entities.Node
 		{
 			// The clone keeps the Unity "(Clone)" suffix, which the next line strips so that names
 			// match the prefab.
-			T result = Object.Instantiate(references);
+			T result = Object.Instantiate(reference);
 
 			result.SetName(result.GetName().Replace("(Clone)", string.Empty));
 
