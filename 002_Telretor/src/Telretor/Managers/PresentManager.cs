@@ -32,7 +32,7 @@ namespace Telretor.Managers {
 
 		private static void Subscribe() {
 			Events.PresentBecameAvailable += OnPresentBecameAvailable;
-			Events.PresentReceived += PresentReceived;
+			Events.PresentReceived += OnPresentReceived;
 			Events.ApplicationUpdated += OnApplicationUpdated;
 		}
 
@@ -43,7 +43,7 @@ namespace Telretor.Managers {
 		private static void OnPresentBecameAvailable() {
 		}
 
-		private static void PresentReceived() {
+		private static void OnPresentReceived() {
 			Update();
 			// The next present's wait starts now, so polling goes on until it is available.
 			GetState();
