@@ -21,7 +21,7 @@ namespace Telretor.Managers {
             CanvasManager.canvas = PrefabsManager.Instantiate<Canvas>();
 
             foreach (var prefab in PrefabsManager.GetPrefabs("Misc")) {
-                var instance =  PrefabsManager.Instantiate<Node>(prefab);
+                PrefabsManager.Instantiate<Node>(prefab);
             }
             // OrderBy is stable, so presentations with equal orderInParent keep the order
             // GetPrefabs returns.
