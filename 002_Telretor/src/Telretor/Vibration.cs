@@ -25,7 +25,7 @@ namespace Telretor
         /// <summary>
         /// Read once when the class is first used; a stored 0 or missing key means ENABLED.
         /// </summary>
-        public static State state = (State) Managers.StorageManager.GetInt("states.vibration", 0);
+        public static State state = (State) Managers.StorageManager.GetInt("states.vibration", (int) State.ENABLED);
 
         public Vibration()
         {

@@ -9,7 +9,7 @@ namespace Telretor.Audio
     static Sound ()
     {
       // A missing key yields 0, which is ENABLED, so sound starts on by default.
-      state = (State) StorageManager.GetInt ("states.sound", 0);
+      state = (State) StorageManager.GetInt ("states.sound", (int) State.ENABLED);
       Subscribe ();
     }
 
