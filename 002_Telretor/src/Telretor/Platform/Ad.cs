@@ -1149,7 +1149,7 @@ namespace Telretor.Platform
         /// Flips the state and saves it every time. Disabling raises AdDisabled, which hides the
         /// banner.
         /// </summary>
-        public static State ToogleState()
+        public static State ToggleState()
         {
             switch(Ad.state)
             {
@@ -1164,7 +1164,7 @@ namespace Telretor.Platform
                     break;
             }
 
-            Deployment.Log("Ad", "ToogleState");
+            Deployment.Log("Ad", "ToggleState");
 
             Ad.SaveState();
 

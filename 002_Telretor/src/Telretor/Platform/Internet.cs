@@ -70,7 +70,7 @@ namespace Telretor.Platform
             return Internet.state;
         }
 
-        public static State ToogleState()
+        public static State ToggleState()
         {
             switch (Internet.state)
             {
@@ -84,7 +84,7 @@ namespace Telretor.Platform
                     break;
             }
 
-            Deployment.Log("Internet", string.Format("ToogleState"));
+            Deployment.Log("Internet", string.Format("ToggleState"));
 
             SaveState();
 
