@@ -26,7 +26,7 @@ namespace Telretor.Platform
         /// Set by the first Connect that gets past the offline check; once set, automatic connects
         /// fail at once instead of signing in again, unless the user is signed in.
         /// </summary>
-        private static bool connections = false;
+        private static bool connectionAttempted = false;
 
         /// <summary>
         /// Only checks that sign-in works and reports the outcome; the index is logged and nothing
@@ -225,7 +225,7 @@ namespace Telretor.Platform
                 return;
             }
 
-            if (automatic && connections && !State())
+            if (automatic && connectionAttempted && !State())
             {
                 action(false);
 
@@ -234,7 +234,7 @@ namespace Telretor.Platform
 
             // Set before activation and authentication, so a failed or pending sign-in still
             // blocks later automatic connects.
-            connections = true;
+            connectionAttempted = true;
 
             PlayGamesPlatform.Activate();
 
