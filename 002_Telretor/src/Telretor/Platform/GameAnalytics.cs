@@ -99,8 +99,7 @@ namespace Telretor.Platform
                 case Publisher.Type.KETCHAPP:
                     // The default of "30" is used when the key has no value; int.Parse throws on
                     // any text that is not a whole number.
-                    string interstitial = GameAnalyticsSDK.GameAnalytics.GetCommandCenterValueAsString("inter_timer", "30");
-                    Settings.settings.ad.interstitial.time = int.Parse(interstitial);
+                    Settings.settings.ad.interstitial.time = int.Parse(GameAnalyticsSDK.GameAnalytics.GetCommandCenterValueAsString("inter_timer", "30"));
                     break;
                 default:
                     break;
