@@ -205,8 +205,7 @@ namespace Telretor.Platform
             screenshot.Apply();
             RenderTexture.active = active;
 
-            byte[] bytes = screenshot.EncodeToPNG();
-            File.WriteAllBytes(Application.persistentDataPath + "/share.picture.png", bytes);
+            File.WriteAllBytes(Application.persistentDataPath + "/share.picture.png", screenshot.EncodeToPNG());
         }
     }
 }
