@@ -20,8 +20,7 @@ namespace Telretor.Platform
             // failing on duplicate keys from the first run.
             settingsByFilename = new Dictionary<string, ScriptableObject>();
 
-            var settings = Resources.LoadAll<ScriptableObject>("Settings");
-            foreach (var setting in settings)
+            foreach (var setting in Resources.LoadAll<ScriptableObject>("Settings"))
             {
                 // Add throws if two assets in the folder share a name.
                 settingsByFilename.Add(setting.name, setting);
