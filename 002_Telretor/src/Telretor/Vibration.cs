@@ -113,7 +113,7 @@ namespace Telretor
                 }
             }
 
-            Deployment.Log("Vibration", string.Format("ToogleState"));
+            Deployment.Log("Vibration", string.Format("ToggleState"));
 
             SaveState();
             return state;

@@ -241,7 +241,7 @@ namespace Telretor.Audio
                     break;
             }
 
-            Deployment.Log("Music", string.Format("ToogleState"));
+            Deployment.Log("Music", string.Format("ToggleState"));
 
             SaveState();
 

@@ -79,7 +79,7 @@ namespace Telretor.Audio
           break;
       }
 
-      Deployment.Log ("Sound", string.Format ("ToogleState"));
+      Deployment.Log ("Sound", string.Format ("ToggleState"));
       SaveState ();
 
       return state;
