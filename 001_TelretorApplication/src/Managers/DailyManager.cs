@@ -8,7 +8,7 @@ namespace Telretor.Application.Managers
 {
     public static class DailyManager
     {
-        private static int dayLenght = 86400;
+        private static int dayLength = 86400;
 
         public static void Initialize()
         {
@@ -23,7 +23,7 @@ namespace Telretor.Application.Managers
         {
             // The stored claim time plus one day must already be in the past; a first run reads 0,
             // so the reward is available at once.
-            if(UnityEngine.PlayerPrefs.GetInt("dailyReward", 0) + dayLenght < Times.Now())
+            if(UnityEngine.PlayerPrefs.GetInt("dailyReward", 0) + dayLength < Times.Now())
             {
                 UnityEngine.PlayerPrefs.SetInt("dailyReward", Times.Now());
                 return true;
@@ -35,17 +35,17 @@ namespace Telretor.Application.Managers
         {
             // Seconds left until the next claim, split into hours; e.g. 5400 seconds left gives 1
             // here, 30 from Minutes and 0 from Seconds.
-            return (UnityEngine.PlayerPrefs.GetInt("dailyReward", 0) + dayLenght - Times.Now()) / 60 / 60;
+            return (UnityEngine.PlayerPrefs.GetInt("dailyReward", 0) + dayLength - Times.Now()) / 60 / 60;
         }
 
         public static int Minutes()
         {
-            return (UnityEngine.PlayerPrefs.GetInt("dailyReward", 0) + dayLenght - Times.Now()) / 60 % 60;
+            return (UnityEngine.PlayerPrefs.GetInt("dailyReward", 0) + dayLength - Times.Now()) / 60 % 60;
         }
 
         public static int Seconds()
         {
-            return (UnityEngine.PlayerPrefs.GetInt("dailyReward", 0) + dayLenght - Times.Now()) % 60;
+            return (UnityEngine.PlayerPrefs.GetInt("dailyReward", 0) + dayLength - Times.Now()) % 60;
         }
     }
 }
