@@ -40,7 +40,7 @@ namespace Telretor.Application.Managers
 			Events.StoreButtonScale += OnStoreButtonScale;
 			Events.StoreRandomSwitch += OnStoreRandomSwitch;
 			Events.StoreItemClick += OnStoreItemClick;
-			Events.StoreSectionSwitch += OnStoreSectionSwithed;
+			Events.StoreSectionSwitch += OnStoreSectionSwitched;
 		}
 
 		static void OnVibrationEnabled()
@@ -171,7 +171,7 @@ namespace Telretor.Application.Managers
 			if(sound) Vibration.Vibrate(Vibration.Style.LIGHT);
 		}
 
-		static void OnStoreSectionSwithed()
+		static void OnStoreSectionSwitched()
 		{
 			Vibration.Vibrate(Vibration.Style.LIGHT);
 		}
