@@ -73,11 +73,11 @@ namespace Telretor.Application.Managers
 		/// The pitch is the clip length divided by the bar step length, so the clip fits the step:
 		/// a 0.5 s clip over a 0.25 s step plays at pitch 2. A zero length gives an infinite pitch.
 		/// </summary>
-		static void OnProgressBarStep(float lenght)
+		static void OnProgressBarStep(float length)
 		{
-			var node = Play(SettingsManager.sound.progressBarStep, SettingsManager.sound.progressBarStep.clip.length / lenght);
+			var node = Play(SettingsManager.sound.progressBarStep, SettingsManager.sound.progressBarStep.clip.length / length);
 			if (node != null)
-				node.Sequence(node.Delay(lenght,() =>{}));
+				node.Sequence(node.Delay(length,() =>{}));
 		}
 
 		static void OnCoinToCounter()
