@@ -181,8 +181,8 @@ namespace Telretor.Application.Managers
                 GeneratorManager.SetScheme(7);
                 // The bonus track is pre-built to 150 units. Further tables are added in
                 // CheckVisibility as old ones are removed.
-                float spawnLenght = 150.0f;
-                while (currentTableZ <= spawnLenght)
+                float spawnLength = 150.0f;
+                while (currentTableZ <= spawnLength)
                 {
                     BonusSpawnStep();
                 }
