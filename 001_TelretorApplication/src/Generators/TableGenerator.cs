@@ -81,11 +81,11 @@ namespace Telretor.Application.Generators
 
         public static void SpawnCoinOrBoost (float x, float z)
         {
-            // About 30 percent of calls place a coin, or a boost after every cointToBoost coins;
+            // About 30 percent of calls place a coin, or a boost after every coinsToBoost coins;
             // the rest place nothing.
             if (Math.Probably (30))
             {
-                if (coinSpawned < cointToBoost)
+                if (coinSpawned < coinsToBoost)
                 {
                     SpawnCoin (x, z);
                     coinSpawned++;
@@ -148,6 +148,6 @@ namespace Telretor.Application.Generators
         }
 
         private static int coinSpawned = 0;
-        private static int cointToBoost = 3;
+        private static int coinsToBoost = 3;
     }
 }
