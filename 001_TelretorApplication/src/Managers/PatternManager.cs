@@ -26,7 +26,7 @@ namespace Telretor.Application.Managers
         private static int fixedLevel = -1;
         private static int patternCount = -1;
         private static int boostsNotSpawned = 0;
-        private static float lastBoosZ = 0.0f;
+        private static float lastSpawnedBoostZ = 0.0f;
 
         private static int currentPatternIndex = 0;
         private static float respawnedItems = 0;
@@ -160,7 +160,7 @@ namespace Telretor.Application.Managers
             currentTableZ = -20.0f;
             lastBoostZ = 100.0f;
             patternCount = 0;
-            lastBoosZ = 0.0f;
+            lastSpawnedBoostZ = 0.0f;
             boostsNotSpawned = 0;
 
             finishSpawned = false;
@@ -631,10 +631,10 @@ namespace Telretor.Application.Managers
                 // A boost is placed only when the cursor is more than 100 units past the last
                 // boost. For example, with a last boost at 40 and the cursor at 150, a boost is
                 // spawned at 150 and the cursor moves to 160.
-                if (currentZ - lastBoosZ > 100f)
+                if (currentZ - lastSpawnedBoostZ > 100f)
                 {
                     TableGenerator.SpawnBoost(Math.Random(-5f, 5f), currentZ);
-                    lastBoosZ = currentZ;
+                    lastSpawnedBoostZ = currentZ;
                     patternCount = 0;
                     currentZ += 10;
 
