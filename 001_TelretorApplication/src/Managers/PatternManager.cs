@@ -47,7 +47,7 @@ namespace Telretor.Application.Managers
             Events.CheckVisibility += CheckVisibility;
 
             Events.Reset += OnReset;
-            Events.ReviveSuccess += OnReviveSuccessed;
+            Events.ReviveSuccess += OnReviveSuccess;
             Events.BonusLevelStarted += SpawnBonusLevel;
             Events.Complete += OnComplete;
             Events.Finish += OnComplete;
@@ -220,7 +220,7 @@ namespace Telretor.Application.Managers
 
         }
 
-        public static void OnReviveSuccessed()
+        public static void OnReviveSuccess()
         {
             float revivedZ = MarkerManager.reviveZ;
 
