@@ -438,8 +438,6 @@ namespace Telretor.Application.Managers
                 float lastSpawnedZ = currentZ;
                 bool patternHaveToBeSpawned = false;
 
-                float dlina = currentPattern.GetPatternLengthLeft();
-
                 // When the step is longer than what remains of the pattern, the pattern is told to
                 // finish within this call.
                 if (distance > currentPattern.GetPatternLengthLeft())
