@@ -605,16 +605,16 @@ namespace Telretor.Application.Managers
             // The new index must differ from the previous one, so a list with a single pattern
             // would never leave this loop. Every list built in InitPatterns has at least six
             // entries.
-            var _newPatternIndex = UnityEngine.Random.Range(0, currentPatterns.Count);
+            var newPatternIndex = UnityEngine.Random.Range(0, currentPatterns.Count);
 
             // currentPatternIndex carries over between locations, so on the first pick of a new
             // location that index is still excluded.
-            while (_newPatternIndex == currentPatternIndex)
+            while (newPatternIndex == currentPatternIndex)
             {
-                _newPatternIndex = UnityEngine.Random.Range(0, currentPatterns.Count); // isn't allow repeat patterns
+                newPatternIndex = UnityEngine.Random.Range(0, currentPatterns.Count); // isn't allow repeat patterns
             }
 
-            currentPatternIndex = _newPatternIndex;
+            currentPatternIndex = newPatternIndex;
             currentPattern = currentPatterns[currentPatternIndex];
             currentPattern.Initialize();
 
@@ -772,8 +772,8 @@ namespace Telretor.Application.Managers
             if (SettingsManager.pattern.clearItems)
             {
                 var visibilityZ = playerZ - SettingsManager.pattern.visibilityDistance;
-                var _traps = PoolsManager.GetPoolsElements<Trap>();
-                foreach (Trap trap in _traps)
+                var traps = PoolsManager.GetPoolsElements<Trap>();
+                foreach (Trap trap in traps)
                 {
                     if (trap.transform.position.z < visibilityZ)
                     {
@@ -790,8 +790,8 @@ namespace Telretor.Application.Managers
                     }
                 }
 
-                var _boosts = PoolsManager.GetPoolsElements<Boost>();
-                foreach (Boost boost in _boosts)
+                var boosts = PoolsManager.GetPoolsElements<Boost>();
+                foreach (Boost boost in boosts)
                 {
                     if (boost.transform.position.z < visibilityZ)
                     {
@@ -799,8 +799,8 @@ namespace Telretor.Application.Managers
                     }
                 }
 
-                var _tables = PoolsManager.GetPoolElements<Table>();
-                foreach (Table table in _tables)
+                var tables = PoolsManager.GetPoolElements<Table>();
+                foreach (Table table in tables)
                 {
                     if (table.transform.position.z < visibilityZ)
                     {
@@ -809,8 +809,8 @@ namespace Telretor.Application.Managers
                     }
                 }
 
-                var _coins = PoolsManager.GetPoolElements<Coin>();
-                foreach (Coin coin in _coins)
+                var coins = PoolsManager.GetPoolElements<Coin>();
+                foreach (Coin coin in coins)
                 {
                     if (coin.transform.position.z < visibilityZ)
                     {
@@ -819,8 +819,8 @@ namespace Telretor.Application.Managers
                 }
 
 
-                var _cannons = PoolsManager.GetPoolElements<Cannon>();
-                foreach (Cannon cannon in _cannons)
+                var pooledCannons = PoolsManager.GetPoolElements<Cannon>();
+                foreach (Cannon cannon in pooledCannons)
                 {
                     if (cannon.transform.position.z < visibilityZ)
                     {
