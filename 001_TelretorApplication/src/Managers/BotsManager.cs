@@ -27,7 +27,7 @@ namespace Telretor.Application.Managers
         /// Set to false on reset and back to true when bots are created, so the tutorial builds
         /// bots once per run.
         /// </summary>
-        private static bool reseted = true;
+        private static bool botsCreated = true;
 
         public static void Initialize ()
         {
@@ -51,7 +51,7 @@ namespace Telretor.Application.Managers
 
         private static void OnTutorial (int parameter)
         {
-            if (!reseted)
+            if (!botsCreated)
             {
                 CreateBots ();
             }
@@ -69,14 +69,14 @@ namespace Telretor.Application.Managers
 
         private static void OnReset ()
         {
-            reseted = false;
+            botsCreated = false;
 
             playerPosition = 0;
         }
 
         public static void CreateBots ()
         {
-            reseted = true;
+            botsCreated = true;
 
             PoolsManager.GetPool <Bot> ().Clear ();
 
