@@ -23,7 +23,7 @@ namespace Telretor.Application.Managers
 		public enum State { STAY, MOVING, LOSE }
 		public State state = State.STAY;
 		/// <summary>
-		/// Z of the anchors when the run was lost; a pen rebuilt while reseted is false starts
+		/// Z of the anchors when the run was lost; a pen rebuilt while isReset is false starts
 		/// here, and the speed ramp in FixedUpdate counts distance from it.
 		/// </summary>
 		public static float reviveZ = 0;
@@ -33,7 +33,7 @@ namespace Telretor.Application.Managers
 		/// True until the next run starts. While true, CreateMarker places the pen at the origin
 		/// and UpdateSkin may roll a new random skin.
 		/// </summary>
-		private bool reseted = true;
+		private bool isReset = true;
 
 		private Telretor.Audio.Entities.Node audioTexture;
 		public float jointsXDelta;
@@ -158,13 +158,13 @@ namespace Telretor.Application.Managers
 		{
 			if(ItemManager.Random)
 			{
-				if(reseted)
+				if(isReset)
 				{
 					// Rolled once per reset, so rebuilding the pen inside a run keeps the same
 					// random skin. An empty unlockItems list makes the index below go out of
 					// range.
 					randomMarker = Random.Range(0, ItemManager.unlockItems.Count);
-					reseted = false;
+					isReset = false;
 				}
 
 				if(ItemManager.unlockItems[randomMarker].bodyIndex == 0)
@@ -321,7 +321,7 @@ namespace Telretor.Application.Managers
 			{
 				// Coming back from the store forces a fresh start and a new random skin roll, so a
 				// newly picked skin shows up.
-				reseted = true;
+				isReset = true;
 			}
 
 			state = State.STAY;
@@ -356,7 +356,7 @@ namespace Telretor.Application.Managers
 
 			// From here on, rebuilds (revive, observe) happen at reviveZ and keep the same random
 			// skin.
-			reseted = false;
+			isReset = false;
 
 			if(boost != null)
 			{
@@ -378,7 +378,7 @@ namespace Telretor.Application.Managers
 		{
 			reviveZ = 0;
 			targetZ = 10f;
-			reseted = true;
+			isReset = true;
 
 			DestroyMarker();
 			previousMarkerPosition = Vector3.zero;
@@ -446,7 +446,7 @@ namespace Telretor.Application.Managers
 
 			Vector3 position;
 
-			if (reseted)
+			if (isReset)
 			{
 				position = new Vector3(0, 0f, 0);
 			}
