@@ -633,21 +633,21 @@ namespace Telretor.Application.Managers
 				// finish speed.
 				float markerFinishSpeed = CounterManager.values.level > 2 ? applicationSettings.markerFinishSpeed : SettingsManager.application.markerEasyMaxSpeed;
 
-				float ms = markerFinishSpeed - markerStartSpeed;
+				float speedRange = markerFinishSpeed - markerStartSpeed;
 
 				// 0..1 share of the speed range, used to move spring and damper from min to max;
 				// it can go above 1 when the easy cap is lower than markerSpeed.
-				float result = (applicationSettings.markerSpeed - markerStartSpeed) / ms;
+				float result = (applicationSettings.markerSpeed - markerStartSpeed) / speedRange;
 
 				SpringJoint springJoint = marker.GetComponent<SpringJoint>();
 
-				float sms = SettingsManager.application.maxSpring - SettingsManager.application.minSpring;
-				float dms = SettingsManager.application.maxDamper - SettingsManager.application.minDamper;
+				float springRange = SettingsManager.application.maxSpring - SettingsManager.application.minSpring;
+				float damperRange = SettingsManager.application.maxDamper - SettingsManager.application.minDamper;
 
 				if (springJoint)
 				{
-					springJoint.spring = SettingsManager.application.minSpring + sms * result;
-					springJoint.damper = SettingsManager.application.minDamper + dms * result;
+					springJoint.spring = SettingsManager.application.minSpring + springRange * result;
+					springJoint.damper = SettingsManager.application.minDamper + damperRange * result;
 				}
 
 				// A downward ray of 5 from 1 above the anchors; if no Ground is found, the pen is
