@@ -652,7 +652,7 @@ namespace Telretor.Application.Managers
 
 				// A downward ray of 5 from 1 above the anchors; if no Ground is found, the pen is
 				// off the track and the run is lost.
-				if (StatesManager.currentState == StatesManager.State.GAME && !Physics.Raycast(joints.transform.position + Vector3.up, Vector3.down, out RaycastHit Hit, 5f, 1 << LayerMask.NameToLayer("Ground")))
+				if (StatesManager.currentState == StatesManager.State.GAME && !Physics.Raycast(joints.transform.position + Vector3.up, Vector3.down, out RaycastHit hit, 5f, 1 << LayerMask.NameToLayer("Ground")))
 				{
 					StatesManager.ChangeState(StatesManager.State.LOSE);
 				}
