@@ -707,9 +707,9 @@ namespace Telretor.Application.Managers
 
         public static void CheckTrapsNearFinish()
         {
-            var finishs = PoolsManager.GetPoolActiveElements<FinishLine>();
+            var finishLines = PoolsManager.GetPoolActiveElements<FinishLine>();
             FinishLine finish = null;
-            foreach (FinishLine finishElement in finishs)
+            foreach (FinishLine finishElement in finishLines)
             {
                 finish = finishElement;
                 break;
