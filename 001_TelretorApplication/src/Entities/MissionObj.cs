@@ -42,13 +42,13 @@ namespace Telretor.Application.Entities
             // first.
             progressBar.fillAmount = (float)Ref.value / (float)Ref.reachValue;
 
-            // Pays once: rewardRecived is set on the caller's mission so later calls are skipped.
-            if (!reference.rewardRecived && progressBar.fillAmount > 0.999f)
+            // Pays once: rewardReceived is set on the caller's mission so later calls are skipped.
+            if (!reference.rewardReceived && progressBar.fillAmount > 0.999f)
             {
                 CounterManager.AddCurrency(Ref.reward);
                 CounterManager.Save();
 
-                reference.rewardRecived = true;
+                reference.rewardReceived = true;
                 MissionManager.SaveDaily(Ref.index);
             }
         }
@@ -58,7 +58,7 @@ namespace Telretor.Application.Entities
             isFinished = false;
             Ref = reference;
             // An already rewarded mission shows complete right away with no animation.
-            reached = Ref.rewardRecived;
+            reached = Ref.rewardReceived;
 
             if (reached)
             {
@@ -93,9 +93,9 @@ namespace Telretor.Application.Entities
                             progressBar.fillAmount = (float)Ref.value / (float)Ref.reachValue;
                             // A threshold just under 1 allows for float rounding in value /
                             // reachValue.
-                            if(progressBar.fillAmount >= 0.9999f && !Ref.rewardRecived)
+                            if(progressBar.fillAmount >= 0.9999f && !Ref.rewardReceived)
                             {
-                                Ref.rewardRecived = true;
+                                Ref.rewardReceived = true;
                                 Events.OnMissionComplete();
 
                                 // The upper bound is re-rolled on every loop check, so the coin

@@ -73,7 +73,7 @@ namespace Telretor.Application.Managers
 			public int reachValue;
 			public int value;
 			public int reward;
-			public bool rewardRecived;
+			public bool rewardReceived;
 		}
 
 		public static List<DailyMission> dailyMissions = new List<DailyMission>();
@@ -294,7 +294,7 @@ namespace Telretor.Application.Managers
 				newMission.type = (DAILY_MISSION_TYPE) Telretor.Managers.StorageManager.GetInt("Mission." + i + ".type", 0);
 				newMission.reachValue = Telretor.Managers.StorageManager.GetInt("Mission." + i + ".reachValue", 0);
 				newMission.reward = Telretor.Managers.StorageManager.GetInt("Mission." + i + ".reward", 0);
-				newMission.rewardRecived = Telretor.Managers.StorageManager.GetBool("Mission." + i + ".isRecived");
+				newMission.rewardReceived = Telretor.Managers.StorageManager.GetBool("Mission." + i + ".isRecived");
 			
 				dailyMissions.Add(newMission);
 			}
@@ -314,7 +314,7 @@ namespace Telretor.Application.Managers
 					Telretor.Managers.StorageManager.SetInt("Mission." + i + ".type", (int)dailyMissions[i].type);
 					Telretor.Managers.StorageManager.SetInt("Mission." + i + ".reachValue", dailyMissions[i].reachValue);
 					Telretor.Managers.StorageManager.SetInt("Mission." + i + ".reward", dailyMissions[i].reward);
-					Telretor.Managers.StorageManager.SetBool("Mission." + i + ".isRecived", dailyMissions[i].rewardRecived);
+					Telretor.Managers.StorageManager.SetBool("Mission." + i + ".isRecived", dailyMissions[i].rewardReceived);
 				}
 			}
 
@@ -324,7 +324,7 @@ namespace Telretor.Application.Managers
 				Telretor.Managers.StorageManager.SetInt("Mission." + index + ".type", (int)dailyMissions[index].type);
 				Telretor.Managers.StorageManager.SetInt("Mission." + index + ".reachValue", dailyMissions[index].reachValue);
 				Telretor.Managers.StorageManager.SetInt("Mission." + index + ".reward", dailyMissions[index].reward);
-				Telretor.Managers.StorageManager.SetBool("Mission." + index + ".isRecived", dailyMissions[index].rewardRecived);
+				Telretor.Managers.StorageManager.SetBool("Mission." + index + ".isRecived", dailyMissions[index].rewardReceived);
 			}
 		}
 
@@ -374,7 +374,7 @@ namespace Telretor.Application.Managers
 				else 
 					mission.reachValue = Math.Random(data.dailyMissionsStorage[newTypeIndex].minReachValue, data.dailyMissionsStorage[newTypeIndex].maxReachValue);
 			
-				mission.rewardRecived = false;
+				mission.rewardReceived = false;
 			
 				mission.value = 0;
 				dailyMissions.Add(mission);

@@ -153,7 +153,7 @@ namespace Telretor.Application.Screens
 
             for (int i = 0; i < missions.Length; i++)
             {
-                if (!MissionManager.dailyMissions[i].rewardRecived)
+                if (!MissionManager.dailyMissions[i].rewardReceived)
                 {
                     anyRewardUnclaimed = true;
                     break;
