@@ -32,15 +32,13 @@ namespace Telretor.Application.Managers
       /// </summary>
       private static void OnPause()
       {
-          var entities = PoolsManager.GetPools<Entity>();
-          foreach (Pool p in entities)
+          foreach (Pool p in PoolsManager.GetPools<Entity>())
             p.Pause();
       }
 
       private static void OnResume()
       {
-         var entities = PoolsManager.GetPools<Entity>();
-          foreach (Pool p in entities)
+          foreach (Pool p in PoolsManager.GetPools<Entity>())
             p.Resume();
       }
 
