@@ -105,8 +105,7 @@ namespace Telretor.Application.Generators
         public static void CheckBridgeRevive ()
         {
             var bridge = (Bridge) default;
-            var done = CheckBridge (ref bridge, MarkerManager.reviveZ);
-            if (done)
+            if (CheckBridge (ref bridge, MarkerManager.reviveZ))
             {
                 // The z is read before Destroy, while the bridge is still active.
                 var z = bridge.GetPositionZ ();
@@ -115,8 +114,7 @@ namespace Telretor.Application.Generators
             }
 
             var bridge2 = (Bridge) default;
-            var done2 = CheckBridge (ref bridge2, MarkerManager.reviveZ + 10f);
-            if (done2)
+            if (CheckBridge (ref bridge2, MarkerManager.reviveZ + 10f))
             {
                 var z = bridge2.GetPositionZ ();
                 bridge2.Destroy ();
