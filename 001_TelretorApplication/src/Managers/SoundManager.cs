@@ -108,8 +108,7 @@ namespace Telretor.Application.Managers
 		/// </summary>
 		static void OnCannonShot(float volumeChange)
 		{
-			var index = 0;
-			var reference = SettingsManager.sound.startTimer[index];
+			var reference = SettingsManager.sound.startTimer[0];
 			Play(reference, reference.pitch, reference.volume - volumeChange, reference.delay);
 		}
 
@@ -275,8 +274,7 @@ namespace Telretor.Application.Managers
 			switch(Telretor.Audio.Sound.state)
 			{
 				case Telretor.Audio.Sound.State.ENABLED:
-					Node sound = PoolsManager.CreateElement<Telretor.Audio.Entities.Sound>();
-					return sound.Play(reference, pitch, volume, false);
+					return PoolsManager.CreateElement<Telretor.Audio.Entities.Sound>().Play(reference, pitch, volume, false);
 				case Telretor.Audio.Sound.State.DISABLED:
 					return null;
 			}
