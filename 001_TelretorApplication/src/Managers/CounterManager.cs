@@ -108,11 +108,9 @@ namespace Telretor.Application.Managers
 
         private static void OnLevelSucceed ()
         {
-            var mod = 0;
-
             // The level is incremented before the leaderboard call, so the leaderboard receives
             // the new level.
-            Platform.Services.UpdateLeaderboard (mod, ++values.level);
+            Platform.Services.UpdateLeaderboard (0, ++values.level);
 
             Save ();
         }
