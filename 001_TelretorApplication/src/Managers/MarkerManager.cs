@@ -421,8 +421,7 @@ namespace Telretor.Application.Managers
 			Destroy(marker.GetComponent<ConfigurableJoint>());
 			Destroy(marker.GetComponent<SpringJoint>());
 
-			Rigidbody markerRigidbody = marker.GetComponent<Rigidbody>();
-			markerRigidbody.useGravity = true;
+			marker.GetComponent<Rigidbody>().useGravity = true;
 		}
 
 		private void CreateMarker()
