@@ -850,8 +850,7 @@ namespace Telretor.Application.Managers
         {
             PoolsManager.GetPool<FinishLine>().Clear();
 
-            var traps = PoolsManager.GetPools<Trap>();
-            foreach (Pool pool in traps)
+            foreach (Pool pool in PoolsManager.GetPools<Trap>())
             {
                 pool.Clear();
             }
