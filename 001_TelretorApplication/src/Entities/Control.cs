@@ -131,9 +131,9 @@ namespace Telretor.Application.Entities
             OnReset();
         }
 
-        public override void SetParent(Node parent, bool transform = false)
+        public override void SetParent(Node parent, bool worldPositionStays = false)
         {
-            base.SetParent(parent, transform);
+            base.SetParent(parent, worldPositionStays);
 
             this.transform.SetSiblingIndex(0);
         }

@@ -232,11 +232,11 @@ namespace Telretor.Entities
 		}
 
 		/// <summary>
-		/// transform: keep the world position, rotation and scale (true), or the local ones.
+		/// worldPositionStays: keep the world position, rotation and scale (true), or the local ones.
 		/// </summary>
-		public virtual void SetParent(Node parent, bool transform = false)
+		public virtual void SetParent(Node parent, bool worldPositionStays = false)
 		{
-			this.transform.SetParent(parent != null ? parent.transform : null, transform);
+			this.transform.SetParent(parent != null ? parent.transform : null, worldPositionStays);
 		}
 
 		#endregion
